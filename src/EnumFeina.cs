@@ -1,0 +1,3 @@
+using System;
+[Serializable]
+public enum EnumFeina { Fisica, Basica, Avançada,Corrupte}  //En quart lloc la feina corrupte

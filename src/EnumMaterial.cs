@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public enum EnumMaterial {
+    Fusta,Mineral,Termic,Carn,Agricultor,Peix
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Trap motion mechanics.
+/// </summary>
+public enum EnumMecanicaTrampa
+{
+    Girar,
+    Pendolar,
+    Llençar,
+    Amagar
+}

@@ -1,0 +1,11 @@
+using Cinemachine;
+using UnityEngine;
+
+
+/// <summary>
+/// Declares no members, so attaching it adds no behaviour.
+/// </summary>
+public class RecollirObjectesController : MonoBehaviour
+{
+
+}

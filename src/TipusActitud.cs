@@ -1,0 +1,9 @@
+/// <summary>
+/// Behaviour attitudes.
+/// </summary>
+public enum TipusActitud
+{
+    Agressiu,
+    Passiu,
+    Fugitiu
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of living being.
+/// </summary>
+public enum TipusEsserViu
+{
+    Animal,
+    Monstre,
+    Medieler
+}

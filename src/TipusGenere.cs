@@ -1,0 +1,4 @@
+/// <summary>
+/// Character gender.
+/// </summary>
+public enum TipusGenere { Masculí,Femeni}

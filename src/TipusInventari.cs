@@ -1,0 +1,5 @@
+/// <summary>
+/// Inventory tabs.
+/// </summary>
+public enum TipusInventari
+{Armadures,armes,Cristalls,Objectes}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Object categories.
+/// </summary>
+public enum TipusObjecte
+{
+    Arma, Armadura, Cristall, Objecte
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Projectile kinds.
+/// </summary>
+public enum TipusProjectil
+{
+    ProjectilMG,ArmaDeMa,ObjecteQualsevol
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[RequireComponent(typeof(AtMaterialItems))]
+public class Vestimenta : MonoBehaviour
+{
+    private PartVestimenta[] partsVestimenta;
+
+    private List<PartVestimenta> vestTrobat = new List<PartVestimenta>();
+    public TipusArmadura ubicacioGenerica;
+    private AtMaterialItems atrVestimenta;
+
+    public bool vestimentaEquipada;
+
+    private void Awake()
+    {
+        partsVestimenta = GetComponentsInChildren<PartVestimenta>();
+        atrVestimenta = GetComponent<AtMaterialItems>();
+    }
+
+    public int GetNumPartsVestimenta()
+    {
+        return partsVestimenta.Length;
+    }
+
+    /// <summary>
+    /// Appends to vestTrobat without clearing it, so repeated calls keep earlier matches.
+    /// </summary>
+    public void DetectaVestimentaUbicacio(TipusArmadura ubic)
+    {
+        int trobat = 0;
+        for (int i = 0; i < partsVestimenta.Length; i++)
+        {
+            if(partsVestimenta[i].ContePartEspecifica(ubic))
+            {
+                vestTrobat.Add(partsVestimenta[i]);
+                trobat++;
+            }
+        }
+
+    }
+
+    public List<PartVestimenta> GetVestimentaTrobat()
+    {
+        return vestTrobat;
+    }
+
+    public PartVestimenta[] GetPartsPerVestir()
+    {
+        return partsVestimenta;
+    }
+
+    public AtMaterialItems GetAtributsVestimenta()
+    {
+        return atrVestimenta;
+    }
+
+    /// <summary>
+    /// Serveix per a establir els skinnedMesh d'una vestimenta a l'esquelet d'El Meche.
+    /// </summary>
+    /// <param name="target"></param>
+    public void SkinnedMeshEquipar(SkinnedMeshRenderer target)
+    {
+        foreach(PartVestimenta pv in partsVestimenta)
+        {
+            pv.GetPartPerEquipar().targetMeshRenderer = target;
+        }
+
+    }
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Enemy armour types.
+/// </summary>
+public enum tipusArmaduraEnemic
+{
+	aporellos, gcivil, brimo
+}
