@@ -36,17 +36,11 @@ public class FuelController : MonoBehaviour {
     /// <param name="type">Element to be attached to the fuel</param>
     /// <param name="element">Type of fuel with the properties</param>
     public void AddFuel(SpreadElementType type, FuelElement element) {
-        // Changes the shared asset's type, so the last AddFuel call decides which type its expiry
-        // resets.
         element.type = type;
         fuelAttr[element.type].CopyFuel(element);
         
-        // Only one expiry timer runs per controller; adding a fuel cancels the previous fuel's
-        // countdown.
-        if (fuelAliveCo != null) {
-            StopCoroutine(fuelAliveCo);
-        }
-        fuelAliveCo = StartCoroutine(fuelAlive(element));
+        // Each element fed by the fuel keeps its own expiry countdown.
+        fuelAliveCo = StartCoroutine(fuelAlive(element, type));
     }
 
     public FuelAttribute GetFuel(SpreadElementType type) {
@@ -89,11 +83,11 @@ public class FuelController : MonoBehaviour {
     /// Countdown for the fuels when the element become aliveTime is started
     /// </summary>
     /// <param name="element">The fuel element</param>
-    private IEnumerator fuelAlive(FuelElement element) {
+    private IEnumerator fuelAlive(FuelElement element, SpreadElementType type) {
         // Fuels without a positive id skip the wait and reset at once.
         if (element.id > 0) {
             yield return new WaitForSeconds(element.alive);
         }
-        ResetFuel(element.type);
+        ResetFuel(type);
     }
 }

@@ -1,16 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Kinds of pickup. Only Arma and Armadura are handled by the controller below.
-/// </summary>
-public enum TipusObjecte
-    {
-        Cristall,
-        Arma,
-        Objecte,
-        Armadura
-    }
-/// <summary>
 /// Keeps the items in reach, the equipped right and left weapons, and the shop purchases made by
 /// picking items up.
 /// </summary>

@@ -3,5 +3,5 @@ public enum TipusMonstre
     /// <summary>
     /// Monster types, ordered by declaration.
     /// </summary>
-    Bandit, Gegant, Drac, Medusa, GolemPedra, GolemFoc, GolemGel, GolemVeri,ciutada, myself
+    Bandit, Gegant, Drac, Medusa, GolemPedra, GolemFoc, GolemGel, GolemVeri,ciutada, myself, Enemic
 }

@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+using UnityEngine.VFX;
+
+/// <summary>
+/// Plays the host's part: builds one small arena as a scene would, runs the player loop for a few
+/// seconds and prints what the game's code did.
+/// </summary>
+public static class Program
+{
+    static GameObject Inactive(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Child(string name, GameObject parent)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    public static void Main()
+    {
+        Driver.Reset();
+
+        var ground = new GameObject("Terra") { layer = LayerMask.NameToLayer("Ground") };
+        ground.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 40f);
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+
+        var sun = new GameObject("Sol").AddComponent<Light>();
+        var cycle = Inactive("CicleDiaNit").AddComponent<DayNightCycle>();
+        cycle.sun = sun;
+        cycle.currentTimeOfDay = 0.3f;
+        cycle.gameObject.SetActive(true);
+
+        var blood = Inactive("Sang");
+        blood.transform.position = new Vector3(2f, 1.25f, 0f);
+        var bloodEffect = blood.AddComponent<VisualEffect>();
+        blood.AddComponent<CalcularAlturaTerra>().terra = LayerMask.GetMask("Ground");
+        blood.SetActive(true);
+
+        var material = ScriptableObject.CreateInstance<MaterialElementAttributes>();
+        material.fireAttribute = new AtrObjectStruct { volatility = 10, vulnerability = 1, timeExpand = 1, elementMaterialLast = 30 };
+        var fire = ScriptableObject.CreateInstance<SpreadElementAttributes>();
+        fire.element = SpreadElementType.Fire;
+        fire.damage = 10;
+        fire.MaxQuantity = 100;
+        var wood = ScriptableObject.CreateInstance<ObjectAttributes>();
+        SpreadingController Structure(string name, Vector3 at, bool burning)
+        {
+            var root = Inactive(name);
+            root.transform.position = at;
+            root.AddComponent<FuelController>();
+            var controller = root.AddComponent<SpreadingController>();
+            controller.objAttr = wood;
+            controller.matAttr = material;
+            controller.startReacting = burning;
+            var piece = Child(name + "Tros", root);
+            piece.layer = LayerMask.NameToLayer("Element");
+            piece.AddComponent<BoxCollider>();
+            piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+            piece.AddComponent<Rigidbody>();
+            var element = piece.AddComponent<SpreadingElement>();
+            element.fire = fire;
+            element.elementLayer = LayerMask.GetMask("Element");
+            root.SetActive(true);
+            return controller;
+        }
+        var bonfire = Structure("Foguera", new Vector3(-3f, 0.5f, 0f), true);
+        var hut = Structure("Cabana", new Vector3(-2f, 0.5f, 0f), false);
+        hut.elementalDurability = 17f;
+        Driver.Trigger(bonfire.GetComponentInChildren<BoxCollider>(), hut.GetComponentInChildren<BoxCollider>());
+
+        Driver.Seconds(5f);
+
+        Console.WriteLine();
+        Console.WriteLine("== Arena after " + Time.time.ToString("0.0") + " s ==");
+        Console.WriteLine("Sun: time of day " + cycle.currentTimeOfDay.ToString("0.000") + ", intensity " + sun.intensity.ToString("0.00"));
+        Console.WriteLine("Ground height under the blood: " + bloodEffect.GetFloat("alturaTerra").ToString("0.00"));
+        Console.WriteLine("Bonfire durability: " + bonfire.durability.ToString("0.0") + ", hut durability: " + hut.durability.ToString("0.0") + " (hut caught fire: " + (hut.elementalDurability == 0) + ")");
+    }
+}

@@ -1,0 +1,236 @@
+// Engine stand-in (UnityEngine UI, VFX, Events, InputSystem, Analytics; Cinemachine; TMPro), written from the game's calls; not the engine maker's code.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public abstract class UnityEventBase { }
+
+    /// <summary>A list of calls run by Invoke.</summary>
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public void RemoveAllListeners() => calls.Clear();
+        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+    }
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => calls.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager { }
+}
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour { }
+}
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour { public Color color { get; set; } = Color.white; }
+    public class Text : Graphic { public string text { get; set; } = ""; }
+    public class Image : Graphic { public float fillAmount { get; set; } = 1f; }
+    public class Selectable : Behaviour { public bool interactable { get; set; } = true; }
+    public class Button : Selectable
+    {
+        public UnityEngine.Events.UnityEvent onClick { get; } = new UnityEngine.Events.UnityEvent();
+    }
+    public class Slider : Selectable
+    {
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+        public float value { get; set; }
+    }
+}
+
+namespace UnityEngine.VFX
+{
+    public class VisualEffectAsset : Object { }
+    /// <summary>Keeps its exposed properties and whether it plays; nothing is drawn.</summary>
+    public class VisualEffect : Behaviour
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public VisualEffectAsset visualEffectAsset { get; set; }
+        [NonSerialized] bool playing;
+        public bool isPlaying => playing;
+        public void Play() => playing = true;
+        public void Stop() => playing = false;
+        public void Reinit() { }
+        public bool HasFloat(string name) => props.ContainsKey(name);
+        public void SetFloat(string name, float f) => props[name] = f;
+        public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
+        public void SetInt(string name, int i) => props[name] = i;
+        public int GetInt(string name) => props.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public void SetBool(string name, bool b) => props[name] = b;
+        public bool GetBool(string name) => props.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetVector3(string name, Vector3 v) => props[name] = v;
+        public Vector3 GetVector3(string name) => props.TryGetValue(name, out var v) && v is Vector3 x ? x : Vector3.zero;
+        public void SetVector4(string name, Vector4 v) => props[name] = v;
+        public void SetMesh(string name, Mesh m) => props[name] = m;
+        public Mesh GetMesh(string name) => props.TryGetValue(name, out var v) ? v as Mesh : null;
+    }
+}
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    /// <summary>Records and prints each custom event; nothing is sent anywhere.</summary>
+    public static class Analytics
+    {
+        public static readonly List<(string name, IDictionary<string, object> data)> Events = new List<(string, IDictionary<string, object>)>();
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            Events.Add((customEventName, eventData == null ? null : new Dictionary<string, object>(eventData)));
+            Debug.Log("Analytics " + customEventName + ": " + string.Join(", ", (eventData ?? new Dictionary<string, object>()).Select(kv => kv.Key + "=" + kv.Value)));
+            return AnalyticsResult.Ok;
+        }
+        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
+    }
+}
+
+namespace UnityEngine.InputSystem
+{
+    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
+    public enum InputActionType { Value, Button, PassThrough }
+
+    public class InputDevice
+    {
+        public string name { get; }
+        internal InputDevice(string name) { this.name = name; }
+        public override string ToString() => name + ":/" + name;
+    }
+    public class InputControl
+    {
+        public string path { get; }
+        public InputDevice device { get; }
+        internal InputControl(string path)
+        {
+            this.path = path;
+            var d = path.StartsWith("<") ? path.Substring(1, path.IndexOf('>') - 1) : path.Split('/')[0];
+            device = new InputDevice(d);
+        }
+    }
+
+    /// <summary>A named action bound to device controls; the driver presses the controls.</summary>
+    public class InputAction
+    {
+        static readonly List<InputAction> all = new List<InputAction>();
+        readonly List<string> bindings = new List<string>();
+        object value;
+        public string name { get; }
+        public InputActionType type { get; }
+        public bool enabled { get; private set; }
+        public InputActionPhase phase { get; private set; } = InputActionPhase.Disabled;
+        public event Action<CallbackContext> started, performed, canceled;
+
+        public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
+        {
+            this.name = name;
+            this.type = type;
+            if (binding != null) bindings.Add(binding);
+            all.Add(this);
+        }
+        public InputAction AddBinding(string path) { bindings.Add(path); return this; }
+        public IReadOnlyList<string> Bindings => bindings;
+        public void Enable() { if (!enabled) { enabled = true; phase = InputActionPhase.Waiting; } }
+        public void Disable() { enabled = false; phase = InputActionPhase.Disabled; value = null; }
+        public TValue ReadValue<TValue>() where TValue : struct => value is TValue v ? v : default;
+        public bool IsPressed() => phase == InputActionPhase.Started || phase == InputActionPhase.Performed;
+
+        internal static void Reset() { foreach (var a in all) a.Disable(); all.Clear(); }
+
+        internal static void Actuate(string control, object v, bool press)
+        {
+            foreach (var a in all.ToArray())
+            {
+                if (!a.enabled || !a.bindings.Contains(control)) continue;
+                var c = new InputControl(control);
+                if (press)
+                {
+                    a.value = a.type == InputActionType.Button ? 1f : v;
+                    bool first = a.phase == InputActionPhase.Waiting;
+                    if (first) { a.phase = InputActionPhase.Started; a.started?.Invoke(new CallbackContext(a, c, InputActionPhase.Started)); }
+                    a.phase = InputActionPhase.Performed;
+                    a.performed?.Invoke(new CallbackContext(a, c, InputActionPhase.Performed));
+                }
+                else if (a.phase == InputActionPhase.Performed || a.phase == InputActionPhase.Started)
+                {
+                    a.value = null;
+                    a.phase = InputActionPhase.Canceled;
+                    a.canceled?.Invoke(new CallbackContext(a, c, InputActionPhase.Canceled));
+                    a.phase = InputActionPhase.Waiting;
+                }
+            }
+        }
+
+        public struct CallbackContext
+        {
+            readonly object v;
+            internal CallbackContext(InputAction action, InputControl control, InputActionPhase phase)
+            {
+                this.action = action;
+                this.control = control;
+                this.phase = phase;
+                v = action.value;
+            }
+            public InputAction action { get; }
+            public InputControl control { get; }
+            public InputActionPhase phase { get; }
+            public bool started => phase == InputActionPhase.Started;
+            public bool performed => phase == InputActionPhase.Performed;
+            public bool canceled => phase == InputActionPhase.Canceled;
+            public TValue ReadValue<TValue>() where TValue : struct => v is TValue t ? t : default;
+            public bool ReadValueAsButton() => v is float f && f > 0.5f;
+        }
+    }
+}
+
+namespace Cinemachine
+{
+    using UnityEngine;
+    public class CinemachineVirtualCameraBase : MonoBehaviour
+    {
+        public int Priority { get; set; } = 10;
+        public Transform Follow { get; set; }
+        public Transform LookAt { get; set; }
+    }
+    public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
+    public class CinemachineTargetGroup : MonoBehaviour
+    {
+        public void AddMember(Transform t, float weight, float radius) { }
+        public void RemoveMember(Transform t) { }
+    }
+}
+
+namespace TMPro
+{
+    using UnityEngine;
+    public class TMP_Text : UnityEngine.UI.Graphic { public string text { get; set; } = ""; }
+    public class TextMeshProUGUI : TMP_Text { }
+    public class TextMeshPro : TMP_Text { }
+}
