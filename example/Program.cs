@@ -26,9 +26,9 @@ public static class Program
     {
         Driver.Reset();
 
-        var ground = new GameObject("Terra") { layer = LayerMask.NameToLayer("Ground") };
-        ground.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 40f);
-        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        Arena.Floor();
+        var player = Arena.Fighter("Medieler", new Vector3(0f, 0f, 0f), true);
+        var enemy = Arena.Fighter("Bandit", new Vector3(0f, 0f, 3f), false);
 
         var sun = new GameObject("Sol").AddComponent<Light>();
         var cycle = Inactive("CicleDiaNit").AddComponent<DayNightCycle>();
@@ -80,6 +80,8 @@ public static class Program
         Console.WriteLine("== Arena after " + Time.time.ToString("0.0") + " s ==");
         Console.WriteLine("Sun: time of day " + cycle.currentTimeOfDay.ToString("0.000") + ", intensity " + sun.intensity.ToString("0.00"));
         Console.WriteLine("Ground height under the blood: " + bloodEffect.GetFloat("alturaTerra").ToString("0.00"));
+        Console.WriteLine("Player at " + player.transform.position + ", enemy floodies " + enemy.GetFloodies().GetCurrentFloodies());
+        Console.WriteLine("Exceptions: " + Driver.Exceptions.Count);
         Console.WriteLine("Bonfire durability: " + bonfire.durability.ToString("0.0") + ", hut durability: " + hut.durability.ToString("0.0") + " (hut caught fire: " + (hut.elementalDurability == 0) + ")");
     }
 }

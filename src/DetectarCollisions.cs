@@ -68,7 +68,7 @@ public class DetectarCollisions : MonoBehaviour
             if ((esserViuLayer.value & (1 << col.gameObject.layer)) > 0)
             {
                 // No hits while this creature is dead or its fighting style is not Normal.
-                if (!mySelf.GetRagdollController().IsDead && mySelf.GetMedielerController().EstilDeLluita().estilLluita == TipusEstilLluita.Normal )//Quan l'estil de lluita sigui normal
+                if (!mySelf.GetRagdollController().IsDead && mySelf.GetMedielerController().EstilDeLluita().estilLluita == EnumTipusEstilLluita.Punys )//Quan l'estil de lluita sigui normal
                 {
                     if (mySelf.GetMedielerController().GetActivantArma())
                     {

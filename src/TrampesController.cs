@@ -91,7 +91,7 @@ public class TrampesController : MonoBehaviour
         // step, 100 degrees per second at a 0.02 s fixed step.
         if (speed > 0)
         {
-            if (mTrampa == EnumMecanicaTrampa.Rotatiu)
+            if (mTrampa == EnumMecanicaTrampa.Girar)
             {
                 rbMecanisme.transform.Rotate(Vector3.forward * invers, 2f);
             }          

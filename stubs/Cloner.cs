@@ -98,7 +98,7 @@ namespace UnityEngine
                 bool engine = IsEngine(t);
                 foreach (var f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!engine && !Serialized(f)) continue;
                     var v = Map(f.GetValue(from), map, engine, 0);
                     if (v != Skip) f.SetValue(to, v);
@@ -156,7 +156,7 @@ namespace UnityEngine
             for (var bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
                 foreach (var f in bt.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !Serialized(f)) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || !Serialized(f)) continue;
                     var fv = Map(f.GetValue(v), map, false, depth + 1);
                     if (fv != Skip) f.SetValue(copy, fv);
                 }

@@ -23,7 +23,9 @@ namespace UnityEngine
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => id;
 
-        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        /// <summary>False once destroyed, and for a script made with new instead of by the host.</summary>
+        internal virtual bool Alive => !destroyed;
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || !o.Alive;
         public static bool operator ==(Object a, Object b)
         {
             bool an = IsNull(a), bn = IsNull(b);
@@ -32,7 +34,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive;
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -190,6 +192,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        internal override bool Alive => !destroyed && go != null;
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
@@ -251,10 +254,13 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         internal static readonly List<ScriptableObject> all = new List<ScriptableObject>();
+        internal bool made;
+        internal override bool Alive => !destroyed && made;
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.made = true;
             all.Add(so);
             Scene.Call(so, "Awake", null, false);
             Scene.Call(so, "OnEnable", null, false);

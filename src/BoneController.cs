@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BoneController : MonoBehaviour
+{
+    public bool activateBone;
+    public PosicioArmaduraInventari pai;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Botiga : MonoBehaviour
+{
+    public void InstanciarCategoriaRandom() { }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CamEffectsFloodiesView : MonoBehaviour
+{
+    public void TurnOffFloodiesViewEffect() { }
+    public void TurnOnFloodiesViewEffect() { }
+}

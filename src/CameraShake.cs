@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour
+{
+    public void ShakingCamera(float duracio, float magnitud) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChangeColorArmadura : MonoBehaviour
+{
+    public bool skinnedMaterial;
+}

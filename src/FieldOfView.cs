@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FieldOfView : MonoBehaviour
+{
+    public LayerMask obstacleMask;
+    public float viewAngle;
+}

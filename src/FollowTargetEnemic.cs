@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FollowTargetEnemic : MonoBehaviour
+{
+    public void InitializeTarget(EsserViuController target) { }
+}

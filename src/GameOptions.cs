@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameOptions : MonoBehaviour
+{
+    public bool EstaPausat() { return false; }
+}

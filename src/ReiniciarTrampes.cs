@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ReiniciarTrampes : MonoBehaviour
+{
+    public bool trampesReiniciades;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopClient : MonoBehaviour
+{
+    public Botiga shop;
+}

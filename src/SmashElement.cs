@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SmashElement : MonoBehaviour
+{
+    public void Esmicolar() { }
+}

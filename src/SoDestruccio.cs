@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SoDestruccio : MonoBehaviour
+{
+    public void PlayColpeja() { }
+    public void PlayDestruir() { }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SoGeneric : MonoBehaviour
+{
+    public void ParaSo() { }
+    public void ReprodueixSo() { }
+}

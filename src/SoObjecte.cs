@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SoObjecte : MonoBehaviour
+{
+    public void PlaySo(AudioClip clip) { }
+}

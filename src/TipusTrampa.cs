@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TipusTrampa : MonoBehaviour
+{
+    public ImpacteArma impArma;
+    public TipusImpacte tImpacte;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TorchLight : MonoBehaviour
+{
+    public void StartTorching() { }
+    public void StopTorching() { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class pushElements : MonoBehaviour
+{
+    public void ChargeForce() { }
+}
