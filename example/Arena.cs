@@ -7,7 +7,7 @@ using UnityEngine.VFX;
 /// What the arena's scene and prefabs hold: each object is built inactive with its components and
 /// the references an editor would set, then switched on so the game's scripts wake as in a scene.
 /// </summary>
-public static class Arena
+public static partial class Arena
 {
     public static readonly int Ground = LayerMask.NameToLayer("Ground");
     public static readonly int Medieler = LayerMask.NameToLayer("Medieler");
