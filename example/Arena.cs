@@ -147,6 +147,7 @@ public static partial class Arena
         var camera = new GameObject("CameraMediepolys").AddComponent<CinemachineVirtualCamera>();
         camera.transform.position = at + new Vector3(0f, 2f, -5f);
         medieler.cameraMediepolys = camera;
+        CombatParts(root, attack, camera.transform, player);
 
         if (player)
         {

@@ -1,7 +1,25 @@
 using UnityEngine;
 
+/// <summary>
+/// A sound that plays and stops on demand, from the AudioSource beside it.
+/// </summary>
+[RequireComponent(typeof(AudioSource))]
 public class SoGeneric : MonoBehaviour
 {
-    public void ParaSo() { }
-    public void ReprodueixSo() { }
+    AudioSource so;
+
+    void Awake()
+    {
+        so = GetComponent<AudioSource>();
+    }
+
+    public void ReprodueixSo()
+    {
+        so.Play();
+    }
+
+    public void ParaSo()
+    {
+        so.Stop();
+    }
 }

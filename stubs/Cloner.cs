@@ -72,7 +72,8 @@ namespace UnityEngine
             foreach (var c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                var n = (Component)Activator.CreateInstance(c.GetType(), true);
+                var n = (Component)(c.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+                    ? RuntimeHelpers.GetUninitializedObject(c.GetType()) : Activator.CreateInstance(c.GetType(), true));
                 n.go = g;
                 if (c is Behaviour b) ((Behaviour)n).enabledFlag = b.enabledFlag;
                 g.components.Add(n);

@@ -122,7 +122,9 @@ namespace UnityEngine
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in rc.required)
                     if (GetComponent(req) == null) AddComponent(req);
-            var c = (Component)Activator.CreateInstance(type, true);
+            // A script with no parameterless constructor is still made, its fields left unset.
+            var c = (Component)(type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+                ? RuntimeHelpers.GetUninitializedObject(type) : Activator.CreateInstance(type, true));
             c.go = this;
             c.isAsset = isAsset;
             components.Add(c);
