@@ -69,8 +69,10 @@ public static partial class Arena
         var atributs = root.AddComponent<AtributsController>();
         root.AddComponent<SonsMedielerController>();
         root.AddComponent<CameraShake>();
-        root.AddComponent<Trepitjar>();
-        root.AddComponent<Animator>();
+        var steps = root.AddComponent<Trepitjar>();
+        steps.peuDret = Child("PeuDret", root).AddComponent<ParticleSystem>();
+        steps.peuEsquerre = Child("PeuEsquerre", root).AddComponent<ParticleSystem>();
+        root.AddComponent<Animator>().applyRootMotion = true;
         root.AddComponent<CharacterController>();
         root.AddComponent<RagdollController>();
         root.AddComponent<EstilLluitaController>();
@@ -142,6 +144,7 @@ public static partial class Arena
             spawnArmadures.casc = spawnArmadures.braçalet = spawnArmadures.cama = new GameObject[3];
             spawnArmadures.armaduraSuperior = spawnArmadures.armaduraInferior = new GameObject[3];
         }
+        medieler.Ground = 1 << Ground;
         medieler.gameOptions = new GameObject("Opcions").AddComponent<GameOptions>();
         medieler.camEffect = new GameObject("EfecteCamera").AddComponent<CamEffectsFloodiesView>();
         var camera = new GameObject("CameraMediepolys").AddComponent<CinemachineVirtualCamera>();

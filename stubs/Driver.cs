@@ -88,6 +88,7 @@ namespace UnityEngine
                 Scene.CallStarts();
                 Scene.Broadcast("Update");
                 Scene.Resume(Scene.Phase.Update);
+                Animator.ApplyRootMotion();
                 Scene.Broadcast("LateUpdate");
                 Scene.Resume(Scene.Phase.EndOfFrame);
                 Scene.FlushDestroy();

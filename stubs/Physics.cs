@@ -96,8 +96,10 @@ namespace UnityEngine
         public CollisionFlags collisionFlags { get; private set; }
         internal override Bounds LocalBounds => new Bounds(center, new Vector3(radius * 2f, height, radius * 2f));
 
+        [NonSerialized] internal int movedFrame = -1;
         public CollisionFlags Move(Vector3 motion)
         {
+            movedFrame = Time.frameCount;
             var start = transform.position;
             transform.position += motion;
             isGrounded = false;

@@ -283,6 +283,21 @@ namespace UnityEngine
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1) => current = stateName;
         public void Rebind() => parameters.Clear();
         public void SetLayerWeight(int layerIndex, float weight) { }
+
+        /// <summary>
+        /// The animation update after Update: an animator that applies root motion moves its object
+        /// through its character controller. The clips carry no motion here, so it only stands the
+        /// controller on the ground under it, in a frame where the game did not move it itself.
+        /// </summary>
+        internal static void ApplyRootMotion()
+        {
+            foreach (var g in Scene.objects.ToArray())
+            {
+                var a = g.GetComponent<Animator>();
+                var cc = g.GetComponent<CharacterController>();
+                if (a != null && cc != null && a.applyRootMotion && a.enabled && cc.enabled && g.activeInHierarchy && cc.movedFrame != Time.frameCount) cc.Move(Vector3.zero);
+            }
+        }
     }
 
     /// <summary>The legacy animation player: remembers which clip plays until it is stopped.</summary>
