@@ -10,7 +10,7 @@ public static partial class Arena
 
     /// <summary>
     /// A fighter's body bone that fists strike, under a dissolving skin; the camera its shake moves;
-    /// the particles and blast of its ultimate attack; on enemies, the essence left at death and
+    /// the sand level of an empty hourglass; the particles and blast of its ultimate attack; on enemies, the essence left at death and
     /// the count-down that removes the corpse.
     /// </summary>
     static void CombatParts(GameObject root, UltimateAttack attack, Transform camera, bool player)
@@ -22,6 +22,7 @@ public static partial class Arena
         cos.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Shader Graphs/Dissolve"));
         cos.AddComponent<dissolvePart>();
         root.GetComponent<CameraShake>().camara = camera;
+        root.GetComponentInChildren<SandClock>(true).minFloodiesLevel = 20f;
 
         var fx = attack.gameObject;
         attack.chargingPowerUp = Particles("CarregantPoder", fx);

@@ -195,7 +195,7 @@ public class MedielerController : MonoBehaviour
 
         if (ShakeCamera != null)
         {
-            for (int i = 0; i < (NoArma.Length - 1); i++)
+            for (int i = 0; i < NoArma.Length; i++)
             {
                 NoArma[i].CamShake = ShakeCamera;
             }
