@@ -10,8 +10,8 @@ public static partial class Arena
 
     /// <summary>
     /// A fighter's body bone that fists strike, under a dissolving skin; the camera its shake moves;
-    /// the sand level of an empty hourglass; the particles and blast of its ultimate attack; on enemies, the essence left at death and
-    /// the count-down that removes the corpse.
+    /// the sand level of an empty hourglass; the particles and blast of its ultimate attack; on
+    /// enemies, the essence left at death and the count-down that removes the corpse.
     /// </summary>
     static void CombatParts(GameObject root, UltimateAttack attack, Transform camera, bool player)
     {
@@ -46,15 +46,16 @@ public static partial class Arena
     }
 
     /// <summary>
-    /// An awake fighter gets a limb it can lose: an arm bone with a hand bone, and under it the
-    /// severed copy (a limp body named DESMEMBRAT with the same bone names), hidden until the cut.
-    /// The fighter is given the controller that cuts its limbs.
+    /// An awake fighter gets a limb it can lose: under a shoulder, an arm bone with a hand bone and,
+    /// beside it, the severed copy (a limp body named DESMEMBRAT with the same bone names), hidden
+    /// until the cut. The fighter is given the controller that cuts its limbs.
     /// </summary>
     public static DesmembrarPart Limb(EsserViuController owner, string name = "BraçDret")
     {
-        var limb = Inactive(name);
-        limb.transform.SetParent(owner.transform, false);
-        limb.transform.localPosition = new Vector3(0.5f, 1.4f, 0f);
+        var espatlla = Inactive("Espatlla");
+        espatlla.transform.SetParent(owner.transform, false);
+        espatlla.transform.localPosition = new Vector3(0.3f, 1.4f, 0f);
+        var limb = Child(name, espatlla, new Vector3(0.3f, 0f, 0f));
         limb.layer = Medieler;
         limb.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.15f, 0.15f);
         Bone(limb, 3f).isKinematic = true;
@@ -62,7 +63,7 @@ public static partial class Arena
         var part = limb.AddComponent<DesmembrarPart>();
         part.armaduraCos = TipusArmadura.BraçDret;
 
-        var tallat = Child(name + " DESMEMBRAT", limb);
+        var tallat = Child(name + " DESMEMBRAT", espatlla);
         Child("Terra", tallat);
         tallat.AddComponent<EsserViuController>();
         tallat.AddComponent<Animator>();
@@ -74,9 +75,22 @@ public static partial class Arena
         tallat.AddComponent<SoDesmembrat>();
         Bone(Child("Ma", Bone(Child(name, tallat), 1f).gameObject), 1f);
         part.PartTallada = tallat;
-        limb.SetActive(true);
+        espatlla.SetActive(true);
         owner.gameObject.AddComponent<DesmembrarController>();
         return part;
+    }
+
+    /// <summary>A weapon's charge glow: its plain mesh, its glowing mesh and the emissive material.</summary>
+    public static ArmaFX ChargeGlow(GameObject parent)
+    {
+        var go = Inactive("BrillArma");
+        go.transform.SetParent(parent.transform, false);
+        var glow = go.AddComponent<ArmaFX>();
+        glow.smr = Child("Arma", go).AddComponent<SkinnedMeshRenderer>();
+        glow.currentSmrCharge = Child("ArmaCarregada", go).AddComponent<SkinnedMeshRenderer>();
+        glow.armaMat = new Material(Shader.Find("Standard"));
+        go.SetActive(true);
+        return glow;
     }
 
     static Rigidbody Bone(GameObject bone, float mass)

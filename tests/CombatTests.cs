@@ -134,4 +134,115 @@ public class CombatTests : SceneTest
         Assert.Equal(rest, camera.position);
         NoExceptions();
     }
+
+    [Fact]
+    public void J5_DamageLowersTheSandAndAtZeroTheBodyRagdollsLeavesItsEssenceAndGoes()
+    {
+        Duel();
+        var clock = enemy.GetFloodies();
+        Assert.Equal(10000f * Skill(enemy, TipusAtributsEsserViu.constitucio).ValorFinal, clock.MaxFloodies);
+        var skin = enemy.transform.Find("Cos").GetComponent<SkinnedMeshRenderer>().material;
+        clock.RestaFloodies(clock.MaxFloodies / 4f);
+        Driver.Frame(10);
+        Assert.True(skin.GetFloat("_Cutoff") < 99f);
+        Driver.Seconds(10f);
+        Assert.Equal(0.75f * clock.MaxFloodies, clock.GetCurrentFloodies());
+        Assert.Equal(80f, clock.GetSandLevel(), 1);
+        Assert.True(skin.GetFloat("_Cutoff") > 99.9f);
+
+        clock.RestaFloodies(clock.MaxFloodies);
+        Driver.Frame();
+        Assert.True(enemy.GetRagdollController().IsDead);
+        Assert.False(Anim(enemy).enabled);
+        Assert.NotNull(GameObject.Find("EsenciaFloodies(Clone)"));
+        Driver.Seconds(4.5f);
+        Assert.False(enemy == null);
+        Driver.Seconds(1f);
+        Assert.True(enemy == null);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AKillingBlowWaitsForTheHitAnimationAndTheEssenceDropsOnce()
+    {
+        Duel();
+        enemy.GetFloodies().RestaFloodies(enemy.GetFloodies().MaxFloodies - 1f);
+        Driver.Frame();
+        Swing(player);
+        Punch(player, enemy);
+        Driver.Frame(3);
+        Assert.False(enemy.GetRagdollController().IsDead);
+        Assert.True(enemy.GetMedielerController().killing);
+
+        Driver.AnimationEvent(enemy, "IsDead", 0);
+        Assert.True(enemy.GetRagdollController().IsDead);
+        GameObject.Find("EsenciaFloodies(Clone)").name = "Recollida";
+        enemy.GetRagdollController().DisableRagdoll();
+        Driver.AnimationEvent(enemy, "IsDead", 1);
+        Assert.True(enemy.GetRagdollController().IsDead);
+        Assert.Null(GameObject.Find("EsenciaFloodies(Clone)"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SandRefillsOnlyALivingPlayerAndNegativeSandHurts()
+    {
+        Duel();
+        var clock = player.GetFloodies();
+        clock.consumeixArena = false;
+        clock.RestaFloodies(2000f);
+        Driver.Frame();
+        float life = clock.GetCurrentFloodies();
+        var onEnemy = Arena.Sand(enemy.transform.position);
+        Driver.Collide(onEnemy.GetComponent<Collider>(), Part(enemy, "Cos"), enemy.transform.position, Vector3.zero);
+        var sand = Arena.Sand(player.transform.position);
+        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Cos"), player.transform.position, Vector3.zero);
+        Driver.Frame();
+        Assert.Equal(life + 500f, clock.GetCurrentFloodies());
+        Assert.True(sand == null);
+        Assert.False(onEnemy == null);
+
+        var poison = Arena.Sand(player.transform.position, -300);
+        Driver.Collide(poison.GetComponent<Collider>(), Part(player, "Cos"), player.transform.position, Vector3.zero);
+        Driver.Frame();
+        Assert.Equal(life + 200f, clock.GetCurrentFloodies());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void J11_FiftyOneHitsChargeTheUltimateAndItsReleaseStrengthensOneSwing()
+    {
+        Duel();
+        var ult = player.GetMedielerController().GetUltimateAttack();
+        var glow = Arena.ChargeGlow(ult.gameObject);
+        ult.ChargeLvl1 = glow;
+        int força = Skill(player, TipusAtributsEsserViu.força).ValorFinal;
+        for (int i = 0; i < 50; i++)
+        {
+            Swing(player);
+            Punch(player, enemy);
+        }
+        Assert.Equal(0, ult.chargingLevel);
+        Swing(player);
+        Punch(player, enemy);
+        Assert.Equal(10, ult.chargingLevel);
+        Assert.True(ult.TransitionLvl1.isPlaying);
+        Assert.True(glow.currentSmrCharge.gameObject.activeSelf);
+        Assert.False(glow.smr.gameObject.activeSelf);
+
+        Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+        força = Skill(player, TipusAtributsEsserViu.força).ValorFinal;
+        Driver.Press("<Keyboard>/leftShift");
+        Click("<Mouse>/leftButton");
+        Assert.Contains(Driver.Logs, l => l.StartsWith(" Força ATAC Definitiu") && l.EndsWith(": " + (força + (int)Math.Ceiling(força * 0.75f))));
+        Assert.Equal(10, Anim(player).GetInteger("UltimateAttack"));
+        Assert.True(Anim(player).GetBool("EfectuarUltimateAtac"));
+        Assert.True(glow.smr.gameObject.activeSelf);
+        Assert.True(ult.ChargeLvl2.psBlow.isPlaying);
+        Assert.Equal(0, ult.chargingLevel + ult.currentChargingLevel);
+
+        Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+        Assert.Equal(força, Skill(player, TipusAtributsEsserViu.força).ValorFinal);
+        NoExceptions();
+    }
 }
