@@ -31,7 +31,7 @@ public class ArmaFX : CustomFX
 
     public override void StopFX()
     {
-        fxActivate = true;
+        fxActivate = false;
         smr.gameObject.SetActive(true);
         currentSmrCharge.gameObject.SetActive(false);
 

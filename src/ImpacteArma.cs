@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The striking part of a fist, weapon, spell or trap. It follows its own motion each frame, so a
 /// hit knows how fast and how spun it landed, and it hands its hits on to the fighters and props
-/// it strikes.
+/// it strikes; a trap's part deals its hits itself.
 /// </summary>
 public class ImpacteArma : MonoBehaviour
 {
@@ -46,6 +46,23 @@ public class ImpacteArma : MonoBehaviour
     }
 
     /// <summary>
+    /// A trap's part strikes a living being on trampaLayer as hard as it moves: for example, a
+    /// blade sweeping at 100 takes 100 floodies, less armour.
+    /// </summary>
+    void OnCollisionEnter(Collision col)
+    {
+        if ((trampaLayer.value & (1 << col.gameObject.layer)) > 0 && col.rigidbody != null)
+        {
+            EsserViuController impactat = col.gameObject.GetComponentInParent<EsserViuController>();
+            if (impactat != null && !impactat.GetRagdollController().IsDead)
+            {
+                Vector3 velocitatImpacte = CalcularVelocitatImpacte(col.rigidbody);
+                TargetHitted(col.rigidbody, velocitatImpacte, CalcularRotacioImpacte(), velocitatImpacte.magnitude, true);
+            }
+        }
+    }
+
+    /// <summary>
     /// The speed of this part against the body it struck.
     /// </summary>
     public Vector3 CalcularVelocitatImpacte(Rigidbody rb)
@@ -62,8 +79,8 @@ public class ImpacteArma : MonoBehaviour
     }
 
     /// <summary>
-    /// A fighter's body part was struck. When danyar is set (spells, which have no damage step of
-    /// their own) the efficacy is the damage, less armour. The target reels from the side the
+    /// A fighter's body part was struck. When danyar is set (spells and traps, which have no damage
+    /// step of their own) the efficacy is the damage, less armour. The target reels from the side the
     /// attacker stands on, and a loose body part is thrown along the hit by the efficacy and spun.
     /// </summary>
     public void TargetHitted(Rigidbody rb, Vector3 velocitat, Vector3 rotacio, float eficacia, bool danyar)

@@ -57,6 +57,7 @@ public class RagdollController : MonoBehaviour
             if (gameObject.name.ToUpper().Contains("DESMEMBRAT"))
             {
                 medielerController = GetComponent<MedielerControllerDesmembrat>();
+                charJoints = GetComponentsInChildren<CharacterJoint>();
                 AssignarRigidBodies();
                 EnableRagdollDead();
             }

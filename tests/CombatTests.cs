@@ -231,6 +231,8 @@ public class CombatTests : SceneTest
         Assert.False(glow.smr.gameObject.activeSelf);
 
         Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+        Driver.AnimationEvent(ult, "ChargingUltimateAttack");
+        Assert.True(ult.chargingPowerUp.isPlaying);
         força = Skill(player, TipusAtributsEsserViu.força).ValorFinal;
         Driver.Press("<Keyboard>/leftShift");
         Click("<Mouse>/leftButton");
@@ -239,10 +241,126 @@ public class CombatTests : SceneTest
         Assert.True(Anim(player).GetBool("EfectuarUltimateAtac"));
         Assert.True(glow.smr.gameObject.activeSelf);
         Assert.True(ult.ChargeLvl2.psBlow.isPlaying);
+        Assert.False(ult.chargingPowerUp.isPlaying);
+        Driver.AnimationEvent(ult, "SmashGround");
+        Assert.True(ult.smashGround.isPlaying);
         Assert.Equal(0, ult.chargingLevel + ult.currentChargingLevel);
 
         Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
         Assert.Equal(força, Skill(player, TipusAtributsEsserViu.força).ValorFinal);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheChargeClimbsTo30WhereItBlastsAndSoundsAndTheReleaseTriplesForce()
+    {
+        Duel();
+        var ult = player.GetMedielerController().GetUltimateAttack();
+        var loose = new GameObject("Caixa");
+        loose.transform.position = new Vector3(2f, 0.5f, 0f);
+        loose.AddComponent<BoxCollider>();
+        var box = loose.AddComponent<Rigidbody>();
+        var hand = player.transform.Find("MaDreta").GetComponent<Rigidbody>();
+        for (int i = 0; i < 18; i++)
+        {
+            ult.CarregarAttackDefinitiu(10);
+        }
+        Assert.Equal(30, ult.chargingLevel);
+        Assert.True(ult.ChargeLvl3.ps.isPlaying);
+        Assert.True(ult.ChargeLvl3.GetComponent<AudioSource>().isPlaying);
+        Assert.True(box.velocity.x > 0f);
+        Assert.Equal(Vector3.zero, hand.velocity);
+
+        int força = Skill(player, TipusAtributsEsserViu.força).ValorFinal;
+        ult.AtacarUltimateAttack();
+        Assert.Equal(força + 3 * força, Skill(player, TipusAtributsEsserViu.força).ValorFinal);
+        Assert.Equal(30, Anim(player).GetInteger("UltimateAttack"));
+        Assert.True(ult.breakGroundLeft.isPlaying);
+        Assert.False(ult.ChargeLvl3.GetComponent<AudioSource>().isPlaying);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheWeaponGlowPulsesOnlyWhileCharging()
+    {
+        Duel();
+        var glow = Arena.ChargeGlow(player.gameObject);
+        glow.StartFX();
+        Driver.Seconds(0.5f);
+        Assert.NotEqual(Color.black, glow.armaMat.GetColor("_EmissionColor"));
+        glow.StopFX();
+        glow.armaMat.SetColor("_EmissionColor", Color.black);
+        Driver.Seconds(0.5f);
+        Assert.Equal(Color.black, glow.armaMat.GetColor("_EmissionColor"));
+    }
+
+    [Fact]
+    public void J21_ACutLimbLeavesAPosedCopyThatGoesAfter5sAndTheOwnerRagdolls()
+    {
+        Duel();
+        var part = Arena.Limb(enemy);
+        var copy = part.PartTallada;
+        Assert.False(copy.activeSelf);
+        var hand = part.transform.Find("Ma");
+        hand.position += Vector3.up * 0.3f;
+        hand.rotation = Quaternion.Euler(0f, 0f, 40f);
+        Driver.Frame();
+
+        enemy.GetComponent<DesmembrarController>().DemembrarEnemic();
+        Assert.True(copy.activeInHierarchy);
+        Assert.Null(copy.transform.parent);
+        Assert.Equal(hand.position, copy.transform.Find("BraçDret/Ma").position);
+        Assert.Equal(hand.rotation, copy.transform.Find("BraçDret/Ma").rotation);
+        Assert.Equal(3f, copy.transform.Find("BraçDret").GetComponent<Rigidbody>().mass);
+        Assert.False(part.gameObject.activeSelf);
+        Assert.True(copy.GetComponent<RagdollController>().IsDead);
+        Assert.True(copy.GetComponent<AudioSource>().isPlaying);
+        Assert.True(enemy.GetRagdollController().IsDead);
+        Driver.Seconds(4.9f);
+        Assert.False(copy == null);
+        Driver.Seconds(0.2f);
+        Assert.True(copy == null);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheHitSideGivesTheReactionAndAStrongFoeOnAnEmptyBodyScalesIt()
+    {
+        Duel();
+        var med = player.GetMedielerController();
+        enemy.transform.position = new Vector3(0f, 0f, 2f);
+        Assert.Equal(4, med.GetDireccioHit(enemy, false));
+        enemy.transform.position = new Vector3(0f, 0f, -2f);
+        Assert.Equal(2, med.GetDireccioHit(enemy, false));
+        enemy.transform.position = new Vector3(-2f, 0f, 0f);
+        int left = med.GetDireccioHit(enemy, false);
+        enemy.transform.position = new Vector3(2f, 0f, 0f);
+        Assert.Equal(4 - left, med.GetDireccioHit(enemy, false));
+
+        var força = Skill(enemy, TipusAtributsEsserViu.força);
+        força.AfegirModificador("Prova", new modificadors { modificadorNom = "Prova", valor = 5 * Skill(player, TipusAtributsEsserViu.resistencia).ValorFinal });
+        player.GetFloodies().RestaFloodies(player.GetFloodies().MaxFloodies * 2f);
+        Driver.Frame();
+        Assert.Equal((4 - left) * 100, med.GetDireccioHit(enemy, true));
+    }
+
+    [Fact]
+    public void ATrapBladeTakesFloodiesAsFastAsItSweeps()
+    {
+        Duel();
+        var blade = Inactive("Fulla");
+        blade.AddComponent<BoxCollider>();
+        blade.AddComponent<Rigidbody>().isKinematic = true;
+        blade.AddComponent<ImpacteArma>().trampaLayer = 1 << Arena.Medieler;
+        blade.SetActive(true);
+        float life = enemy.GetFloodies().GetCurrentFloodies();
+        Driver.Frame();
+        blade.transform.position += Vector3.right * (100f / 60f);
+        Driver.Frame();
+        Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Cos"), enemy.transform.position, Vector3.zero);
+        Driver.Frame();
+        Assert.InRange(enemy.GetFloodies().GetCurrentFloodies(), life - 101f, life - 100f);
+        Assert.True(Anim(enemy).GetBool("isHitted"));
         NoExceptions();
     }
 }
