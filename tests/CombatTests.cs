@@ -19,7 +19,7 @@ public class CombatTests : SceneTest
     static Animator Anim(EsserViuController e) => e.GetComponent<Animator>();
     static Collider Part(EsserViuController e, string name) => e.transform.Find(name).GetComponent<Collider>();
     static AtributsStruct Skill(EsserViuController e, TipusAtributsEsserViu a) => e.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, a);
-    static int Damage(int i) => Driver.Logs.Count(l => l.StartsWith("Has causat")) - i;
+    static int Hits => Driver.Logs.Count(l => l.StartsWith("Has causat"));
 
     static void Click(string control)
     {
@@ -84,17 +84,17 @@ public class CombatTests : SceneTest
     {
         Duel();
         Punch(player, enemy);
-        Assert.Equal(0, Damage(0));
+        Assert.Equal(0, Hits);
 
         Swing(player);
         Punch(player, enemy);
         Punch(player, enemy, "PunyEsquerre");
-        Assert.Equal(1, Damage(0));
+        Assert.Equal(1, Hits);
         Assert.Equal(1, player.GetMedielerController().GetUltimateAttack().currentChargingLevel);
 
         Swing(player);
         Punch(player, enemy, "PunyEsquerre");
-        Assert.Equal(2, Damage(0));
+        Assert.Equal(2, Hits);
         NoExceptions();
     }
 
@@ -111,7 +111,7 @@ public class CombatTests : SceneTest
 
         Swing(enemy);
         Punch(enemy, player);
-        Assert.Equal(0, Damage(0));
+        Assert.Equal(0, Hits);
         Assert.Equal(xp + 1, Skill(player, TipusAtributsEsserViu.resistencia).ExperienciaAcumulada);
         Assert.Equal(2, anim.GetInteger("ContraAtac"));
         Assert.True(Anim(enemy).GetBool("isHitted"));
