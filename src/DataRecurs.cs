@@ -12,7 +12,7 @@ public class DataRecurs : MonoBehaviour
     public EnumArticle tArticle;
     public AtMaterialItems atMaterialItem;
 
-    public TipusMaterial tipusMaterial;
+    public EnumMaterial tipusMaterial;
     public float uPreu;
     public int prestigi;
     public int uTemps;
@@ -36,7 +36,7 @@ public class DataRecurs : MonoBehaviour
     /// <summary>
     /// pRecurs and pPosicio are not stored. Price, prestige and time values start at 0.
     /// </summary>
-    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, TipusMaterial tMat, EnumArticle pTipusArticle, GameObject pRecurs, Vector3 pPosicio)
+    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, EnumMaterial tMat, EnumArticle pTipusArticle, GameObject pRecurs, Vector3 pPosicio)
     {
         nomRecurs = pNomRecurs;
         idRecurs = pIdRecurs;
@@ -49,7 +49,7 @@ public class DataRecurs : MonoBehaviour
         tempsCria = 0;
     }
 
-    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, TipusMaterial tMat, EnumArticle pTipusArticle)
+    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, EnumMaterial tMat, EnumArticle pTipusArticle)
     {
         nomRecurs = pNomRecurs;
         idRecurs = pIdRecurs;
@@ -65,7 +65,7 @@ public class DataRecurs : MonoBehaviour
     /// <summary>
     /// pComestible and pConstruccio are not stored; the other arguments are copied to fields.
     /// </summary>
-    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, TipusMaterial tMat, EnumArticle pTArticle, bool pComestible, bool pConstruccio, float puPreu, int pPrestigi, int pUTemps, int pTempsCria)
+    public DataRecurs(string pNomRecurs, float pIdRecurs, AtMaterialItems pAtMaterial, EnumMaterial tMat, EnumArticle pTArticle, bool pComestible, bool pConstruccio, float puPreu, int pPrestigi, int pUTemps, int pTempsCria)
     {
         nomRecurs = pNomRecurs;
         idRecurs = pIdRecurs;

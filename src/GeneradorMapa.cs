@@ -324,8 +324,8 @@ public class GeneradorMapa : MonoBehaviour{
                 for (int j = 0; j < mapSize; j++)
                 {
                     // percentatge is the running count at which the current band is full. When
-                    // percentPlantats reaches it exactly, the next band starts and its share is
-                    // added on.
+                    // percentPlantats reaches it, the next band starts and its share is added on.
+                    // A share may not be whole: 50 minerals give 12.5 to the third band.
                     percentatge = ((recTotalRecursos)*percentMaxim[numero2]);
                     for (int z = 0; z < recTotalRecursos; z++)
                     {
@@ -333,7 +333,7 @@ public class GeneradorMapa : MonoBehaviour{
 
                         Debug.Log("ARBRES PLANTATS: " + percentPlantats.ToString() + " % Arbres a colocar: " + ((recTotalRecursos)*percentMaxim[numero2]).ToString());
 
-                        if (percentPlantats.Equals(percentatge))
+                        if (percentPlantats >= percentatge)
                         {
                             numero2++;
                             alcadaEntity++;
@@ -547,6 +547,7 @@ public class GeneradorMapa : MonoBehaviour{
                         }
 
                         dr = new DataRecurs();
+                        dr.nomRecurs = objRecursSpawn.name;
                         
                         if(recursAPlantar == 0){
                             // numArbres starts at 1 and rises once per object across all tiles, so
@@ -563,6 +564,7 @@ public class GeneradorMapa : MonoBehaviour{
                     numero = 0;
                     numero2 = 0;
                     percentPlantats = 0;
+                    alcadaEntity = (recursAPlantar == 1) ? 3 : 2;
                 }
 
                 percentatge = 0;
