@@ -163,6 +163,8 @@ public class AtributsController : MonoBehaviour
                     atributsMedieler.HabilitatsPersonatge.AtFisiquesPersonatge.Visibilitat.EliminarModificador(_mod.key, _mod);
                 break;
         }
+        if (add)
+            CheckDuracioModificador(_mod);
     }
 
     /// <summary>
@@ -202,6 +204,7 @@ public class AtributsController : MonoBehaviour
             .TryGetValue(pMod.key, out modActualitzat))
         {
             modActualitzat.nivell -= pMod.nivell;
+            atributsMedieler.HabilitatsPersonatge.ObtenirSkill(pMod.grupSkill, pMod.atributSkill).GetModificadors[pMod.key] = modActualitzat;
         }
 
     }
@@ -320,13 +323,31 @@ public class AtributsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops any label coroutine still running so a new level-up does not overlap it.
+    /// Stops any label coroutine still running so a new level-up does not overlap it, then shows
+    /// the 3D label of the skill that improved.
     /// </summary>
     public void QuinaHabilitatHaMillorat(TipusAtributsEsserViu taev)
     {
         if (skillCo != null)
         {
             StopCoroutine(skillCo);
+        }
+        SkillsUIObjects ui3d = null;
+        switch (taev)
+        {
+            case TipusAtributsEsserViu.cardio: ui3d = cardioUI3d; break;
+            case TipusAtributsEsserViu.constitucio: ui3d = constitucioUI3d; break;
+            case TipusAtributsEsserViu.destresa: ui3d = destresaUI3d; break;
+            case TipusAtributsEsserViu.força: ui3d = forçaUI3d; break;
+            case TipusAtributsEsserViu.inteligencia: ui3d = inteligenciaUI3d; break;
+            case TipusAtributsEsserViu.precisio: ui3d = precisioUI3d; break;
+            case TipusAtributsEsserViu.recuperacio: ui3d = recuperacioUI3d; break;
+            case TipusAtributsEsserViu.resistencia: ui3d = resistenciaUI3d; break;
+            case TipusAtributsEsserViu.sensibilitat: ui3d = sensibilitatUI3d; break;
+        }
+        if (ui3d != null)
+        {
+            skillCo = StartCoroutine(habilitatVisible(ui3d));
         }
     }
 
