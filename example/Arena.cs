@@ -80,6 +80,9 @@ public static partial class Arena
         dissolve.Event = ScriptableObject.CreateInstance<GameEvent>();
         dissolve.FloodiesHit = new GameObject[0];
         dissolve.FloodiesSlowDown = new GameObject[0];
+        var skin = Child("Pell", root);
+        skin.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Shader Graphs/Dissolve"));
+        skin.AddComponent<dissolvePart>();
         var armadures = root.AddComponent<ArmaduraController>();
         armadures.dropArmadures = evc.dropArma;
         armadures.evc = evc;
@@ -123,6 +126,7 @@ public static partial class Arena
         var momentum = reach.AddComponent<MomentumController>();
         momentum.MomentumEffect = reach.AddComponent<VisualEffect>();
         momentum.PosicioMomentum = Child("Momentum", root, new Vector3(0f, 1.5f, 2f)).transform;
+        momentum.TargetMomentum = new GameObject("ObjectiuMomentum").transform;
 
         var targets = Child("Objectius", root).AddComponent<TargetEnemies>();
         targets.targetLayer = 1 << Medieler;
@@ -143,7 +147,10 @@ public static partial class Arena
             spawnArmadures.armaduraSuperior = spawnArmadures.armaduraInferior = new GameObject[3];
         }
         medieler.gameOptions = new GameObject("Opcions").AddComponent<GameOptions>();
-        medieler.camEffect = new GameObject("EfecteCamera").AddComponent<CamEffectsFloodiesView>();
+        var camEffect = Inactive("EfecteCamera");
+        medieler.camEffect = camEffect.AddComponent<CamEffectsFloodiesView>();
+        medieler.camEffect.efecteFloodies = camEffect.AddComponent<VisualEffect>();
+        camEffect.SetActive(true);
         var camera = new GameObject("CameraMediepolys").AddComponent<CinemachineVirtualCamera>();
         camera.transform.position = at + new Vector3(0f, 2f, -5f);
         medieler.cameraMediepolys = camera;

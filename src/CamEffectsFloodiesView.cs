@@ -1,7 +1,27 @@
 using UnityEngine;
+using UnityEngine.VFX;
 
+/// <summary>
+/// The camera's effect of the floodies view: it plays while the medieler sees the floodies world
+/// and stops when it goes back to the mediepolys one.
+/// </summary>
 public class CamEffectsFloodiesView : MonoBehaviour
 {
-    public void TurnOffFloodiesViewEffect() { }
-    public void TurnOnFloodiesViewEffect() { }
+    public VisualEffect efecteFloodies;
+
+    void Awake()
+    {
+        // The game starts in the mediepolys view, so the effect starts stopped.
+        efecteFloodies.Stop();
+    }
+
+    public void TurnOffFloodiesViewEffect()
+    {
+        efecteFloodies.Stop();
+    }
+
+    public void TurnOnFloodiesViewEffect()
+    {
+        efecteFloodies.Play();
+    }
 }

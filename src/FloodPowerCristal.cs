@@ -116,11 +116,13 @@ public class FloodPowerCristal : MonoBehaviour
     {
         evc = pEvc;
         esencia.cristallEquipat = true;
+        EstaEquipat = true;
     }
     public void DesquiparCristall()
     {
         evc = null;
         esencia.cristallEquipat = false;
+        EstaEquipat = false;
     }
 }
 

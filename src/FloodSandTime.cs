@@ -98,6 +98,7 @@ public class FloodSandTime : MonoBehaviour
     private void ModificarArena()
     {
         SumaFloodies(desgastFloodiesCombat);
+        CanviarNivellArena(amountToAdd);
         CalcularFloodiesSandTime();
         
     }

@@ -70,8 +70,8 @@ public class FloodiesTime : MonoBehaviour
                 // momentumMove 3 leave 7, the chosen state now at 0.
                 reactivarMmomentums.Insert(0, momentums[i]);
             }
-            momentums.Clear();
             momentums = reactivarMmomentums;
+            reactivarMmomentums = new List<MomentumTemporal>();
         }
     }
 

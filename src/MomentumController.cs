@@ -167,8 +167,16 @@ public class MomentumController : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
+        FloodiesTimeController ftc = col.GetComponentInParent<FloodiesTimeController>();
+        if (ftc != null && !momentumObjects.Contains(ftc))
+        {
+            momentumObjects.Add(ftc);
+            momentumObjects.CalculaIndex();
+        }
     }
     void OnTriggerExit(Collider col)
     {
+        momentumObjects.Remove(col.GetComponentInParent<FloodiesTimeController>());
+        momentumObjects.CalculaIndex();
     }
 }

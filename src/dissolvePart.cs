@@ -114,6 +114,10 @@ public class dissolvePart : MonoBehaviour
         {
             StopCoroutine(amagarSkin);
         }
+        if (restaurarSkin != null)
+        {
+            StopCoroutine(restaurarSkin);
+        }
         amagarSkin = StartCoroutine(HideSkin());
     }
     public void RestaurarSkin()
@@ -123,6 +127,10 @@ public class dissolvePart : MonoBehaviour
         if (restaurarSkin != null)
         {
             StopCoroutine(restaurarSkin);
+        }
+        if (amagarSkin != null)
+        {
+            StopCoroutine(amagarSkin);
         }
         restaurarSkin = StartCoroutine(RestauraSkin());
     }
