@@ -79,10 +79,10 @@ public class Cremar : MonoBehaviour
             if (entrarCremar.Contains(evc))
             {
                 entrarCremar.Remove(evc);
-                if (numIn == 0)
-                {
-                    StopBurning();
-                }
+            }
+            if (numIn == 0)
+            {
+                StopBurning();
             }
         }
     }

@@ -81,8 +81,7 @@ public class DestruibleController : MonoBehaviour
     }
     public void ActivarColisionsFills(bool _colisionadorsFills)
     {
-        // The loop bound is Length - 1, so the last part's collider is never changed.
-        for (int i = 0; i < allDestruibleParts.Length - 1; i++)
+        for (int i = 0; i < allDestruibleParts.Length; i++)
         {
             allDestruibleParts[i].ActivarColisionadorFill(_colisionadorsFills);
         }
@@ -97,9 +96,7 @@ public class DestruibleController : MonoBehaviour
         {
             if (parentCapsule.Length != 0)
             {
-                // These loops stop at Length - 1, which leaves the last collider of each type
-                // untouched.
-                for (int i = 0; i < parentCapsule.Length - 1; i++)
+                for (int i = 0; i < parentCapsule.Length; i++)
                 {
                     parentCapsule[i].enabled = activar;
                 }
@@ -110,7 +107,7 @@ public class DestruibleController : MonoBehaviour
         {
             if (parentSphere.Length != 0)
             {
-                for (int i = 0; i < parentSphere.Length - 1; i++)
+                for (int i = 0; i < parentSphere.Length; i++)
                 {
                     parentSphere[i].enabled = activar;
                 }
@@ -121,7 +118,7 @@ public class DestruibleController : MonoBehaviour
         {
             if (parentBox.Length != 0)
             {
-                for (int i = 0; i < parentBox.Length - 1; i++)
+                for (int i = 0; i < parentBox.Length; i++)
                 {
                     parentBox[i].enabled = activar;
                 }
@@ -131,7 +128,7 @@ public class DestruibleController : MonoBehaviour
         {
             if (parentMesh.Length != 0)
             {
-                for (int i = 0; i < parentMesh.Length - 1; i++)
+                for (int i = 0; i < parentMesh.Length; i++)
                 {
                     parentMesh[i].enabled = activar;
                 }
@@ -148,8 +145,7 @@ public class DestruibleController : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike ConfigurarFisiques, this covers every element, but only the mesh array is checked for
-    /// null first.
+    /// Unlike ConfigurarFisiques, only the mesh array is checked for null first.
     /// </summary>
     public void HabilitarCollidersParent(bool activar)
     {
@@ -209,9 +205,7 @@ public class DestruibleController : MonoBehaviour
 
         while (teAssignat < numDestroyable)
         {
-            // The upper bound of integer Random.Range is excluded, so the last part is never
-            // picked.
-            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length - 1);
+            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             // A part gets one level at most; the loop repeats until it finds enough parts that
             // have no level yet.
             if (!nivellsDestruccio[nv].NivellDestruccioAssignat)
@@ -226,7 +220,7 @@ public class DestruibleController : MonoBehaviour
 
         while (teAssignat < numDest2)
         {
-            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length - 1);
+            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             if (!nivellsDestruccio[nv].NivellDestruccioAssignat)
             {
                 nivellsDestruccio[nv].tNivellDestruccio = TipusNivellsDestruccio.destruccioEstructural;
@@ -239,7 +233,7 @@ public class DestruibleController : MonoBehaviour
         teAssignat = 0;
         while (teAssignat < numDest3)
         {
-            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length - 1);
+            int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             if (!nivellsDestruccio[nv].NivellDestruccioAssignat)
             {
                 nivellsDestruccio[nv].tNivellDestruccio = TipusNivellsDestruccio.destruccioVital;
@@ -350,8 +344,7 @@ public class DestruibleController : MonoBehaviour
     {
         if (robaPenjant.Length != 0)
         {
-            // The bound is Length - 1, so the last Cloth is left alone.
-            for (int i = 0; i < robaPenjant.Length - 1; i++)
+            for (int i = 0; i < robaPenjant.Length; i++)
             {
                 ClothSkinningCoefficient[] coefficients = robaPenjant[i].coefficients;
                 for (int j = 0, len = coefficients.Length; j < len; j++)

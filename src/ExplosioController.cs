@@ -44,14 +44,15 @@ public class ExplosioController : MonoBehaviour
 
     void CrearOnaExpansiva()
     {
+        fumCaiguda.transform.position = transform.position;
         fumCaiguda.Play();
     }
 
     private void Update()
     {
-        // The flag is consumed on the next frame, spawning one piece of shrapnel. This includes
-        // when FixedUpdate sets it during a fall.
-        if (activarOnaExpansiva)
+        // A flag left set once the bomb has gone off is consumed on the next frame, spawning one
+        // piece of shrapnel; during a fall FixedUpdate keeps it for the landing.
+        if (activarOnaExpansiva && bom.BombaArmada())
         {
             CrearExplosio();
             activarOnaExpansiva = false;

@@ -49,7 +49,8 @@ public class TrampesController : MonoBehaviour
         {
             rbTrampesInicial rbIT = new rbTrampesInicial();
             rbIT.rbTrampa = r;
-            rbIT.posicioInicial = r.transform;
+            rbIT.posicioInicial = r.transform.position;
+            rbIT.rotacioInicial = r.transform.rotation;
             rbIT.isKinematicInicial = r.isKinematic;
 
             trampesInicial.Add(rbIT);
@@ -60,8 +61,8 @@ public class TrampesController : MonoBehaviour
     {
         foreach(rbTrampesInicial r in trampesInicial)
         {
-            r.rbTrampa.transform.position = r.posicioInicial.position;
-            r.rbTrampa.transform.rotation = r.posicioInicial.rotation;
+            r.rbTrampa.transform.position = r.posicioInicial;
+            r.rbTrampa.transform.rotation = r.rotacioInicial;
             r.rbTrampa.isKinematic = r.isKinematicInicial;
         }
     }

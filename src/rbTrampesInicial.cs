@@ -1,10 +1,11 @@
 using UnityEngine;
 /// <summary>
-/// Holds a trap's rigidbody, start transform and original kinematic flag.
+/// Holds a trap's rigidbody, start position and rotation, and original kinematic flag.
 /// </summary>
 public struct rbTrampesInicial
 {
     public Rigidbody rbTrampa;
-    public Transform posicioInicial;
+    public Vector3 posicioInicial;
+    public Quaternion rotacioInicial;
     public bool isKinematicInicial;
 }

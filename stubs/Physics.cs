@@ -160,15 +160,14 @@ namespace UnityEngine
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += Change(torque, mass, mode); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
-        /// <summary>Pushes away from the point, the force falling linearly to none at the radius (full force with radius 0).</summary>
+        /// <summary>Pushes away from the point, the force falling linearly to none at the radius (full force with radius 0); upwardsModifier lowers the point only for the direction.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
         {
-            var from = explosionPosition - Vector3.up * upwardsModifier;
-            var d = position - from;
-            float dist = d.magnitude;
+            var d = position - (explosionPosition - Vector3.up * upwardsModifier);
+            float dist = (position - explosionPosition).magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float scale = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-            var dir = dist > 0f ? d / dist : Vector3.up;
+            var dir = d.magnitude > 0f ? d.normalized : Vector3.up;
             AddForce(dir * explosionForce * scale, mode);
         }
         public void SetDensity(float density)

@@ -1,0 +1,230 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J17, J19 burning, J20, J22: props break, fires burn, bombs blow up, traps turn and reset.</summary>
+public class PropsTests : SceneTest
+{
+    static bool Fallen(DestruiblePart p) => p.AlreadyDestruit && !p.DestruiblePartRigidBody().isKinematic;
+
+    [Fact]
+    public void HitsBreakAPropLevelByLevelUntilItCollapses()
+    {
+        var prop = Arena.Prop("Barril", Vector3.zero, 12, 120);
+        Driver.Frame();
+        var parts = prop.GetComponentsInChildren<DestruiblePart>();
+        var so = prop.GetComponent<AudioSource>();
+        Assert.All(prop.GetComponents<Collider>(), c => Assert.False(c.enabled));
+        Assert.All(parts, p => Assert.True(p.DestruiblePartRigidBody().isKinematic));
+
+        var nivells = new[] { TipusNivellsDestruccio.destruccioSuperficial, TipusNivellsDestruccio.destruccioEstructural, TipusNivellsDestruccio.destruccioVital };
+        Assert.All(nivells, n => Assert.Contains(parts, p => p.tNivellDestruccio == n));
+        for (int hit = 0; hit < 3; hit++)
+        {
+            // Straight to the prop: the hop through ImpacteArma.AtacarObjecte waits on Combat.
+            prop.HitttingObjecte(30, new Vector3(0f, 1f, 0.5f));
+            var fallen = nivells.Take(hit + 1).ToArray();
+            Assert.All(parts, p => Assert.Equal(fallen.Contains(p.tNivellDestruccio), Fallen(p)));
+            Assert.Equal(hit + 1, so.played.Count(c => c == prop.GetComponent<SoDestruccio>().colpejar));
+        }
+        Assert.Contains("durabilitat calculada! 25", Driver.Logs);
+        Assert.True(parts.Count(p => !Fallen(p)) > 0);
+        Assert.All(prop.GetComponentInChildren<Cloth>().coefficients, c => Assert.Equal(float.MaxValue, c.maxDistance));
+        Assert.Equal(new Vector3(0f, 1f, 0.5f), prop.copFum.transform.position);
+        Assert.False(prop.alreadyDestruit);
+
+        prop.HitttingObjecte(30, Vector3.zero);
+        Assert.True(prop.alreadyDestruit);
+        Assert.All(parts, p => Assert.True(Fallen(p)));
+        Assert.Equal("Trencar", so.played.Last().name);
+        Assert.True(prop.GetComponent<Collider>().isTrigger);
+        // Every part shattered: hidden, its three pieces in its place.
+        Assert.All(parts, p => Assert.False(p.GetComponent<MeshRenderer>().enabled));
+        Assert.Equal(36, Object.FindObjectsOfType<Rigidbody>().Count(r => r.name == "Tros"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AFighterWalkingThroughAFireLightsItAndPutsItOutOnLeaving()
+    {
+        var foc = Arena.Fire(Vector3.zero);
+        var trigger = foc.GetComponent<Collider>();
+        var body = Arena.Body(Arena.Fighter("Medieler", Vector3.zero, true));
+        var flames = foc.GetComponentsInChildren<ParticleSystem>();
+        var light = foc.GetComponentInChildren<Light>();
+        Driver.Frame();
+        Assert.False(light.enabled);
+
+        Driver.Trigger(trigger, body[0]);
+        Driver.Trigger(trigger, body[1]);
+        Driver.Frame(3);
+        Assert.All(flames, f => Assert.True(f.isPlaying));
+        Assert.True(light.enabled);
+        Assert.InRange(light.intensity, 1.7f, 2.3f);
+
+        Driver.Trigger(trigger, body[0], false);
+        Assert.True(light.enabled);
+        Driver.Trigger(trigger, body[1], false);
+        Assert.All(flames, f => Assert.True(f.isStopped));
+        Assert.False(light.enabled);
+        NoExceptions();
+    }
+
+    static void Fall(ControlBomba bomb, float from)
+    {
+        for (float y = from; y > 0.5f; y -= 1f)
+        {
+            bomb.transform.position = new Vector3(0f, y, 0f);
+            Driver.Frame();
+        }
+    }
+
+    [Fact]
+    public void ABombDroppedFromHighScattersShrapnelAndThrowsTheFightersNearIt()
+    {
+        var floor = Arena.Floor();
+        var near = Arena.Fighter("Bandit", new Vector3(3f, 0f, 0f), false);
+        var far = Arena.Fighter("Lluny", new Vector3(0f, 0f, 15f), false);
+        var bomb = Arena.Bomb(new Vector3(0f, 80f, 0f), 6f, 1f);
+        Fall(bomb, 80f);
+        int puffs = Object.FindObjectsOfType<ExplosioFum>().Length;
+        Assert.InRange(puffs, 2, 9);
+        var smoke = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "FumCaiguda(Clone)");
+        Assert.True(smoke.isPlaying);
+        Assert.True(smoke.transform.position.y < 2f);
+        Assert.All(Object.FindObjectsOfType<Rigidbody>().Where(r => r.name == "Estella"), r => Assert.True(r.velocity.y > 0f));
+
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), new Vector3(0f, 0f, 0f), new Vector3(0f, 20f, 0f));
+        Assert.True(near.GetRagdollController().IsDead);
+        Assert.Contains(near.GetRagdollController().GetAllRigidBodyBones(), r => !r.isKinematic && r.velocity.x > 0f);
+        Assert.False(far.GetRagdollController().IsDead);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheTrapKeepsItsVariantTurnsAndIsResetWhenAFighterLeavesTheArena()
+    {
+        var sortir = Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
+        var trampa = Object.FindObjectOfType<TrampesController>();
+        var body = Arena.Body(Arena.Fighter("Medieler", new Vector3(0f, 0f, -10f), true));
+        Driver.Frame();
+        Assert.Equal(new[] { "Esmicolar" }, trampa.GetComponentsInChildren<TipusTrampa>().Select(t => t.name));
+        Assert.Equal(1 << Arena.Cos, (int)trampa.GetComponentInChildren<ImpacteArma>().trampaLayer);
+
+        var start = trampa.rbMecanisme.rotation;
+        Driver.Seconds(0.5f);
+        Assert.Equal(Quaternion.Euler(0f, 0f, 2f * Time.fixedTime / 0.02f).eulerAngles.z, trampa.rbMecanisme.rotation.eulerAngles.z, 2);
+        // The blade hurting a fighter through its ImpacteArma waits on Combat.
+
+        var porta = sortir.portaSortidaArenaD;
+        var tancada = porta.position;
+        porta.position += new Vector3(2f, 0f, 0f);
+        Driver.Trigger(sortir.GetComponent<Collider>(), body[0]);
+        Assert.Equal(tancada, porta.position);
+        Assert.True(porta.isKinematic && sortir.portaSortidaArenaE.isKinematic);
+        Assert.False(sortir.entradaPortaDreta.isKinematic || sortir.entradaPortaEsquerra.isKinematic);
+        Driver.Frame();
+        Assert.Equal(start, trampa.rbMecanisme.rotation);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void HitRules_NegativeHitsCountOneABigHitBreaksOnlyTheWorstLevelAndACollapsedPropTakesNoMore()
+    {
+        var prop = Arena.Prop("Caixa", Vector3.zero, 10, 120);
+        Driver.Frame();
+        var parts = prop.GetComponentsInChildren<DestruiblePart>();
+        var atr = prop.CaracteristiquesObjecte();
+        prop.HitttingObjecte(-5, Vector3.zero);
+        Assert.Equal(119, atr.durabilitat);
+        prop.HitttingObjecte(95, Vector3.zero);
+        Assert.All(parts, p => Assert.Equal(p.tNivellDestruccio == TipusNivellsDestruccio.destruccioVital, Fallen(p)));
+        prop.HitttingObjecte(24, Vector3.zero);
+        Assert.True(prop.alreadyDestruit);
+        int sons = prop.GetComponent<AudioSource>().played.Count;
+        prop.HitttingObjecte(10, Vector3.zero);
+        Assert.Equal(0, atr.durabilitat);
+        Assert.Equal(sons, prop.GetComponent<AudioSource>().played.Count);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PartRules_CollidersFollowColisionadorsFillsAndAnyPartMayJoinALevel()
+    {
+        var prop = Arena.Prop("Tanca", Vector3.zero, 4, 100, 30f, false);
+        bool lastPicked = false;
+        for (int i = 0; i < 8; i++)
+        {
+            var parts = Arena.Prop("Bota" + i, new Vector3(5f * i, 0f, 5f), 10, 100).GetComponentsInChildren<DestruiblePart>();
+            Driver.Frame();
+            lastPicked |= parts.Last().NivellDestruccioAssignat;
+        }
+        Assert.All(prop.GetComponentsInChildren<DestruiblePart>(), p => Assert.False(p.GetComponent<Collider>().enabled));
+        Assert.True(lastPicked);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void FireRules_BurnsUntilTheLastCharacterLeavesAndIgnoresOtherLayers()
+    {
+        var foc = Arena.Fire(Vector3.zero);
+        var trigger = foc.GetComponent<Collider>();
+        var a = Arena.Fighter("Medieler", Vector3.zero, true);
+        var b = Arena.Body(Arena.Fighter("Bandit", Vector3.one, false));
+        var light = foc.GetComponentInChildren<Light>();
+        Driver.Trigger(trigger, a.GetComponentInChildren<SphereCollider>());
+        Assert.False(light.enabled);
+        var ca = Arena.Body(a);
+        Driver.Trigger(trigger, ca[0]);
+        Driver.Trigger(trigger, b[0]);
+        Driver.Trigger(trigger, ca[0], false);
+        Assert.True(light.enabled);
+        Driver.Trigger(trigger, b[0], false);
+        Assert.False(light.enabled);
+        Assert.All(foc.GetComponentsInChildren<ParticleSystem>(), f => Assert.True(f.isStopped));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void BombRules_AMidHeightFallOnlySmokesAndTheBombGoesOffOnce()
+    {
+        var floor = Arena.Floor();
+        var fighter = Arena.Fighter("Bandit", new Vector3(0f, 0f, 12f), false);
+        var bomb = Arena.Bomb(new Vector3(0f, 60f, 0f), 6f, 1f);
+        Fall(bomb, 60f);
+        Driver.Frame(3);
+        Assert.Empty(Object.FindObjectsOfType<ExplosioFum>());
+        var smoke = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "FumCaiguda(Clone)");
+        Assert.True(smoke.isPlaying && smoke.transform.position.y < 2f);
+
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero, Vector3.down);
+        Assert.False(fighter.GetRagdollController().IsDead);
+        fighter.transform.position = new Vector3(2f, 0f, 0f);
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero, Vector3.down);
+        Assert.False(fighter.GetRagdollController().IsDead);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ExitRules_OnlyABodyOnItsFirstEntryResetsTheDoorsAndAnAnticlockwiseTrapTurnsBack()
+    {
+        var sortir = Arena.Exit(Vector3.zero, TipusImpacte.Tallar);
+        var trampa = Object.FindObjectOfType<TrampesController>();
+        trampa.rotarHorari = false;
+        var fighter = Arena.Fighter("Medieler", Vector3.zero, true);
+        var porta = sortir.portaSortidaArenaE;
+        var tancada = porta.position;
+        Driver.Frame(3);
+        Assert.Equal(360f - 2f * Mathf.Round(Time.fixedTime / 0.02f), trampa.rbMecanisme.rotation.eulerAngles.z, 2);
+
+        porta.position += Vector3.left;
+        Driver.Trigger(sortir.GetComponent<Collider>(), fighter.GetComponentInChildren<SphereCollider>());
+        Assert.False(porta.isKinematic);
+        Driver.Trigger(sortir.GetComponent<Collider>(), Arena.Body(fighter)[0]);
+        Assert.Equal(tancada, porta.position);
+        porta.position += Vector3.left;
+        Driver.Trigger(sortir.GetComponent<Collider>(), fighter.GetComponentsInChildren<Collider>().First(c => c.gameObject.layer == Arena.Cos));
+        Assert.NotEqual(tancada, porta.position);
+        NoExceptions();
+    }
+}
