@@ -170,7 +170,7 @@ public class SpiritTests : SceneTest
     {
         prop = Arena.RewindProp("Barril", new Vector3(0f, 0f, 2f), 2);
         Driver.Frame(2);
-        Driver.Trigger(player.GetMomentum().GetComponent<Collider>(), prop.GetComponent<Collider>());
+        Driver.Trigger(player.GetMomentum().GetComponent<Collider>(), prop.GetComponentInChildren<DestruiblePart>().GetComponent<Collider>());
         prop.GetDestruibleController().HitttingObjecte(5000, prop.transform.position);
         peces = prop.ftBodies.Select(f => f.GetComponent<Rigidbody>()).ToArray();
         Fall(40, new Vector3(0f, 0f, 2f));
