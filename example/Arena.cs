@@ -163,6 +163,7 @@ public static partial class Arena
             atributs.numSensibilitat = Text<Text>(ui, "Sensibilitat");
             root.AddComponent<InSysMedielerController>().evc = evc;
         }
+        CosArmadura(root, armadures);
         root.SetActive(true);
         return evc;
     }

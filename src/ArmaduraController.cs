@@ -403,12 +403,10 @@ public class ArmaduraController : MonoBehaviour
             partArmaduraEquipada.Remove(par.tArmadura);
         }
 
-        // Defence is computed before the dictionary entry is removed, so the dropped piece still
-        // counts until the next recalculation.
+        armaduraEquipada.Remove(pai);
         CalculaDefensaArmadura();
         armaduraRemoguda.RigidbodyArmadura(false);
         armaduraRemoguda.transform.SetParent(null);
-        armaduraEquipada.Remove(pai);
         armaduraRemoguda.transform.position = dropArmadures.position;
     }
 

@@ -209,8 +209,8 @@ public class pickUpRobaArmadura : MonoBehaviour
                     part.SkinnedMeshEquipar(personatgeArmadura);
                     equipar.evc = this.mySelf;
                 }
-                armaduraMedieler.Add(armadura);
             }
+            armaduraMedieler.Add(armadura);
         }
     }
     /// <summary>

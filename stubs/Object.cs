@@ -104,8 +104,8 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public bool activeSelf => activeFlag;
-        /// <summary>Active itself and under active parents; an asset (prefab) is never in the scene.</summary>
-        public bool activeInHierarchy => !isAsset && !destroyed && HierarchyActive;
+        /// <summary>Active itself and under active parents; an asset (prefab) and what it holds are never in the scene.</summary>
+        public bool activeInHierarchy => !transform.root.go.isAsset && !destroyed && HierarchyActive;
         internal bool HierarchyActive => activeFlag && (transform.parentT == null || transform.parentT.go.HierarchyActive);
 
         public void SetActive(bool value)
