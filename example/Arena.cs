@@ -161,6 +161,13 @@ public static partial class Arena
             atributs.numRecuperaçao = Text<Text>(ui, "Recuperacio");
             atributs.numResistencia = Text<Text>(ui, "Resistencia");
             atributs.numSensibilitat = Text<Text>(ui, "Sensibilitat");
+            var uiArmadura = root.AddComponent<UIArmadura>();
+            uiArmadura.AtributsArmadura = Child("AtributsArmadura", ui);
+            uiArmadura.txtDany = Text<Text>(uiArmadura.AtributsArmadura, "Dany");
+            uiArmadura.txtDurabilitat = Text<Text>(uiArmadura.AtributsArmadura, "Durabilitat");
+            uiArmadura.txtResistencia = Text<Text>(uiArmadura.AtributsArmadura, "Resistencia");
+            uiArmadura.txtPes = Text<Text>(uiArmadura.AtributsArmadura, "Pes");
+            uiArmadura.txtQualitat = Text<Text>(uiArmadura.AtributsArmadura, "Qualitat");
             root.AddComponent<InSysMedielerController>().evc = evc;
         }
         root.SetActive(true);

@@ -468,7 +468,7 @@ public class ArmaduraController : MonoBehaviour
 
     public void EnsenyarAtributsArmaduraUI(AtMaterialItems atItem)
     {
-
+        uiar.EnsenyarAtributsArmadura(atItem);
     }
 
     public void AmagarAtributsArmaduraUI()

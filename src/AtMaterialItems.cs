@@ -196,9 +196,10 @@ public class AtMaterialItems : MonoBehaviour
         clon.atData.atrForça = new atributEspecific(atData.atrForça);
         clon.atData.atrImpacte = new atributEspecific(atData.atrImpacte);
         clon.atData.atrResistencia = new atributEspecific(atData.atrResistencia);
-        // Durability is rebuilt from the original using the clone's already-copied quality, so the
+        // The original durability is already scaled by quality, so it is copied as it is and the
         // clone starts unworn. clon.atData must already exist.
-        clon.DefinirDurabilitat(atData.atrDurabilitatOriginal.valor);
+        clon.atData.atrDurabilitatOriginal = new atributEspecific(atData.atrDurabilitatOriginal);
+        clon.atData.atrDurabilitat = new atributEspecific(atData.atrDurabilitatOriginal);
         clon.atData.atrTextil = new atributEspecific(atData.atrTextil);
         clon.atData.atrPes = new atributEspecific(atData.atrPes);
     }

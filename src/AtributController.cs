@@ -89,7 +89,9 @@ public abstract class AtributController : MonoBehaviour
     public int PujarNivell(TipusAtributsItem atr, int nivell)
     {
         // Returns the levels gained since the last read and resets that count. Types without a
-        // case level Força.
+        // case level Força. The class thresholds are set again first, since regenerating the stats
+        // (StructCategoria* in Start) replaces the attributes that held them.
+        InicialitzaAtributControllerPare();
         int _nivellsNous;
         switch (atr)
         {

@@ -502,7 +502,7 @@ public class PickUpWeapons : MonoBehaviour
             if (!arm.EstaEquipada() && !Armes.Contains(arm) && !arm.esSecudnaria)
             {
                 AssignarArma(arm);
-                if (Armes.Count == 0)
+                if (Armes.Count == 1)
                 {
                     IluminarArmaNova();
                     Armes.MoveNext();

@@ -48,6 +48,7 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
+            foreach (var so in ScriptableObject.all) so.destroyed = true;
             ScriptableObject.all.Clear();
         }
 
