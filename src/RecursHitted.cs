@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A weapon as a resource of its fighters: its material stats, who wields it and who threw it. Its
-/// impacts are credited to the wielder, or to the thrower when nobody wields it.
+/// impacts are credited to the wielder, or to the thrower while it flies; a dropped weapon's to
+/// nobody.
 /// </summary>
 public class RecursHitted : MonoBehaviour
 {
@@ -28,9 +29,11 @@ public class RecursHitted : MonoBehaviour
 
     private void AcreditarImpactes()
     {
+        EquiparArma arma = GetComponent<EquiparArma>();
+        EsserViuController autor = guerrer != null ? guerrer : (arma != null && arma.Llençant ? llençador : null);
         foreach (ImpacteArma impacte in GetComponentsInChildren<ImpacteArma>(true))
         {
-            impacte.mySelf = guerrer != null ? guerrer : llençador;
+            impacte.mySelf = autor;
         }
     }
 }

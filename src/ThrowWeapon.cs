@@ -17,8 +17,8 @@ public class ThrowWeapon : MonoBehaviour
         {
             arma.EquipantArma(null);
         }
-        arma.getRecursHit().AssignarGuerrer(null);
         arma.Llençant = true;
+        arma.getRecursHit().AssignarGuerrer(null);
 
         if (startThrow != null)
         {

@@ -1,101 +1,221 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>J8 weapons (pick up, cycle, buy, drop, throw) and J10 item stats by category.</summary>
 public class ItemsTests : SceneTest
 {
-    readonly ITestOutputHelper o;
-    public ItemsTests(ITestOutputHelper o) { this.o = o; }
-    int Outline(EquiparArma a) => a.GetComponent<MeshRenderer>().sharedMaterial.GetInt("_ActivarOutline");
+    static readonly Dictionary<TipusCategoriaObjecte, (int sostre, Color color)> Classes = new Dictionary<TipusCategoriaObjecte, (int, Color)>
+    {
+        { TipusCategoriaObjecte.Pobre, (20, Color.grey) }, { TipusCategoriaObjecte.Obrer, (40, Color.green) },
+        { TipusCategoriaObjecte.Militar, (60, Color.blue) }, { TipusCategoriaObjecte.Noble, (80, Color.magenta) },
+        { TipusCategoriaObjecte.Reial, (99, new Color(1f, 0.75f, 0f, 1f)) }
+    };
+
+    static Collider Col(Component c) => c.GetComponent<Collider>();
+    static Collider Reach(EsserViuController f, string name = "Abast") => f.transform.Find(name).GetComponent<Collider>();
+    static Material Mat(EquiparArma a) => a.GetComponent<MeshRenderer>().sharedMaterial;
+    static (int, int) Outlines(EquiparArma a, EquiparArma b) => (Mat(a).GetInt("_ActivarOutline"), Mat(b).GetInt("_ActivarOutline"));
+    static EquiparArma[] ForSale() => Object.FindObjectsOfType<EquiparArma>().Where(a => a.categoriaObj.enVenta).ToArray();
+    static float Floodies(EsserViuController f) => f.GetFloodies().GetCurrentFloodies();
+
+    static void Scroll(float y)
+    {
+        Driver.Press("<Mouse>/scroll", new Vector2(0f, y));
+        Driver.Release("<Mouse>/scroll");
+    }
 
     [Fact]
-    public void Explore()
+    public void J8_PlayerCyclesBuysPicksUpAndThrowsAWeapon()
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        var prefab = Arena.Weapon("Llança", Vector3.zero, EnumTipusEstilLluita.Llança, TipusCategoriaObjecte.Pobre, true);
-        var shop = Arena.Shop(new Vector3(0, 0, 2), prefab);
-        var arma2 = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1), EnumTipusEstilLluita.ArmaPesada, TipusCategoriaObjecte.Pobre);
+        var botiga = Arena.Shop(new Vector3(0f, 0f, 2f), Arena.Weapon("Llança", Vector3.zero, EnumTipusEstilLluita.Llança, prefab: true));
+        var destral = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
         Driver.Frame();
-        var article = Object.FindObjectsOfType<EquiparArma>().First(a => a.name.StartsWith("Llança"));
-        o.WriteLine($"article {article.name} {article.categoriaObj.classeObjecte} {article.categoriaObj.enVenta} {article.categoriaObj.FloodiesCost} pos {article.transform.position}");
-        var reach = player.transform.Find("Abast").GetComponent<SphereCollider>();
-        Driver.Trigger(reach, shop.GetComponent<BoxCollider>());
-        Driver.Trigger(reach, article.GetComponent<BoxCollider>());
-        Driver.Trigger(reach, arma2.GetComponent<BoxCollider>());
-        Driver.Frame();
-        o.WriteLine($"outline {Outline(article)} {Outline(arma2)}");
-        Driver.Press("<Mouse>/scroll", new Vector2(0, 1));
-        Driver.Frame(); Driver.Release("<Mouse>/scroll");
-        o.WriteLine($"outline after scroll {Outline(article)} {Outline(arma2)}");
-        Driver.Press("<Mouse>/scroll", new Vector2(0, -1));
-        Driver.Frame(); Driver.Release("<Mouse>/scroll");
-        o.WriteLine($"outline after scroll back {Outline(article)} {Outline(arma2)}");
-        var clock = player.GetFloodies();
-        float before = clock.GetCurrentFloodies();
-        Driver.Press("<Keyboard>/e"); Driver.Frame(); Driver.Release("<Keyboard>/e");
+        var llança = ForSale().Single();
+        Assert.Equal(botiga.aparador.position, llança.transform.position);
+
+        Driver.Trigger(Reach(player), Col(botiga));
+        Driver.Trigger(Reach(player), Col(llança));
+        Driver.Trigger(Reach(player), Col(destral));
+        Assert.Equal((1, 0), Outlines(llança, destral));
+        Scroll(-1f);
+        Assert.Equal((0, 1), Outlines(llança, destral));
+        Scroll(1f);
+        Assert.Equal((1, 0), Outlines(llança, destral));
+
         var anim = player.GetComponent<Animator>();
-        o.WriteLine($"pickup anim {anim.GetBool("PickUp")}");
+        Driver.Press("<Keyboard>/e");
+        Driver.Release("<Keyboard>/e");
+        Assert.True(anim.GetBool("PickUp"));
+        float floodies = Floodies(player);
         Driver.AnimationEvent(anim, "AgafarObjecteTerra");
         Driver.Frame();
-        o.WriteLine($"equip {article.EstaEquipada()} parent {article.transform.parent?.name} floodies {before} -> {clock.GetCurrentFloodies()} enVenta {article.categoriaObj.enVenta} estil {anim.GetInteger("EstilLluita")} impacte {article.GetComponent<ImpacteArma>().mySelf?.name}");
-        o.WriteLine("articles: " + string.Join(",", Object.FindObjectsOfType<EquiparArma>().Select(a => a.name + ":" + a.categoriaObj.classeObjecte + ":" + a.categoriaObj.enVenta)));
-        // throw
-        Driver.Press("<Keyboard>/leftShift"); Driver.Frame();
-        Driver.Press("<Keyboard>/g"); Driver.Frame(); Driver.Release("<Keyboard>/g"); Driver.Release("<Keyboard>/leftShift");
-        o.WriteLine($"throw anim {anim.GetBool("LlençarObjecte")}");
-        Driver.AnimationEvent(anim, "LlençarObjecte");
+        Assert.Equal(floodies - llança.categoriaObj.FloodiesCost, Floodies(player), 2);
+        Assert.False(anim.GetBool("PickUp"));
+        Assert.True(llança.EstaEquipada());
+        Assert.Equal("MaDreta", llança.transform.parent.name);
+        Assert.True(llança.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(4, anim.GetInteger("EstilLluita"));
+        Assert.Same(player, llança.GetComponent<ImpacteArma>().mySelf);
+        Assert.False(llança.categoriaObj.enVenta);
+        Assert.Equal(botiga.aparador.position, ForSale().Single().transform.position);
+
+        Driver.Press("<Keyboard>/leftShift");
+        Driver.Press("<Keyboard>/g");
         Driver.Frame();
-        o.WriteLine($"after throw equip {article.EstaEquipada()} parent {article.transform.parent?.name} vel {article.GetComponent<Rigidbody>().velocity} kin {article.GetComponent<Rigidbody>().isKinematic} estil {anim.GetInteger("EstilLluita")} força {player.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal} mass {article.GetComponent<Rigidbody>().mass}");
-        foreach (var e in Driver.Exceptions) o.WriteLine(e.ToString());
-        foreach (var l in Driver.Logs.Take(40)) o.WriteLine(l);
+        Assert.True(anim.GetBool("LlençarObjecte"));
+        Assert.Equal(1, anim.GetInteger("EstilLluita"));
+        Driver.AnimationEvent(anim, "LlençarObjecte");
+        var rb = llança.GetComponent<Rigidbody>();
+        Assert.False(llança.EstaEquipada());
+        Assert.Null(llança.transform.parent);
+        Assert.False(rb.isKinematic);
+        int força = player.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal;
+        var pui = player.GetComponentInChildren<PickUpItemsController>();
+        Assert.Equal(força / rb.mass, rb.velocity.magnitude, 3);
+        Assert.True(Vector3.Angle(pui.AimTarget.position - pui.StartThrow.position, rb.velocity) < 0.1f);
+        Assert.Same(player, llança.GetComponent<ImpacteArma>().mySelf);
+        Assert.Null(pui.ArmaEquipadaActualment());
+        NoExceptions();
     }
 
     [Fact]
-    public void ExploreLegacy()
+    public void J10_AWeaponRollsItsClassStatsShowsThemInReachAndLevelsUpToTheClassCap()
+    {
+        var player = Arena.Fighter("Medieler", Vector3.zero, true);
+        var espasa = Arena.Weapon("Espasa", new Vector3(0f, 0.5f, 1f), EnumTipusEstilLluita.EspasaEscut, TipusCategoriaObjecte.Noble);
+        Driver.Frame();
+        var at = espasa.getRecursHit().GetAtributsArma();
+        Assert.Contains("Afegint atributs a l'arma: Espasa", Driver.Logs);
+        // Noble: força 70, quality 40, durability 38000, weight 23, each ± 5; a sword and shield adds 2 força, 5 weight and 7000 ± 5 % durability.
+        Assert.Equal(5, espasa.categoriaObj.margeValors);
+        Assert.InRange(at.atData.atrForça.valorAtr, 67, 76);
+        Assert.InRange(at.qualitat, 35, 44);
+        Assert.Equal(Mathf.RoundToInt(at.atData.atrForça.valorAtr * at.qualitat / 100f), at.força);
+        Assert.InRange(at.DurabilitatOriginal, 37995 * 35 / 100 + 6650, 38004 * 44 / 100 + 7349);
+        Assert.Equal(at.DurabilitatOriginal, at.durabilitat);
+        Assert.InRange(espasa.GetComponent<Rigidbody>().mass, 18f, 27f);
+        Assert.Equal(Color.magenta, Mat(espasa).GetColor("_ColorObject"));
+
+        Driver.Trigger(Reach(player), Col(espasa));
+        var ui = player.GetComponent<UIArmadura>();
+        Assert.True(ui.AtributsArmadura.activeSelf);
+        Assert.Equal((at.força.ToString(), at.durabilitat.ToString(), at.qualitat.ToString()), (ui.txtDany.text, ui.txtDurabilitat.text, ui.txtQualitat.text));
+
+        int força = at.atData.atrForça.valorAtr;
+        Assert.Equal(80 - força, espasa.GetComponent<AtributControllerArma>().PujarNivell(TipusAtributsItem.Força, 10000));
+        Assert.Equal(80, at.atData.atrForça.valorAtr);
+        Driver.Trigger(Reach(player), Col(espasa), false);
+        Assert.False(ui.AtributsArmadura.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void MaterialStatsScaleByQualityOnceAlsoWhenClonedAndWearIntoADestructionGrade()
+    {
+        var item = new GameObject("Item").AddComponent<AtMaterialItems>();
+        item.GenerarItemsAtributs(50, 0, 50, 200, 0, 75, -1);
+        var clon = new GameObject("Clon").AddComponent<AtMaterialItems>();
+        item.ClonarAtributs(clon);
+        Assert.Equal((150, 150, 150), (item.durabilitat, clon.DurabilitatOriginal, clon.durabilitat));
+
+        item.GenerarItemsAtributs(50, 0, 50, 120, 0, 80, -1);
+        Assert.Equal((40, 40), (item.força, item.resistencia));
+        item.durabilitat = 24;
+        Assert.Equal(0.75f, item.GrauDestruccio, 4);
+        item.durabilitat = 0;
+        Assert.Equal((1, 1, true), (item.força, item.resistencia, item.ItemDestruit()));
+    }
+
+    [Fact]
+    public void ARestockedArticleTakesThePriceColourMarginAndLevelCapOfItsRolledClass()
+    {
+        var botiga = Arena.Shop(Vector3.zero, Arena.Weapon("Dagues", Vector3.zero, EnumTipusEstilLluita.Dagues, TipusCategoriaObjecte.Pobre, true));
+        for (int i = 0; i < 12; i++) botiga.InstanciarCategoriaRandom();
+        Driver.Frame();
+        var articles = ForSale();
+        Assert.Equal(13, articles.Length);
+        Assert.True(articles.Select(a => a.categoriaObj.classeObjecte).Distinct().Count() > 2);
+        var ordre = Classes.Keys.ToList();
+        foreach (var a in articles)
+        {
+            var classe = a.categoriaObj.classeObjecte;
+            Assert.Equal(botiga.preuClasse[ordre.IndexOf(classe)], a.categoriaObj.FloodiesCost);
+            Assert.Equal(Classes[classe].color, Mat(a).GetColor("_ColorObject"));
+            Assert.Equal(ordre.IndexOf(classe) + 2, a.categoriaObj.margeValors);
+            a.GetComponent<AtributControllerArma>().PujarNivell(TipusAtributsItem.Qualitat, 100000);
+            Assert.Equal(Classes[classe].sostre, a.getRecursHit().GetAtributsArma().qualitat);
+        }
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LegacyReachHighlightsTheFirstWeaponCyclesWithTheWheelBuysWithEAndDropsWithEAgain()
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        var legacy = Arena.LegacyReach(player);
-        var a1 = Arena.Weapon("Espasa", new Vector3(0, 0.5f, 1));
-        var a2 = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1), EnumTipusEstilLluita.ArmaPesada, TipusCategoriaObjecte.Pobre);
+        var reach = Arena.LegacyReach(player);
+        var botiga = Arena.Shop(new Vector3(0f, 0f, 2f), Arena.Weapon("Mandoble", Vector3.zero, EnumTipusEstilLluita.Mandoble, prefab: true));
+        var espasa = Arena.Weapon("Espasa", new Vector3(0f, 0.5f, 1f));
+        var destral = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
+        destral.categoriaObj.enVenta = true;
+        destral.categoriaObj.FloodiesCost = 25f;
         Driver.Frame();
-        var reach = legacy.GetComponent<SphereCollider>();
-        Driver.Trigger(reach, a1.GetComponent<BoxCollider>());
-        o.WriteLine($"first outline {Outline(a1)}");
-        Driver.Trigger(reach, a2.GetComponent<BoxCollider>());
-        o.WriteLine($"outline {Outline(a1)} {Outline(a2)}");
-        Driver.SetAxis("Mouse ScrollWheel", 0.1f); Driver.Frame(); Driver.SetAxis("Mouse ScrollWheel", 0f);
-        o.WriteLine($"wheel {Outline(a1)} {Outline(a2)}");
-        Driver.Press(KeyCode.E); Driver.Frame(); Driver.Release(KeyCode.E); Driver.Frame();
+        Driver.Trigger(Col(reach), Col(botiga));
+        Driver.Trigger(Col(reach), Col(espasa));
+        Assert.Equal((1, 0), Outlines(espasa, destral));
+        Driver.Trigger(Col(reach), Col(destral));
+        Driver.SetAxis("Mouse ScrollWheel", 0.1f);
+        Driver.Frame();
+        Driver.SetAxis("Mouse ScrollWheel", 0f);
+        Assert.Equal((0, 1), Outlines(espasa, destral));
+
         var anim = player.GetComponent<Animator>();
-        o.WriteLine($"pickup anim {anim.GetBool("PickUp")}");
-        Driver.AnimationEvent(legacy, "Recollir");
+        Driver.Press(KeyCode.E);
         Driver.Frame();
-        o.WriteLine($"equip {a1.EstaEquipada()} {a2.EstaEquipada()} estil {anim.GetInteger("EstilLluita")}");
-        Driver.Press(KeyCode.E); Driver.Frame(); Driver.Release(KeyCode.E); Driver.Frame();
-        o.WriteLine($"dropped {a1.EstaEquipada()} {a2.EstaEquipada()} {a2.transform.position} estil {anim.GetInteger("EstilLluita")}");
-        foreach (var e in Driver.Exceptions) o.WriteLine(e.ToString());
-        foreach (var l in Driver.Logs.Take(40)) o.WriteLine(l);
+        Driver.Release(KeyCode.E);
+        Driver.Frame();
+        Assert.True(anim.GetBool("PickUp"));
+        float floodies = Floodies(player);
+        Driver.AnimationEvent(reach, "Recollir");
+        Driver.Frame();
+        Assert.Equal(floodies - 25f, Floodies(player), 2);
+        Assert.True(destral.EstaEquipada());
+        Assert.Equal(2, anim.GetInteger("EstilLluita"));
+        Assert.Equal(2, ForSale().Length);
+
+        Driver.Press(KeyCode.E);
+        Driver.Frame();
+        Assert.Contains("Tirar arma dreta", Driver.Logs);
+        Assert.False(destral.EstaEquipada());
+        Assert.Equal(player.dropArma.position, destral.transform.position);
+        Assert.Equal(1, anim.GetInteger("EstilLluita"));
+        NoExceptions();
     }
 
     [Fact]
-    public void ExploreStats()
+    public void DashingIntoALooseWeaponPicksItUpAndThePickUpEventWithNothingInReachDropsIt()
     {
+        Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        var arma = Arena.Weapon("Espasa", new Vector3(0, 0.5f, 1), EnumTipusEstilLluita.EspasaEscut, TipusCategoriaObjecte.Pobre);
-        Driver.Frame();
-        var at = arma.getRecursHit().GetAtributsArma();
-        o.WriteLine($"q {at.qualitat} f {at.força} raw {at.atData.atrForça.valorAtr} dur {at.durabilitat} orig {at.DurabilitatOriginal} pes {at.pes} mass {arma.GetComponent<Rigidbody>().mass} exp {at.atData.atrForça.expNecessaria}");
-        var ctl = arma.GetComponent<AtributControllerArma>();
-        o.WriteLine($"levels {ctl.PujarNivell(TipusAtributsItem.Força, 1000)} raw {at.atData.atrForça.valorAtr}");
-        var reach = player.transform.Find("Abast").GetComponent<SphereCollider>();
-        Driver.Trigger(reach, arma.GetComponent<BoxCollider>());
-        var ui = player.GetComponent<UIArmadura>();
-        o.WriteLine($"ui {ui.AtributsArmadura.activeSelf} {ui.txtDany.text} {ui.txtDurabilitat.text} {ui.txtQualitat.text}");
-        Driver.Trigger(reach, arma.GetComponent<BoxCollider>(), false);
-        o.WriteLine($"ui {ui.AtributsArmadura.activeSelf}");
-        foreach (var e in Driver.Exceptions) o.WriteLine(e.ToString());
+        var espasa = Arena.Weapon("Espasa", new Vector3(0f, 0.5f, 1f));
+        Driver.Frame(3);
+        Driver.Trigger(Reach(player), Col(espasa));
+        var body = player.GetComponent<CharacterController>();
+        Driver.Collide(Col(espasa), body, espasa.transform.position, Vector3.forward);
+        Assert.False(espasa.EstaEquipada());
+        Driver.Press("<Keyboard>/space");
+        Driver.Collide(Col(espasa), body, espasa.transform.position, Vector3.forward);
+        Assert.True(espasa.EstaEquipada());
+
+        Driver.AnimationEvent(player.GetComponent<Animator>(), "AgafarObjecteTerra");
+        Assert.False(espasa.EstaEquipada());
+        Assert.Null(espasa.transform.parent);
+        Assert.False(espasa.GetComponent<Rigidbody>().isKinematic);
+        Assert.Null(espasa.GetComponent<ImpacteArma>().mySelf);
+        NoExceptions();
     }
 }
