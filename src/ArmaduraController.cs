@@ -466,7 +466,7 @@ public class ArmaduraController : MonoBehaviour
 
     public void EnsenyarAtributsArmaduraUI(AtMaterialItems atItem)
     {
-
+        uiar.EnsenyarAtributsArmadura(atItem);
     }
 
     public void AmagarAtributsArmaduraUI()
