@@ -58,13 +58,11 @@ public static partial class Arena
         go.transform.position = at;
         go.AddComponent<SphereCollider>().radius = 0.2f;
         go.AddComponent<MeshRenderer>();
-        var seleccio = go.AddComponent<ObjecteSeleccionable>();
+        go.AddComponent<ObjecteSeleccionable>().GetComponent<CategoriaObjecte>().classeObjecte = TipusCategoriaObjecte.Pobre;
         var cristall = go.AddComponent<FloodPowerCristal>();
         cristall.GetComponent<GameEventListenerEssence>().Event = ev;
         cristall.esencia = esencia;
         go.SetActive(true);
-        // What the item's category does when it wakes (Items): reads the renderers to outline.
-        seleccio.LlegeixComponentsInicials();
         return cristall;
     }
 

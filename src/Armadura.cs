@@ -30,10 +30,7 @@ public class Armadura : MonoBehaviour
         categoriaObj = GetComponent<CategoriaObjecte>();
         catArmadura = GetComponent<StructCategoriaArmadura>();
         rb = GetComponent<Rigidbody>();
-        // The piece's meshes take its class colour and start with the outline off.
         objSel = GetComponent<ObjecteSeleccionable>();
-        objSel.LlegeixComponentsInicials();
-        objSel.InicialitzarFills();
     }
 
     /// <summary>
