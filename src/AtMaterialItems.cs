@@ -210,8 +210,10 @@ public class AtMaterialItems : MonoBehaviour
         atData.atrForça = new atributEspecific(restaurar.atData.atrForça);
         atData.atrImpacte = new atributEspecific(restaurar.atData.atrImpacte);
         atData.atrResistencia = new atributEspecific(restaurar.atData.atrResistencia);
-        // Durability is rebuilt from the original, so current wear is reset.
-        DefinirDurabilitat(restaurar.atData.atrDurabilitatOriginal.valor);
+        // The original durability is already scaled by quality, so it is copied as it is and
+        // current wear is reset.
+        atData.atrDurabilitatOriginal = new atributEspecific(restaurar.atData.atrDurabilitatOriginal);
+        atData.atrDurabilitat = new atributEspecific(restaurar.atData.atrDurabilitatOriginal);
         atData.atrTextil = new atributEspecific(restaurar.atData.atrTextil);
         atData.atrPes = new atributEspecific(restaurar.atData.atrPes);
     }

@@ -204,6 +204,7 @@ public class SpiritTests : SceneTest
         Player();
         BreakProp();
         var dc = prop.GetDestruibleController();
+        int original = prop.GetComponent<AtMaterialItems>().DurabilitatOriginal;
         Assert.True(dc.alreadyDestruit);
         Assert.Equal(40, prop.maxMomentumPassed);
         Assert.Equal(1.6f, peces[0].transform.localPosition.z, 3);
@@ -224,6 +225,8 @@ public class SpiritTests : SceneTest
         Assert.False(player.GetMomentum().IsControllingMomentum());
         Assert.False(dc.alreadyDestruit);
         Assert.True(peces.All(p => p.isKinematic && !p.useGravity));
+        var atributs = prop.GetComponent<AtMaterialItems>();
+        Assert.Equal((original, original), (atributs.DurabilitatOriginal, atributs.durabilitat));
 
         dc.HitttingObjecte(5000, prop.transform.position);
         Assert.True(dc.alreadyDestruit);
