@@ -68,12 +68,16 @@ public class EsserViuController : MonoBehaviour
     public bool EstaContraAtacant() { return GetMedielerController().EstaContraAtacant(); }
 
     /// <summary>
-    /// A counter-attack breaks this being's guard: it lowers its defence and reels from the hit.
+    /// This being, guarding, breaks the blow it parried: it turns to the attacker, who stands at
+    /// direccio from the contact point, to land its counter.
     /// </summary>
     public void TrencarDefensa(ContactPoint contact, Vector3 direccio)
     {
-        GetMedielerController().DesactivarDefensa();
-        GetRagdollController().RagdollHitReaction(true);
+        direccio.y = 0f;
+        if (direccio != Vector3.zero)
+        {
+            transform.rotation = Quaternion.LookRotation(direccio);
+        }
     }
 
     /// <summary>

@@ -114,6 +114,7 @@ public class CombatTests : SceneTest
         Assert.Equal(0, Hits);
         Assert.Equal(xp + 1, Skill(player, TipusAtributsEsserViu.resistencia).ExperienciaAcumulada);
         Assert.Equal(2, anim.GetInteger("ContraAtac"));
+        Assert.False(anim.GetBool("isHitted"));
         Assert.True(Anim(enemy).GetBool("isHitted"));
         Assert.InRange(Anim(enemy).GetInteger("hitDirection"), 1, 4);
         Assert.Equal(0, enemy.GetMedielerController().GetUltimateAttack().currentChargingLevel);
