@@ -102,7 +102,8 @@ public static partial class Arena
             fist.AddComponent<Rigidbody>().isKinematic = true;
             fist.AddComponent<ImpacteArma>();
             var hits = fist.AddComponent<DetectarCollisions>();
-            hits.esserViuLayer = 1 << Medieler;
+            hits.esserViuLayer = 1 << Cos;
+            hits.collisionableObjects = 1 << Destruibles;
         }
 
         var ultimate = Child("UltimateAttack", root);

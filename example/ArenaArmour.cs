@@ -27,8 +27,8 @@ public static partial class Arena
 
     /// <summary>
     /// The body armour is fitted on: a bone for each body part (the slot that covers it, a kinematic
-    /// Rigidbody and the collider hits land on) and a skinned mesh for each part over the whole
-    /// skeleton. The player's meshes carry PartSkinnedMeshArmadura; an enemy's are named in its
+    /// Rigidbody and a collider on the body layer, which fists, traps, fires and the exit meet) and
+    /// a skinned mesh for each part over the whole skeleton. The player's meshes carry PartSkinnedMeshArmadura; an enemy's are named in its
     /// SpawnArmadures, which marks them when it is born. Also the armour sounds, the player's armour
     /// panel and the armour layer in the item reach.
     /// </summary>
@@ -44,7 +44,7 @@ public static partial class Arena
         for (int i = 0; i < PartsCos.Length; i++)
         {
             var os = Child("Os" + PartsCos[i], esquelet, OssosCos[i]);
-            os.layer = Medieler;
+            os.layer = Cos;
             os.AddComponent<BoxCollider>().size = Vector3.one * 0.3f;
             os.AddComponent<Rigidbody>().isKinematic = true;
             os.AddComponent<BoneController>().pai = SlotsCos[i];

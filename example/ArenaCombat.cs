@@ -1,26 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Combat parts of the arena's prefabs: the struck body, the ultimate attack's effects, the corpse
-/// of an enemy, a limb that can be cut off and a sand pickup.
+/// Combat parts of the arena's prefabs: the ultimate attack's effects, the corpse of an enemy, a
+/// limb that can be cut off and a sand pickup.
 /// </summary>
 public static partial class Arena
 {
     static ParticleSystem Particles(string name, GameObject parent) => Child(name, parent).AddComponent<ParticleSystem>();
 
     /// <summary>
-    /// A fighter's body bone that fists strike, under a dissolving skin; the camera its shake moves;
-    /// the sand level of an empty hourglass; the particles and blast of its ultimate attack; on
-    /// enemies, the essence left at death and the count-down that removes the corpse.
+    /// The camera a fighter's shake moves; the sand level of an empty hourglass; the particles and
+    /// blast of its ultimate attack; on enemies, the essence left at death and the count-down that
+    /// removes the corpse.
     /// </summary>
     static void CombatParts(GameObject root, UltimateAttack attack, Transform camera, bool player)
     {
-        var cos = Child("Cos", root, new Vector3(0f, 1f, 0f));
-        cos.layer = Medieler;
-        cos.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.8f, 0.4f);
-        cos.AddComponent<Rigidbody>().isKinematic = true;
-        cos.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Shader Graphs/Dissolve"));
-        cos.AddComponent<dissolvePart>();
         root.GetComponent<CameraShake>().camara = camera;
         root.GetComponentInChildren<SandClock>(true).minFloodiesLevel = 20f;
 

@@ -3,8 +3,11 @@ using UnityEngine;
 /// <summary>Props of the arena: destructible props, fires, bombs, traps and the exit.</summary>
 public static partial class Arena
 {
-    /// <summary>The layer of a fighter's body colliders, which fires and the exit react to.</summary>
+    /// <summary>The layer of a fighter's ragdoll bones, which fists, traps, fires and the exit react to.</summary>
     public const int Cos = 12;
+
+    /// <summary>The layer of destructible props, the one fists break.</summary>
+    public const int Destruibles = 13;
 
     /// <summary>A child inside a prefab, itself kept out of the scene.</summary>
     static GameObject PrefabChild(string name, GameObject prefab, Vector3 at = default)
@@ -15,28 +18,16 @@ public static partial class Arena
         return go;
     }
 
-    /// <summary>Gives a fighter two body colliders (chest and legs) on the body layer.</summary>
-    public static Collider[] Body(EsserViuController fighter)
-    {
-        var cos = new Collider[2];
-        for (int i = 0; i < 2; i++)
-        {
-            var part = Child(i == 0 ? "Tors" : "Cames", fighter.gameObject, new Vector3(0f, i == 0 ? 1.3f : 0.5f, 0f));
-            part.layer = Cos;
-            cos[i] = part.AddComponent<CapsuleCollider>();
-        }
-        return cos;
-    }
-
     /// <summary>
-    /// A destructible prop: a root with one parent collider of each kind, its sounds and dust, a
-    /// hanging cloth, and parts that each shatter into three pieces. Durability is set after waking,
-    /// as the item generator does, and the prop starts on the next frame.
+    /// A destructible prop on the props layer: a root with one parent collider of each kind, its
+    /// sounds and dust, a hanging cloth, and parts that each shatter into three pieces. Durability is
+    /// set after waking, as the item generator does, and the prop starts on the next frame.
     /// </summary>
     public static DestruibleController Prop(string name, Vector3 at, int parts, int durabilitat, float porcDestruccio = 30f, bool colisionadorsFills = true)
     {
         var root = Inactive(name);
         root.transform.position = at;
+        root.layer = Destruibles;
         var prop = root.AddComponent<DestruibleController>();
         prop.porcDestruccio = porcDestruccio;
         prop.colisionadorsFills = colisionadorsFills;
@@ -60,6 +51,7 @@ public static partial class Arena
         for (int i = 0; i < parts; i++)
         {
             var part = Child("Part" + i, root, new Vector3(0f, 0.3f * i, 0f));
+            part.layer = Destruibles;
             part.AddComponent<BoxCollider>();
             part.AddComponent<MeshRenderer>();
             part.AddComponent<DestruiblePart>().fumDestruitPrefab = fum;

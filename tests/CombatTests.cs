@@ -34,7 +34,7 @@ public class CombatTests : SceneTest
         var f = from.transform.Find(fist);
         f.position += Vector3.forward * (200f / 60f);
         Driver.Frame();
-        Driver.Collide(f.GetComponent<Collider>(), Part(to, "Cos"), f.position, Vector3.zero);
+        Driver.Collide(f.GetComponent<Collider>(), Part(to, "Esquelet/OsTroncSuperior"), f.position, Vector3.zero);
     }
 
     static void Swing(EsserViuController e)
@@ -141,7 +141,7 @@ public class CombatTests : SceneTest
         Duel();
         var clock = enemy.GetFloodies();
         Assert.Equal(10000f * Skill(enemy, TipusAtributsEsserViu.constitucio).ValorFinal, clock.MaxFloodies);
-        var skin = enemy.transform.Find("Cos").GetComponent<SkinnedMeshRenderer>().material;
+        var skin = enemy.transform.Find("Pell").GetComponent<SkinnedMeshRenderer>().material;
         clock.RestaFloodies(clock.MaxFloodies / 4f);
         Driver.Frame(10);
         Assert.True(skin.GetFloat("_Cutoff") < 99f);
@@ -194,16 +194,16 @@ public class CombatTests : SceneTest
         Driver.Frame();
         float life = clock.GetCurrentFloodies();
         var onEnemy = Arena.Sand(enemy.transform.position);
-        Driver.Collide(onEnemy.GetComponent<Collider>(), Part(enemy, "Cos"), enemy.transform.position, Vector3.zero);
+        Driver.Collide(onEnemy.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position, Vector3.zero);
         var sand = Arena.Sand(player.transform.position);
-        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Cos"), player.transform.position, Vector3.zero);
+        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position, Vector3.zero);
         Driver.Frame();
         Assert.Equal(life + 500f, clock.GetCurrentFloodies());
         Assert.True(sand == null);
         Assert.False(onEnemy == null);
 
         var poison = Arena.Sand(player.transform.position, -300);
-        Driver.Collide(poison.GetComponent<Collider>(), Part(player, "Cos"), player.transform.position, Vector3.zero);
+        Driver.Collide(poison.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position, Vector3.zero);
         Driver.Frame();
         Assert.Equal(life + 200f, clock.GetCurrentFloodies());
         NoExceptions();
@@ -351,13 +351,13 @@ public class CombatTests : SceneTest
         var blade = Inactive("Fulla");
         blade.AddComponent<BoxCollider>();
         blade.AddComponent<Rigidbody>().isKinematic = true;
-        blade.AddComponent<ImpacteArma>().trampaLayer = 1 << Arena.Medieler;
+        blade.AddComponent<ImpacteArma>().trampaLayer = 1 << Arena.Cos;
         blade.SetActive(true);
         float life = enemy.GetFloodies().GetCurrentFloodies();
         Driver.Frame();
         blade.transform.position += Vector3.right * (100f / 60f);
         Driver.Frame();
-        Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Cos"), enemy.transform.position, Vector3.zero);
+        Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position, Vector3.zero);
         Driver.Frame();
         Assert.InRange(enemy.GetFloodies().GetCurrentFloodies(), life - 101f, life - 100f);
         Assert.True(Anim(enemy).GetBool("isHitted"));

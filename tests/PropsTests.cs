@@ -7,22 +7,38 @@ public class PropsTests : SceneTest
 {
     static bool Fallen(DestruiblePart p) => p.AlreadyDestruit && !p.DestruiblePartRigidBody().isKinematic;
 
+    static Collider[] Bones(EsserViuController f) => f.GetComponentsInChildren<BoneController>().Select(b => b.GetComponent<Collider>()).ToArray();
+
     [Fact]
-    public void HitsBreakAPropLevelByLevelUntilItCollapses()
+    public void J17_FistHitsBreakAPropLevelByLevelUntilItCollapses()
     {
-        var prop = Arena.Prop("Barril", Vector3.zero, 12, 120);
+        var player = Arena.Fighter("Medieler", Vector3.zero, true);
+        var fist = player.transform.Find("PunyDret").GetComponent<Collider>();
+        var atr = player.AtributController();
+        int Skill(TipusAtributsEsserViu a) => atr.ObtenirHabilitats(TipusGrupSkill.Fisica, a).ValorFinal;
+        int dany = Mathf.RoundToInt((Skill(TipusAtributsEsserViu.força) + Skill(TipusAtributsEsserViu.destresa)) * Skill(TipusAtributsEsserViu.precisio) / 10f);
+        var prop = Arena.Prop("Barril", new Vector3(0f, 0f, 1f), 12, 4 * dany);
         Driver.Frame();
         var parts = prop.GetComponentsInChildren<DestruiblePart>();
         var so = prop.GetComponent<AudioSource>();
         Assert.All(prop.GetComponents<Collider>(), c => Assert.False(c.enabled));
         Assert.All(parts, p => Assert.True(p.DestruiblePartRigidBody().isKinematic));
+        var at = new Vector3(0f, 1f, 0.5f);
+        void Touch() => Driver.Collide(fist, parts.First(p => !Fallen(p)).GetComponent<Collider>(), at, Vector3.zero);
+        void Hit()
+        {
+            Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+            Driver.AnimationEvent(player, "ActivarAtacantArma", 1);
+            Touch();
+        }
 
         var nivells = new[] { TipusNivellsDestruccio.destruccioSuperficial, TipusNivellsDestruccio.destruccioEstructural, TipusNivellsDestruccio.destruccioVital };
         Assert.All(nivells, n => Assert.Contains(parts, p => p.tNivellDestruccio == n));
         for (int hit = 0; hit < 3; hit++)
         {
-            // Straight to the prop: the hop through ImpacteArma.AtacarObjecte waits on Combat.
-            prop.HitttingObjecte(30, new Vector3(0f, 1f, 0.5f));
+            Hit();
+            // The same swing meets the prop again: it counts once.
+            Touch();
             var fallen = nivells.Take(hit + 1).ToArray();
             Assert.All(parts, p => Assert.Equal(fallen.Contains(p.tNivellDestruccio), Fallen(p)));
             Assert.Equal(hit + 1, so.played.Count(c => c == prop.GetComponent<SoDestruccio>().colpejar));
@@ -30,10 +46,10 @@ public class PropsTests : SceneTest
         Assert.Contains("durabilitat calculada! 25", Driver.Logs);
         Assert.True(parts.Count(p => !Fallen(p)) > 0);
         Assert.All(prop.GetComponentInChildren<Cloth>().coefficients, c => Assert.Equal(float.MaxValue, c.maxDistance));
-        Assert.Equal(new Vector3(0f, 1f, 0.5f), prop.copFum.transform.position);
+        Assert.Equal(at, prop.copFum.transform.position);
         Assert.False(prop.alreadyDestruit);
 
-        prop.HitttingObjecte(30, Vector3.zero);
+        Hit();
         Assert.True(prop.alreadyDestruit);
         Assert.All(parts, p => Assert.True(Fallen(p)));
         Assert.Equal("Trencar", so.played.Last().name);
@@ -49,7 +65,7 @@ public class PropsTests : SceneTest
     {
         var foc = Arena.Fire(Vector3.zero);
         var trigger = foc.GetComponent<Collider>();
-        var body = Arena.Body(Arena.Fighter("Medieler", Vector3.zero, true));
+        var body = Bones(Arena.Fighter("Medieler", Vector3.zero, true));
         var flames = foc.GetComponentsInChildren<ParticleSystem>();
         var light = foc.GetComponentInChildren<Light>();
         Driver.Frame();
@@ -102,19 +118,29 @@ public class PropsTests : SceneTest
     }
 
     [Fact]
-    public void TheTrapKeepsItsVariantTurnsAndIsResetWhenAFighterLeavesTheArena()
+    public void J22_TheTrapKeepsItsVariantTurnsHurtsAFighterAndIsResetWhenAFighterLeavesTheArena()
     {
         var sortir = Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
         var trampa = Object.FindObjectOfType<TrampesController>();
-        var body = Arena.Body(Arena.Fighter("Medieler", new Vector3(0f, 0f, -10f), true));
+        var fighter = Arena.Fighter("Medieler", new Vector3(0f, 0f, -10f), true);
+        var body = Bones(fighter);
         Driver.Frame();
         Assert.Equal(new[] { "Esmicolar" }, trampa.GetComponentsInChildren<TipusTrampa>().Select(t => t.name));
-        Assert.Equal(1 << Arena.Cos, (int)trampa.GetComponentInChildren<ImpacteArma>().trampaLayer);
 
         var start = trampa.rbMecanisme.rotation;
         Driver.Seconds(0.5f);
         Assert.Equal(Quaternion.Euler(0f, 0f, 2f * Time.fixedTime / 0.02f).eulerAngles.z, trampa.rbMecanisme.rotation.eulerAngles.z, 2);
-        // The blade hurting a fighter through its ImpacteArma waits on Combat.
+        // In the next frame the turning mace meets the fighter's chest bone and takes floodies as
+        // fast as it sweeps (2° a step at 1 from the hub: about 2.1).
+        Driver.Frame();
+        var maça = trampa.GetComponentInChildren<ImpacteArma>();
+        float speed = maça.CalcularVelocitatImpacte(null).magnitude;
+        float life = fighter.GetFloodies().GetCurrentFloodies();
+        Driver.Collide(maça.GetComponent<Collider>(), body[1], body[1].transform.position, Vector3.zero);
+        Driver.Frame();
+        Assert.True(speed > 1f);
+        Assert.InRange(fighter.GetFloodies().GetCurrentFloodies(), life - Mathf.Ceil(speed) - 1f, life - Mathf.Ceil(speed));
+        Assert.True(fighter.GetComponent<Animator>().GetBool("isHitted"));
 
         var porta = sortir.portaSortidaArenaD;
         var tancada = porta.position;
@@ -170,11 +196,11 @@ public class PropsTests : SceneTest
         var foc = Arena.Fire(Vector3.zero);
         var trigger = foc.GetComponent<Collider>();
         var a = Arena.Fighter("Medieler", Vector3.zero, true);
-        var b = Arena.Body(Arena.Fighter("Bandit", Vector3.one, false));
+        var b = Bones(Arena.Fighter("Bandit", Vector3.one, false));
         var light = foc.GetComponentInChildren<Light>();
         Driver.Trigger(trigger, a.GetComponentInChildren<SphereCollider>());
         Assert.False(light.enabled);
-        var ca = Arena.Body(a);
+        var ca = Bones(a);
         Driver.Trigger(trigger, ca[0]);
         Driver.Trigger(trigger, b[0]);
         Driver.Trigger(trigger, ca[0], false);
@@ -220,7 +246,7 @@ public class PropsTests : SceneTest
         porta.position += Vector3.left;
         Driver.Trigger(sortir.GetComponent<Collider>(), fighter.GetComponentInChildren<SphereCollider>());
         Assert.False(porta.isKinematic);
-        Driver.Trigger(sortir.GetComponent<Collider>(), Arena.Body(fighter)[0]);
+        Driver.Trigger(sortir.GetComponent<Collider>(), Bones(fighter)[0]);
         Assert.Equal(tancada, porta.position);
         porta.position += Vector3.left;
         Driver.Trigger(sortir.GetComponent<Collider>(), fighter.GetComponentsInChildren<Collider>().First(c => c.gameObject.layer == Arena.Cos));
