@@ -28,7 +28,33 @@ public static class Program
 
         Arena.Floor();
         var player = Arena.Fighter("Medieler", new Vector3(0f, 0f, 0f), true);
-        var enemy = Arena.Fighter("Bandit", new Vector3(0f, 0f, 3f), false);
+        var enemy = Arena.Fighter("Bandit", new Vector3(0f, 0f, 1f), false);
+        var axe = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
+        Driver.Seconds(1f);
+
+        // The player turns right, punches the enemy with its right fist, then picks up the axe.
+        Driver.Press("<Keyboard>/WASD", new Vector2(1f, 0f));
+        Driver.Seconds(1f);
+        Driver.Release("<Keyboard>/WASD");
+        Driver.Press("<Mouse>/leftButton");
+        Driver.Release("<Mouse>/leftButton");
+        Driver.AnimationEvent(player, "ActivarAtacantArma", 1);
+        var fist = player.transform.Find("PunyDret");
+        fist.position += fist.forward * (200f / 60f);
+        Driver.Frame();
+        Driver.Collide(fist.GetComponent<Collider>(), enemy.transform.Find("Esquelet/OsTroncSuperior").GetComponent<Collider>(), fist.position, Vector3.zero);
+        Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+        Driver.Trigger(player.transform.Find("Abast").GetComponent<Collider>(), axe.GetComponent<Collider>());
+        Driver.Press("<Keyboard>/e");
+        Driver.Release("<Keyboard>/e");
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+
+        // Then it sprints and jumps.
+        Driver.Press("<Keyboard>/leftShift");
+        Driver.Press("<Keyboard>/space");
+        Driver.Seconds(0.5f);
+        var jumpedTo = player.transform.position;
+        Driver.AnimationEvent(player, "EstaSaltant", 0);
 
         var sun = new GameObject("Sol").AddComponent<Light>();
         var cycle = Inactive("CicleDiaNit").AddComponent<DayNightCycle>();
@@ -80,7 +106,9 @@ public static class Program
         Console.WriteLine("== Arena after " + Time.time.ToString("0.0") + " s ==");
         Console.WriteLine("Sun: time of day " + cycle.currentTimeOfDay.ToString("0.000") + ", intensity " + sun.intensity.ToString("0.00"));
         Console.WriteLine("Ground height under the blood: " + bloodEffect.GetFloat("alturaTerra").ToString("0.00"));
-        Console.WriteLine("Player at " + player.transform.position + ", enemy floodies " + enemy.GetFloodies().GetCurrentFloodies());
+        Console.WriteLine("Player jumped to " + jumpedTo + ", now at " + player.transform.position + ", facing " + player.transform.eulerAngles.y.ToString("0") + " degrees");
+        Console.WriteLine("Weapon in hand: " + axe.name + " in " + axe.transform.parent?.name + " (equipped: " + axe.EstaEquipada() + ")");
+        Console.WriteLine("Enemy floodies: " + enemy.GetFloodies().GetCurrentFloodies().ToString("0") + " of 10000");
         Console.WriteLine("Exceptions: " + Driver.Exceptions.Count);
         Console.WriteLine("Bonfire durability: " + bonfire.durability.ToString("0.0") + ", hut durability: " + hut.durability.ToString("0.0") + " (hut caught fire: " + (hut.elementalDurability == 0) + ")");
     }
