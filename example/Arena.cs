@@ -51,9 +51,10 @@ public static partial class Arena
     /// <summary>
     /// A fighter: the player (tag Player, input, camera and stamina texts) or an enemy. Its body
     /// carries the hourglass of floodies, two fists, the ultimate attack and the pick-up, target and
-    /// momentum reach.
+    /// momentum reach, and its magic. An enemy's parts may add what its kind needs (peces), its own
+    /// enemy controller included, before it wakes.
     /// </summary>
-    public static EsserViuController Fighter(string name, Vector3 at, bool player)
+    public static EsserViuController Fighter(string name, Vector3 at, bool player, System.Action<GameObject> peces = null)
     {
         var root = Inactive(name);
         root.transform.position = at;
@@ -133,7 +134,9 @@ public static partial class Arena
         targets.targetInstance = marker;
         Child("EsenciaFloodies", root).AddComponent<FloodPowerEsenceController>();
 
-        var medieler = player ? root.AddComponent<MedielerController>() : root.AddComponent<MedielerEnemicController>();
+        Magia(root);
+        peces?.Invoke(root);
+        var medieler = player ? root.AddComponent<MedielerController>() : root.GetComponent<MedielerEnemicController>() ?? root.AddComponent<MedielerEnemicController>();
         if (!player)
         {
             ((MedielerEnemicController)medieler).esserEnemic = evc;

@@ -220,10 +220,13 @@ namespace Cinemachine
         public Transform LookAt { get; set; }
     }
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
+    /// <summary>The members a group camera frames, each with its weight and radius.</summary>
     public class CinemachineTargetGroup : MonoBehaviour
     {
-        public void AddMember(Transform t, float weight, float radius) { }
-        public void RemoveMember(Transform t) { }
+        [Serializable] public struct Target { public Transform target; public float weight; public float radius; }
+        public Target[] m_Targets = new Target[0];
+        public void AddMember(Transform t, float weight, float radius) => m_Targets = m_Targets.Append(new Target { target = t, weight = weight, radius = radius }).ToArray();
+        public void RemoveMember(Transform t) => m_Targets = m_Targets.Where(m => m.target != t).ToArray();
     }
 }
 

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.VFX;
+
+/// <summary>
+/// Magic, targets and enemies: a fighter's spells, the player's camera rig, enemy spawners and
+/// their zones, and golems.
+/// </summary>
+public static partial class Arena
+{
+    /// <summary>The layer the spawn zones know the player's body by.</summary>
+    public const int CosJugador = 12;
+
+    static GameObject PrefabChild(string name, GameObject parent)
+    {
+        var go = Driver.Prefab(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>
+    /// A fighter's magic, before it wakes: the hands' effects, the ball it rolls from its hand and
+    /// the air area spell it charges around its centre.
+    /// </summary>
+    static void Magia(GameObject root)
+    {
+        var magia = root.GetComponent<MagiaController>();
+        magia.magiesMans = new[] { Child("MagiaMaDreta", root).AddComponent<VisualEffect>(), Child("MagiaMaEsquerra", root).AddComponent<VisualEffect>() };
+        magia.sortidaBola = Child("SortidaBola", root, new Vector3(0f, 1f, 1f)).transform;
+
+        var bola = Driver.Prefab("BolaMagica");
+        bola.layer = 2; // Ignore Raycast: the ball's own ground ray passes through it
+        var cosBola = bola.AddComponent<SphereCollider>();
+        cosBola.isTrigger = true;
+        bola.AddComponent<Rigidbody>().useGravity = false;
+        bola.AddComponent<ImpacteArma>();
+        bola.AddComponent<VisualEffect>();
+        var bolaMagica = bola.AddComponent<BolaMagica>();
+        bolaMagica.parent = bola;
+        bolaMagica.col = cosBola;
+        bolaMagica.pedresCrater = PrefabChild("PedresCrater", bola).AddComponent<VisualEffect>();
+        magia.bolaMagica = bola;
+
+        var area = root.AddComponent<AtacArea>();
+        area.prepararAttackArea = Child("PreparacioArea", root).AddComponent<VisualEffect>();
+        area.Center = Child("CentreArea", root, new Vector3(0f, 1f, 0f)).transform;
+        area.im = area.Center.gameObject.AddComponent<ImpacteArma>();
+        var explosio = Driver.Prefab("AtacAreaAire");
+        var blast = explosio.AddComponent<AtacAreaController>();
+        blast.explosio = explosio.AddComponent<VisualEffect>();
+        blast.onaExpansiva = PrefabChild("OnaExpansiva", explosio).AddComponent<VisualEffect>();
+        blast.colliderObject = 1 << Medieler;
+        area.atacAreaAire = explosio;
+    }
+
+    /// <summary>
+    /// The player's camera rig (follow camera, focus camera on the group of the player and the
+    /// target) and the reach in which its targets are seen.
+    /// </summary>
+    public static CineController Cameres(EsserViuController player, float abast = 10f)
+    {
+        var rig = Inactive("CameresMedieler");
+        var cine = rig.AddComponent<CineController>();
+        cine.cameraMedieler = player.GetMedielerController().cameraMediepolys;
+        cine.targetGroup = Child("TargetGroup", rig).AddComponent<CinemachineTargetGroup>();
+        cine.targetGroup.AddMember(player.transform, 1f, 1f);
+        cine.cameraFocus = Child("CameraFocus", rig).AddComponent<CinemachineVirtualCamera>();
+        cine.cameraFocus.Follow = player.transform;
+        cine.cameraFocus.LookAt = cine.targetGroup.transform;
+        player.cineController = cine;
+        var reach = player.GetMedielerTargets().gameObject.AddComponent<SphereCollider>();
+        reach.isTrigger = true;
+        reach.radius = abast;
+        rig.SetActive(true);
+        return cine;
+    }
+
+    /// <summary>The body collider the spawn zones see the player by.</summary>
+    public static Collider Cos(EsserViuController evc)
+    {
+        var cos = Child("Cos", evc.gameObject, new Vector3(0f, 1f, 0f));
+        cos.layer = CosJugador;
+        return cos.AddComponent<CapsuleCollider>();
+    }
+
+    /// <summary>An enemy kept switched off, far from the arena, for spawners to copy.</summary>
+    public static GameObject EnemicModel(string name)
+    {
+        var model = Fighter(name, new Vector3(0f, 0f, -500f), false).gameObject;
+        model.SetActive(false);
+        return model;
+    }
+
+    /// <summary>
+    /// A spawner with one spawn point 2 ahead of it. With a zone it is started when the player
+    /// enters: waves ask it for each enemy, the other zone lets it make numEnemics by itself.
+    /// </summary>
+    public static SpawnEnemies Spawner(string name, Vector3 at, GameObject model, int numEnemics, bool onades = false)
+    {
+        var go = Inactive(name);
+        go.transform.position = at;
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        var spawn = go.AddComponent<SpawnEnemies>();
+        spawn.enemics = new[] { model };
+        spawn.puntsSpawn = new[] { Child("PuntSpawn", go, new Vector3(0f, 0f, 2f)).transform };
+        spawn.numEnemics = numEnemics;
+        if (onades)
+        {
+            var waves = go.AddComponent<EnemyWaves>();
+            waves.spawn = spawn;
+            waves.increaseWave = 1f;
+        }
+        else
+        {
+            go.AddComponent<ActivarSpawn>();
+        }
+        go.SetActive(true);
+        return spawn;
+    }
+
+    /// <summary>
+    /// A golem: an enemy fighter whose body has a mesh for each element, of which it shows its own
+    /// with that element's material.
+    /// </summary>
+    public static GolemController Golem(string name, Vector3 at, ElementGolem element, params MaterialGolem[] materials)
+    {
+        return (GolemController)Fighter(name, at, false, root =>
+        {
+            foreach (ElementGolem e in Enum.GetValues(typeof(ElementGolem)))
+            {
+                var cos = Child("Cos" + e, root);
+                cos.AddComponent<SkinnedMeshRenderer>();
+                cos.AddComponent<TipusGolem>().Element = e;
+            }
+            var golem = root.AddComponent<GolemController>();
+            golem.tipus = element;
+            golem.MaterialsDelsGolems = new List<MaterialGolem>(materials);
+        }).GetMedielerController();
+    }
+}
