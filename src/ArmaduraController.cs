@@ -403,12 +403,10 @@ public class ArmaduraController : MonoBehaviour
             partArmaduraEquipada.Remove(par.tArmadura);
         }
 
-        // Defence is computed before the dictionary entry is removed, so the dropped piece still
-        // counts until the next recalculation.
+        armaduraEquipada.Remove(pai);
         CalculaDefensaArmadura();
         armaduraRemoguda.RigidbodyArmadura(false);
         armaduraRemoguda.transform.SetParent(null);
-        armaduraEquipada.Remove(pai);
         armaduraRemoguda.transform.position = dropArmadures.position;
     }
 
@@ -468,7 +466,7 @@ public class ArmaduraController : MonoBehaviour
 
     public void EnsenyarAtributsArmaduraUI(AtMaterialItems atItem)
     {
-
+        uiar.EnsenyarAtributsArmadura(atItem);
     }
 
     public void AmagarAtributsArmaduraUI()
