@@ -10,15 +10,8 @@ using UnityEngine.VFX;
 /// </summary>
 public static partial class Arena
 {
-    /// <summary>The layer the spawn zones know the player's body by.</summary>
-    public const int CosJugador = 12;
-
-    static GameObject PrefabChild(string name, GameObject parent)
-    {
-        var go = Driver.Prefab(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    /// <summary>The layer of walls, which hide targets from the player.</summary>
+    public const int Parets = 14;
 
     /// <summary>
     /// A fighter's magic, before it wakes: the hands' effects, the ball it rolls from its hand and
@@ -57,7 +50,7 @@ public static partial class Arena
 
     /// <summary>
     /// The player's camera rig (follow camera, focus camera on the group of the player and the
-    /// target) and the reach in which its targets are seen.
+    /// target) and the reach in which its targets are seen, walls hiding them.
     /// </summary>
     public static CineController Cameres(EsserViuController player, float abast = 10f)
     {
@@ -70,26 +63,26 @@ public static partial class Arena
         cine.cameraFocus.Follow = player.transform;
         cine.cameraFocus.LookAt = cine.targetGroup.transform;
         player.cineController = cine;
-        var reach = player.GetMedielerTargets().gameObject.AddComponent<SphereCollider>();
+        var targets = player.GetMedielerTargets();
+        targets.fov.obstacleMask = 1 << Parets;
+        var reach = targets.gameObject.AddComponent<SphereCollider>();
         reach.isTrigger = true;
         reach.radius = abast;
         rig.SetActive(true);
         return cine;
     }
 
-    /// <summary>The body collider the spawn zones see the player by.</summary>
-    public static Collider Cos(EsserViuController evc)
-    {
-        var cos = Child("Cos", evc.gameObject, new Vector3(0f, 1f, 0f));
-        cos.layer = CosJugador;
-        return cos.AddComponent<CapsuleCollider>();
-    }
-
-    /// <summary>An enemy kept switched off, far from the arena, for spawners to copy.</summary>
+    /// <summary>
+    /// An enemy kept switched off, far from the arena, for spawners to copy; it is born armoured.
+    /// Its armour sounds play on a source already awake: a born enemy's Awake fits its armour
+    /// before its children wake.
+    /// </summary>
     public static GameObject EnemicModel(string name)
     {
         var model = Fighter(name, new Vector3(0f, 0f, -500f), false).gameObject;
         model.SetActive(false);
+        ArmaduresEnemic(model.GetComponent<SpawnArmadures>());
+        model.GetComponent<ArmaduraController>().soArmadura = new GameObject("SoArmadures").AddComponent<SoObjecte>();
         return model;
     }
 

@@ -27,6 +27,10 @@ public class ActivarSpawn : MonoBehaviour {
     {
         StartTriggerSpawn(other);
     }
+    void OnTriggerExit(Collider other)
+    {
+        StopTriggerSpawn(other);
+    }
     void StartTriggerSpawn(Collider other)
     {
         // Comprobamos si el objeto con el que choca es el jugador por el layer

@@ -71,12 +71,12 @@ public class BolaMagica : MonoBehaviour
     {
         if (!stopped)
         {
-            // The ray starts one unit above the ball, so with detectingDistance 0.1 ground is only
-            // found if it is higher than 0.9 units under the ball's position.
+            // The ray starts one unit above the ball and reaches detectingDistance under it, so the
+            // ball climbs ground up to one unit higher and follows it down by 0.1.
             Vector3 baseRaig = new Vector3(transform.position.x, transform.position.y + 1, transform.position.z);
             RaycastHit hit;
             Debug.DrawRay(baseRaig, transform.TransformDirection(-Vector3.up * detectingDistance), Color.red);
-            if (Physics.Raycast(baseRaig, transform.TransformDirection(-Vector3.up), out hit, detectingDistance))
+            if (Physics.Raycast(baseRaig, transform.TransformDirection(-Vector3.up), out hit, 1 + detectingDistance))
             {
                 // The Lerp result is discarded; the next line snaps the position directly.
                 Vector3.Lerp(transform.position, new Vector3(transform.position.x, hit.point.y, transform.position.z), Time.deltaTime);

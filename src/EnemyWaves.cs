@@ -11,10 +11,7 @@ public class EnemyWaves : MonoBehaviour
     private int dead, alive;
     public SpawnEnemies spawn;
     EsserViuController entrarSpawn;
-    /// <summary>
-    /// Static, so shared by every EnemyWaves; while one zone spawns, no other zone can start.
-    /// </summary>
-    static bool spawnActivated;
+    bool spawnActivated;
     public float timer;
     public int seconds;
     

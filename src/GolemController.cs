@@ -14,8 +14,9 @@ public class GolemController : MedielerEnemicController
 
 	Animator animator;
 
-	void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		animator = GetComponent<Animator>();
 		GolemTipusGolem = GetComponentsInChildren<TipusGolem>();
 		GolemRigidbody = gameObject.GetComponentsInChildren<Rigidbody>();

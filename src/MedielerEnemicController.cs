@@ -8,7 +8,7 @@ public class MedielerEnemicController : MedielerController
     public TipusMonstre tMonstre;
     public EsserViuController esserEnemic;
     SpawnArmadures sa;
-    private void Awake()
+    protected virtual void Awake()
     {
         visio = GetComponentInChildren<FieldOfView>();
         InicialitzarVariables();

@@ -36,8 +36,14 @@ public class TargetEnemies : MonoBehaviour
 
     public void NextTarget()
     {
+        if (EnemiesTarget.Count == 0)
+        {
+            return;
+        }
         EnemiesTarget.MoveNext();
-        // Moves the camera target group onto whichever enemy is current after advancing.
+        // Moves the marker and the camera target group onto whichever enemy is current after
+        // advancing.
+        targetObject.InitializeTarget(EnemiesTarget.Current());
         myself.GetCineController().AssignarTargetGroup(EnemiesTarget.Current().gameObject.transform);
     }
 
