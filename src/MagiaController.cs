@@ -117,24 +117,18 @@ public class MagiaController : MonoBehaviour
     }
 
     /// <summary>
-    /// A ball's contact: another living being loses forçaMagia × the ball's forceRatio floodies,
-    /// less what its armour takes, and is struck by the ball's motion. Anything else, the caster or
-    /// a dead being, is passed through.
+    /// A ball's contact: another living being's body part is struck by the ball's motion, with
+    /// forçaMagia × the ball's forceRatio as its damage. Anything else, a part without a body, the
+    /// caster or a dead being, is passed through.
     /// </summary>
     public void CalculaColisio(Collider other, ImpacteArma impa, Rigidbody rb, Transform trans)
     {
         EsserViuController impactat = other.GetComponentInParent<EsserViuController>();
-        if (impactat == null || impactat == EsserViu() || impactat.GetRagdollController().IsDead)
+        Rigidbody rbImpactat = other.attachedRigidbody;
+        if (impactat == null || rbImpactat == null || impactat == EsserViu() || impactat.GetRagdollController().IsDead)
         {
             return;
         }
-        float eficacia = forçaMagia * trans.GetComponent<BolaMagica>().forceRatio;
-        Rigidbody rbImpactat = other.attachedRigidbody;
-        float dany = impactat.armaduraController.ImpacteArmadura(rbImpactat, eficacia);
-        if (dany > 0)
-        {
-            impactat.GetFloodies().RestaFloodies(dany);
-        }
-        impa.TargetHitted(rbImpactat, rb.velocity, rb.angularVelocity, eficacia, true);
+        impa.TargetHitted(rbImpactat, rb.velocity, rb.angularVelocity, forçaMagia * trans.GetComponent<BolaMagica>().forceRatio, true);
     }
 }

@@ -1,7 +1,5 @@
 using System.Linq;
-using Cinemachine;
 using UnityEngine;
-using UnityEngine.VFX;
 using Xunit;
 
 /// <summary>J12, J13, J14: spells, targets and cameras, enemies born in waves and zones, golems.</summary>
@@ -18,7 +16,7 @@ public class MagicTests : SceneTest
     static Collider Os(EsserViuController evc, string os = "OsTroncSuperior") => evc.transform.Find("Esquelet/" + os).GetComponent<Collider>();
 
     [Fact]
-    public void AirSpellGrowsWhileChargedAndItsBlastPushesLooseBodies()
+    public void AirSpellGrowsWhileChargedAndItsBlastHitsEachEnemyOnceAndPushesLooseBodies()
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
@@ -43,6 +41,7 @@ public class MagicTests : SceneTest
         var blast = Object.FindObjectsOfType<AtacAreaController>().Single();
         Assert.Equal(10f, blast.explosio.GetFloat("radiArea"), 3);
         Assert.True(blast.explosio.isPlaying && !preparacio.isPlaying);
+        Assert.Single(Driver.Logs, "Has causat: 50 de DANY!");
         // Mass 2 at radius 10: an impulse of 2 × 10 × 4 = 80, straight up from the centre.
         Assert.Equal(40f, rb.velocity.y, 2);
         Assert.Equal(0f, magia.atacMagic);
@@ -71,7 +70,7 @@ public class MagicTests : SceneTest
         Driver.Trigger(bola.GetComponent<Collider>(), player.transform.Find("PunyDret").GetComponent<Collider>());
         Assert.DoesNotContain(Driver.Logs, l => l.Contains("DANY"));
         Driver.Trigger(bola.GetComponent<Collider>(), Os(enemic));
-        Assert.Contains("Has causat: 50 de DANY!", Driver.Logs);
+        Assert.Single(Driver.Logs, "Has causat: 50 de DANY!");
         Driver.Seconds(4.1f);
         Assert.True(bola == null);
         NoExceptions();
