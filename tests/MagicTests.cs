@@ -5,10 +5,12 @@ using Xunit;
 /// <summary>J12, J13, J14: spells, targets and cameras, enemies born in waves and zones, golems.</summary>
 public class MagicTests : SceneTest
 {
-    /// <summary>An enemy whose bones alone are on the fighters' layer, as the blast expects of what it hits.</summary>
-    static EsserViuController Enemic(Vector3 at)
+    static EsserViuController Enemic(Vector3 at) => Arena.Fighter("Bandit", at, false);
+
+    /// <summary>An enemy whose root capsule is off the fighters' layer: the blast expects a body on each collider it hits there.</summary>
+    static EsserViuController EnemicSenseCapsula(Vector3 at)
     {
-        var enemic = Arena.Fighter("Bandit", at, false);
+        var enemic = Enemic(at);
         enemic.gameObject.layer = 0;
         return enemic;
     }
@@ -20,7 +22,7 @@ public class MagicTests : SceneTest
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        Enemic(new Vector3(0f, 0f, 3f));
+        EnemicSenseCapsula(new Vector3(0f, 0f, 3f));
         var caixa = new GameObject("Caixa") { layer = Arena.Medieler };
         caixa.transform.position = new Vector3(0f, 1f, 0f);
         caixa.AddComponent<BoxCollider>();
@@ -113,7 +115,7 @@ public class MagicTests : SceneTest
         paret.transform.position = new Vector3(-2f, 0f, 2f);
         paret.AddComponent<BoxCollider>();
         Driver.Frame();
-        foreach (var e in new[] { a, b, darrere, amagat }) Driver.Trigger(reach, Os(e));
+        foreach (var e in new[] { a, b, darrere, amagat }) Driver.Trigger(reach, e.GetComponent<CharacterController>());
         Assert.Equal(2, targets.NumberOfTargets());
         var marca = Object.FindObjectsOfType<FollowTargetEnemic>().Single(m => m.gameObject.activeInHierarchy);
         Assert.Equal(a.transform.position + Vector3.up * 2.5f, marca.transform.position);
@@ -154,7 +156,7 @@ public class MagicTests : SceneTest
 
         // Rested, the player turns to its target at turnSpeed 0.5 a second while the combo lasts.
         var enemic = Enemic(new Vector3(3f, 0f, 3f));
-        Driver.Trigger(player.GetMedielerTargets().GetComponent<Collider>(), Os(enemic));
+        Driver.Trigger(player.GetMedielerTargets().GetComponent<Collider>(), enemic.GetComponent<CharacterController>());
         Driver.Seconds(2f);
         Driver.Press("<Mouse>/leftButton");
         Driver.Seconds(2f);
@@ -206,7 +208,7 @@ public class MagicTests : SceneTest
         var model = Arena.EnemicModel("Bandit");
         var zona = Arena.Spawner("Onades", new Vector3(10f, 0f, 0f), model, 0, true);
         var altra = Arena.Spawner("AltresOnades", new Vector3(-10f, 0f, 0f), model, 0, true);
-        Driver.Trigger(zona.GetComponent<Collider>(), Arena.Body(player)[0]);
+        Driver.Trigger(zona.GetComponent<Collider>(), Os(player));
         MedielerEnemicController[] Nascuts() => Object.FindObjectsOfType<MedielerEnemicController>().Where(e => e.gameObject != model).ToArray();
         Driver.Seconds(2.9f);
         Assert.Empty(Nascuts());
@@ -227,7 +229,7 @@ public class MagicTests : SceneTest
     public void ASpawnZoneMakesItsEnemiesThenStopsAndPlacedEnemiesShowOnEntry()
     {
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        var cos = Arena.Body(player)[0];
+        var cos = Os(player);
         var zona = Arena.Spawner("Zona", new Vector3(10f, 0f, 0f), Arena.EnemicModel("Bandit"), 2);
         var altra = Arena.Spawner("AltraZona", new Vector3(-10f, 0f, 0f), Arena.EnemicModel("Bandit"), 1);
         Driver.Trigger(zona.GetComponent<Collider>(), cos);
