@@ -28,6 +28,7 @@ public static partial class Arena
         attack.breakGroundLeft = Particles("TrencarTerraEsquerra", fx);
         attack.smashGround = Particles("ColpejarTerra", fx);
         attack.impulsLvl3 = Child("Impuls", fx).AddComponent<pushElements>();
+        Child("EmissorMa", fx, new Vector3(0f, 1f, 1f)).AddComponent<HandEmmiter>().sourceEmmiter = root.GetComponentInChildren<PickUpItemsController>(true).weaponHandRight;
 
         if (!player)
         {

@@ -97,6 +97,8 @@ public class UltimateAttack : MonoBehaviour
     public void ChargingUltimateAttack()
     {
         this.chargingPowerUp.Play();
+        // The hands' emitter follows its source while the attack charges, until EndCharging.
+        this.performUltimateAttack = this.chargingLevel;
     }
 
     public void SmashGround()

@@ -232,8 +232,12 @@ public class CombatTests : SceneTest
         Assert.False(glow.smr.gameObject.activeSelf);
 
         Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
+        var emissor = ult.GetComponentInChildren<HandEmmiter>().transform;
+        var lloc = emissor.position;
         Driver.AnimationEvent(ult, "ChargingUltimateAttack");
         Assert.True(ult.chargingPowerUp.isPlaying);
+        Driver.Frame();
+        Assert.NotEqual(lloc, emissor.position);
         força = Skill(player, TipusAtributsEsserViu.força).ValorFinal;
         Driver.Press("<Keyboard>/leftShift");
         Click("<Mouse>/leftButton");
@@ -245,6 +249,9 @@ public class CombatTests : SceneTest
         Assert.False(ult.chargingPowerUp.isPlaying);
         Driver.AnimationEvent(ult, "SmashGround");
         Assert.True(ult.smashGround.isPlaying);
+        lloc = emissor.position;
+        Driver.Frame();
+        Assert.Equal(lloc, emissor.position);
         Assert.Equal(0, ult.chargingLevel + ult.currentChargingLevel);
 
         Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
