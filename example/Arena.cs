@@ -65,7 +65,7 @@ public static partial class Arena
         var evc = root.AddComponent<EsserViuController>();
         evc.tMonstre = player ? TipusMonstre.myself : TipusMonstre.Enemic;
         evc.tEsserViu = TipusEsserViu.Medieler;
-        evc.monstresCapa = 1 << Medieler;
+        evc.monstresCapa = 1 << Cos;
         evc.dropArma = Child("DropArma", root, new Vector3(0f, 0.5f, 1f)).transform;
         var atributs = root.AddComponent<AtributsController>();
         root.AddComponent<SonsMedielerController>();

@@ -44,7 +44,7 @@ public static partial class Arena
         var blast = explosio.AddComponent<AtacAreaController>();
         blast.explosio = explosio.AddComponent<VisualEffect>();
         blast.onaExpansiva = PrefabChild("OnaExpansiva", explosio).AddComponent<VisualEffect>();
-        blast.colliderObject = 1 << Medieler;
+        blast.colliderObject = 1 << Cos;
         area.atacAreaAire = explosio;
     }
 
@@ -74,15 +74,12 @@ public static partial class Arena
 
     /// <summary>
     /// An enemy kept switched off, far from the arena, for spawners to copy; it is born armoured.
-    /// Its armour sounds play on a source already awake: a born enemy's Awake fits its armour
-    /// before its children wake.
     /// </summary>
     public static GameObject EnemicModel(string name)
     {
         var model = Fighter(name, new Vector3(0f, 0f, -500f), false).gameObject;
         model.SetActive(false);
         ArmaduresEnemic(model.GetComponent<SpawnArmadures>());
-        model.GetComponent<ArmaduraController>().soArmadura = new GameObject("SoArmadures").AddComponent<SoObjecte>();
         return model;
     }
 

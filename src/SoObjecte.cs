@@ -6,15 +6,8 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class SoObjecte : MonoBehaviour
 {
-    private AudioSource font;
-
-    void Awake()
-    {
-        font = GetComponent<AudioSource>();
-    }
-
     public void PlaySo(AudioClip clip)
     {
-        font.PlayOneShot(clip);
+        GetComponent<AudioSource>().PlayOneShot(clip);
     }
 }

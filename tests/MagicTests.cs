@@ -7,14 +7,6 @@ public class MagicTests : SceneTest
 {
     static EsserViuController Enemic(Vector3 at) => Arena.Fighter("Bandit", at, false);
 
-    /// <summary>An enemy whose root capsule is off the fighters' layer: the blast expects a body on each collider it hits there.</summary>
-    static EsserViuController EnemicSenseCapsula(Vector3 at)
-    {
-        var enemic = Enemic(at);
-        enemic.gameObject.layer = 0;
-        return enemic;
-    }
-
     static Collider Os(EsserViuController evc, string os = "OsTroncSuperior") => evc.transform.Find("Esquelet/" + os).GetComponent<Collider>();
 
     [Fact]
@@ -22,8 +14,8 @@ public class MagicTests : SceneTest
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
-        EnemicSenseCapsula(new Vector3(0f, 0f, 3f));
-        var caixa = new GameObject("Caixa") { layer = Arena.Medieler };
+        Enemic(new Vector3(0f, 0f, 3f));
+        var caixa = new GameObject("Caixa") { layer = Arena.Cos };
         caixa.transform.position = new Vector3(0f, 1f, 0f);
         caixa.AddComponent<BoxCollider>();
         var rb = caixa.AddComponent<Rigidbody>();
