@@ -31,15 +31,11 @@ public static partial class Arena
     }
 
     /// <summary>
-    /// The prefab of an enemy that is spawned already dead (its name holds "Desmembrat"): a
-    /// fighter that also carries the severed body's controller, left inactive for Instantiate.
+    /// An enemy that is born already dead (its name holds "Desmembrat"): a fighter that also
+    /// carries the severed body's controller, which its ragdoll answers to.
     /// </summary>
-    public static GameObject DeadEnemy(Vector3 at)
+    public static EsserViuController DeadEnemy(Vector3 at)
     {
-        var prefab = Fighter("Enemic", at, false).gameObject;
-        prefab.SetActive(false);
-        prefab.name = "EnemicDesmembrat";
-        prefab.AddComponent<MedielerControllerDesmembrat>();
-        return prefab;
+        return Fighter("EnemicDesmembrat", at, false, r => r.AddComponent<MedielerControllerDesmembrat>());
     }
 }

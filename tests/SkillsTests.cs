@@ -226,10 +226,10 @@ public class SkillsTests : SceneTest
         Assert.Contains("Resultat analitic: Ok (Punys)", Driver.Logs);
         NoExceptions();
 
-        var mort = Arena.DeadEnemy(new Vector3(0f, 0f, 6f));
-        UnityEngine.Object.Instantiate(mort).SetActive(true);
-        UnityEngine.Object.Instantiate(mort).SetActive(true);
+        Arena.DeadEnemy(new Vector3(0f, 0f, 6f));
+        Arena.DeadEnemy(new Vector3(0f, 0f, 9f));
         var kills = UnityEngine.Analytics.Analytics.Events.Where(e => e.name == "Kills").Select(e => e.data["Enemics total morts"]);
         Assert.Equal(new object[] { 1f, 2f }, kills);
+        NoExceptions();
     }
 }
