@@ -13,25 +13,20 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : scaledDelta;
         public static float smoothDeltaTime => deltaTime;
         public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; internal set; }
         internal static void Advance(float unscaled)
         {
             frameCount++;
             unscaledDeltaTime = unscaled;
-            unscaledTime += unscaled;
             scaledDelta = unscaled * timeScale;
             scaledTime += scaledDelta;
         }
         internal static void Reset()
         {
-            scaledTime = scaledDelta = fixedTime = unscaledTime = unscaledDeltaTime = 0f;
+            scaledTime = scaledDelta = fixedTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -144,8 +139,6 @@ namespace UnityEngine
 
         public static void Press(KeyCode key) => Input.Press(key);
         public static void Release(KeyCode key) => Input.Release(key);
-        public static void PressButton(string button) => Input.PressButton(button);
-        public static void ReleaseButton(string button) => Input.ReleaseButton(button);
         public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
 
         /// <summary>Presses a device control ("&lt;Keyboard&gt;/space"), with its value for sticks and d-pads.</summary>
@@ -161,30 +154,21 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Write(message?.ToString());
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Write(message?.ToString());
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception)
         {
             Driver.Exceptions.Add(exception);
             Write(exception.GetType().Name + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
         }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void Assert(bool condition, object message = null) { if (!condition) LogError("Assertion failed: " + message); }
     }
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
-        Mouse0, Mouse1, Mouse2, JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3
+        Escape = 4,
+        E = 20, K = 26, Q = 32, R = 33
     }
 
     /// <summary>The legacy input manager: keys, buttons and axes that the driver presses and sets.</summary>
@@ -202,14 +186,9 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains("key:" + key);
         public static bool GetKeyDown(KeyCode key) => down.Contains("key:" + key);
         public static bool GetKeyUp(KeyCode key) => up.Contains("key:" + key);
-        public static bool GetButton(string buttonName) => held.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static bool GetButtonUp(string buttonName) => up.Contains(buttonName);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static Vector3 mousePosition { get; set; }
     }
 
     /// <summary>Layer bits; layer names beyond the built-in ones get the next free user layer.</summary>
@@ -229,7 +208,6 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
         public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
@@ -238,18 +216,11 @@ namespace UnityEngine
     {
         internal readonly Type[] required;
         public RequireComponent(Type requiredComponent) { required = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { required = new[] { requiredComponent, requiredComponent2 }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { required = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
     }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : PropertyAttribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
 }

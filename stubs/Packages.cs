@@ -17,18 +17,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-    }
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
     }
 }
 
@@ -52,19 +41,14 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour { public Color color { get; set; } = Color.white; }
+    public class Graphic : Behaviour { }
     public class Text : Graphic { public string text { get; set; } = ""; }
-    public class Image : Graphic { public float fillAmount { get; set; } = 1f; }
-    public class Selectable : Behaviour { public bool interactable { get; set; } = true; }
+    public class Selectable : Behaviour { }
     public class Button : Selectable
     {
-        public UnityEngine.Events.UnityEvent onClick { get; } = new UnityEngine.Events.UnityEvent();
     }
     public class Slider : Selectable
     {
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public float value { get; set; }
     }
 }
 
@@ -80,25 +64,15 @@ namespace UnityEngine.VFX
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Reinit() { }
-        public bool HasFloat(string name) => props.ContainsKey(name);
         public void SetFloat(string name, float f) => props[name] = f;
         public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInt(string name, int i) => props[name] = i;
-        public int GetInt(string name) => props.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetBool(string name, bool b) => props[name] = b;
-        public bool GetBool(string name) => props.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetVector3(string name, Vector3 v) => props[name] = v;
-        public Vector3 GetVector3(string name) => props.TryGetValue(name, out var v) && v is Vector3 x ? x : Vector3.zero;
-        public void SetVector4(string name, Vector4 v) => props[name] = v;
         public void SetMesh(string name, Mesh m) => props[name] = m;
-        public Mesh GetMesh(string name) => props.TryGetValue(name, out var v) ? v as Mesh : null;
     }
 }
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok }
     /// <summary>Records and prints each custom event; nothing is sent anywhere.</summary>
     public static class Analytics
     {
@@ -109,14 +83,13 @@ namespace UnityEngine.Analytics
             Debug.Log("Analytics " + customEventName + ": " + string.Join(", ", (eventData ?? new Dictionary<string, object>()).Select(kv => kv.Key + "=" + kv.Value)));
             return AnalyticsResult.Ok;
         }
-        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
     }
 }
 
 namespace UnityEngine.InputSystem
 {
     public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
 
     public class InputDevice
     {
@@ -156,11 +129,8 @@ namespace UnityEngine.InputSystem
             all.Add(this);
         }
         public InputAction AddBinding(string path) { bindings.Add(path); return this; }
-        public IReadOnlyList<string> Bindings => bindings;
         public void Enable() { if (!enabled) { enabled = true; phase = InputActionPhase.Waiting; } }
         public void Disable() { enabled = false; phase = InputActionPhase.Disabled; value = null; }
-        public TValue ReadValue<TValue>() where TValue : struct => value is TValue v ? v : default;
-        public bool IsPressed() => phase == InputActionPhase.Started || phase == InputActionPhase.Performed;
 
         internal static void Reset() { foreach (var a in all) a.Disable(); all.Clear(); }
 
@@ -201,11 +171,7 @@ namespace UnityEngine.InputSystem
             public InputAction action { get; }
             public InputControl control { get; }
             public InputActionPhase phase { get; }
-            public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
             public TValue ReadValue<TValue>() where TValue : struct => v is TValue t ? t : default;
-            public bool ReadValueAsButton() => v is float f && f > 0.5f;
         }
     }
 }
@@ -235,5 +201,4 @@ namespace TMPro
     using UnityEngine;
     public class TMP_Text : UnityEngine.UI.Graphic { public string text { get; set; } = ""; }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 }

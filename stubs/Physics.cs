@@ -6,9 +6,8 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+    [Flags] public enum CollisionFlags { None = 0, Below = 4 }
+    public enum QueryTriggerInteraction { UseGlobal, Collide = 2 }
 
     /// <summary>A collider answers queries by its world bounds.</summary>
     public class Collider : Component
@@ -33,8 +32,6 @@ namespace UnityEngine
                 return b;
             }
         }
-        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Physics.Hit(this, ray.origin, ray.direction, maxDistance, out hitInfo);
     }
 
     public class BoxCollider : Collider
@@ -68,16 +65,12 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         internal override Bounds LocalBounds => sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
     }
     public class WheelCollider : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
-        public float motorTorque { get; set; }
-        public float brakeTorque { get; set; }
-        public float steerAngle { get; set; }
         internal override Bounds LocalBounds => new Bounds(center, Vector3.one * radius * 2f);
     }
 
@@ -88,8 +81,6 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public float skinWidth { get; set; } = 0.08f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float slopeLimit { get; set; } = 45f;
         public bool detectCollisions { get; set; } = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
@@ -120,11 +111,6 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             return collisionFlags;
         }
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move((speed + Physics.gravity) * Time.deltaTime);
-            return isGrounded;
-        }
     }
 
     /// <summary>Keeps its velocity; forces change it. Nothing integrates it into motion.</summary>
@@ -137,14 +123,8 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public bool detectCollisions { get; set; } = true;
-        public bool freezeRotation { get; set; }
-        public float maxAngularVelocity { get; set; } = 7f;
-        public RigidbodyConstraints constraints { get; set; }
-        public Vector3 centerOfMass { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        [NonSerialized] bool sleeping;
 
         static Vector3 Change(Vector3 f, float m, ForceMode mode)
         {
@@ -156,12 +136,11 @@ namespace UnityEngine
                 default: return f * Time.fixedDeltaTime / m;
             }
         }
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) { velocity += Change(force, mass, mode); sleeping = false; } }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) { velocity += Change(force, mass, mode); } }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += Change(torque, mass, mode); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
         /// <summary>Pushes away from the point, the force falling linearly to none at the radius (full force with radius 0); upwardsModifier lowers the point only for the direction.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
         {
@@ -178,29 +157,16 @@ namespace UnityEngine
             float volume = cols.Sum(c => { var s = c.bounds.size; return s.x * s.y * s.z; });
             mass = density * (volume > 0f ? volume : 1f);
         }
-        public void MovePosition(Vector3 p) => position = p;
-        public void MoveRotation(Quaternion r) => rotation = r;
-        public void Sleep() => sleeping = true;
-        public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
     }
 
     public class Joint : Component
     {
         public Rigidbody connectedBody { get; set; }
-        public float breakForce { get; set; } = float.PositiveInfinity;
-        public float breakTorque { get; set; } = float.PositiveInfinity;
-        public bool enableCollision { get; set; }
-        public Vector3 anchor { get; set; }
-        public Vector3 axis { get; set; } = Vector3.right;
     }
     public class FixedJoint : Joint { }
-    public class HingeJoint : Joint { }
     [Serializable]
     public struct SoftJointLimit
     {
-        public float limit { get; set; }
-        public float bounciness { get; set; }
         public float contactDistance { get; set; }
     }
     public class CharacterJoint : Joint
@@ -209,16 +175,13 @@ namespace UnityEngine
         public SoftJointLimit highTwistLimit { get; set; }
         public SoftJointLimit swing1Limit { get; set; }
         public SoftJointLimit swing2Limit { get; set; }
-        public bool enableProjection { get; set; }
         public float projectionDistance { get; set; } = 0.1f;
-        public float projectionAngle { get; set; } = 180f;
     }
 
     [Serializable]
     public struct ClothSkinningCoefficient
     {
         public float maxDistance;
-        public float collisionSphereDistance;
     }
     public class Cloth : Component
     {
@@ -228,13 +191,8 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        internal Vector3 p, n;
-        internal Collider self, other;
+        internal Vector3 p;
         public Vector3 point => p;
-        public Vector3 normal => n;
-        public Collider thisCollider => self;
-        public Collider otherCollider => other;
-        public float separation => 0f;
     }
 
     /// <summary>What one side of a contact receives: the other object, where they touched and how fast.</summary>
@@ -245,16 +203,13 @@ namespace UnityEngine
         {
             collider = other;
             this.relativeVelocity = relativeVelocity;
-            points = new[] { new ContactPoint { p = point, n = normal, self = self, other = other } };
+            points = new[] { new ContactPoint { p = point } };
         }
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
         public Vector3 relativeVelocity { get; }
-        public Vector3 impulse => Vector3.zero;
         public ContactPoint[] contacts => (ContactPoint[])points.Clone();
-        public int contactCount => points.Length;
         public ContactPoint GetContact(int index) => points[index];
     }
 
@@ -264,8 +219,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     /// <summary>Queries against the boxes of the live colliders in the scene.</summary>
@@ -273,7 +226,6 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = ~0;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers { get; set; } = true;
 
         static IEnumerable<Collider> Colliders(int layerMask, QueryTriggerInteraction q)
@@ -327,7 +279,6 @@ namespace UnityEngine
                 if (Hit(c, origin, direction, maxDistance, out var h)) hits.Add(h);
             return hits.ToArray();
         }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
@@ -337,21 +288,11 @@ namespace UnityEngine
         }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Raycast(origin, direction, out _, maxDistance, layerMask, queryTriggerInteraction);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask);
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
             => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-            => Linecast(start, end, out _, layerMask);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Colliders(layerMask, queryTriggerInteraction).Where(c => (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
-            => OverlapSphere(position, radius, layerMask).Length > 0;
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true) { }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
 }

@@ -6,24 +6,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum LightType { Spot, Directional, Point, Area }
+    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Clamp = 1 }
 
     public class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
     }
 
     /// <summary>Keeps its shader properties by name.</summary>
     public class Material : Object
     {
         Dictionary<string, object> props = new Dictionary<string, object>();
-        HashSet<string> keywords = new HashSet<string>();
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = 2000;
         public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
         public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
         internal override Object CloneAsset() => new Material(this);
@@ -31,28 +26,18 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         T Get<T>(string n) => props.TryGetValue(n, out var v) && v is T t ? t : default;
-        public bool HasProperty(string n) => props.ContainsKey(n);
         public void SetFloat(string n, float value) => props[n] = value;
         public float GetFloat(string n) => props.TryGetValue(n, out var v) ? Convert.ToSingle(v) : 0f;
         public void SetInt(string n, int value) => props[n] = (float)value;
         public int GetInt(string n) => (int)GetFloat(n);
-        public void SetInteger(string n, int value) => SetInt(n, value);
-        public int GetInteger(string n) => GetInt(n);
         public void SetColor(string n, Color value) => props[n] = value;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : new Color(0, 0, 0, 0);
-        public void SetVector(string n, Vector4 value) => props[n] = value;
-        public Vector4 GetVector(string n) => Get<Vector4>(n);
         public void SetTexture(string n, Texture value) => props[n] = value;
         public Texture GetTexture(string n) => Get<Texture>(n);
-        public void EnableKeyword(string keyword) => keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
         public void CopyPropertiesFromMaterial(Material mat)
         {
             shader = mat.shader;
-            renderQueue = mat.renderQueue;
             props = new Dictionary<string, object>(mat.props);
-            keywords = new HashSet<string>(mat.keywords);
         }
     }
 
@@ -67,14 +52,11 @@ namespace UnityEngine
     {
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
         internal override Object CloneAsset() { var t = (Texture2D)base.CloneAsset(); t.pixels = (Color[])pixels.Clone(); return t; }
         public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
     }
 
     /// <summary>Vertices, triangles and texture coordinates; bounds follow the vertices.</summary>
@@ -82,26 +64,19 @@ namespace UnityEngine
     {
         Vector3[] verts = new Vector3[0], norms = new Vector3[0];
         Vector2[] uvs = new Vector2[0];
-        Color[] cols = new Color[0];
         int[] tris = new int[0];
         public Mesh() { }
         internal override Object CloneAsset()
         {
             var m = (Mesh)base.CloneAsset();
-            m.verts = (Vector3[])verts.Clone(); m.norms = (Vector3[])norms.Clone(); m.uvs = (Vector2[])uvs.Clone(); m.cols = (Color[])cols.Clone(); m.tris = (int[])tris.Clone();
+            m.verts = (Vector3[])verts.Clone(); m.norms = (Vector3[])norms.Clone(); m.uvs = (Vector2[])uvs.Clone(); m.tris = (int[])tris.Clone();
             return m;
         }
         public Vector3[] vertices { get => (Vector3[])verts.Clone(); set { verts = (Vector3[])value.Clone(); RecalculateBounds(); } }
-        public Vector3[] normals { get => (Vector3[])norms.Clone(); set => norms = (Vector3[])value.Clone(); }
         public Vector2[] uv { get => (Vector2[])uvs.Clone(); set => uvs = (Vector2[])value.Clone(); }
-        public Color[] colors { get => (Color[])cols.Clone(); set => cols = (Color[])value.Clone(); }
         public int[] triangles { get => (int[])tris.Clone(); set => tris = (int[])value.Clone(); }
         public int vertexCount => verts.Length;
         public Bounds bounds { get; set; }
-        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
-        public void SetTriangles(int[] t, int submesh) => triangles = t;
-        public void SetUVs(int channel, List<Vector2> u) => uv = u.ToArray();
-        public void Clear() { verts = new Vector3[0]; norms = new Vector3[0]; uvs = new Vector2[0]; cols = new Color[0]; tris = new int[0]; bounds = default; }
         public void RecalculateBounds()
         {
             if (verts.Length == 0) { bounds = default; return; }
@@ -119,9 +94,6 @@ namespace UnityEngine
             }
             norms = n.Select(v => v.normalized).ToArray();
         }
-        public void RecalculateTangents() { }
-        public void MarkDynamic() { }
-        public void Optimize() { }
     }
 
     public class MeshFilter : Component
@@ -148,8 +120,6 @@ namespace UnityEngine
         Material[] shared = { new Material(Shader.Find("Standard")) };
         [NonSerialized] bool[] owned;
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; owned = null; } }
         public Material[] sharedMaterials { get => (Material[])shared.Clone(); set { shared = (Material[])value.Clone(); owned = null; } }
         Material Own(int i)
@@ -174,86 +144,48 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         float[] blend = new float[0];
-        public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
-        public Bounds localBounds { get; set; }
-        public bool updateWhenOffscreen { get; set; }
         public void SetBlendShapeWeight(int index, float value)
         {
             if (index >= blend.Length) Array.Resize(ref blend, index + 1);
             blend[index] = value;
         }
         public float GetBlendShapeWeight(int index) => index < blend.Length ? blend[index] : 0f;
-        public void BakeMesh(Mesh mesh)
-        {
-            if (sharedMesh == null) return;
-            mesh.vertices = sharedMesh.vertices;
-            mesh.triangles = sharedMesh.triangles;
-            mesh.uv = sharedMesh.uv;
-        }
     }
     public class TrailRenderer : Renderer
     {
-        public bool emitting { get; set; } = true;
-        public float time { get; set; } = 5f;
-        public void Clear() { }
-    }
-    public class LineRenderer : Renderer
-    {
-        Vector3[] points = new Vector3[0];
-        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
-        public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points[index];
     }
 
     public class TextMesh : Component
     {
-        public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
     public class Terrain : Behaviour { }
 
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
-        public float range { get; set; } = 10f;
-        public LightType type { get; set; } = LightType.Point;
     }
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
     /// <summary>Keeps what it was told to play; there is no sound device.</summary>
     public class AudioSource : Behaviour
     {
         [NonSerialized] public readonly List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; played.Add(clip); }
-        public void PlayDelayed(float delay) => Play();
         public void PlayOneShot(AudioClip c) { played.Add(c); }
-        public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     public struct AnimatorStateInfo
     {
         internal string state;
         public bool IsName(string name) => state != null && (state == name || state.EndsWith("." + name));
-        public int shortNameHash => state?.GetHashCode() ?? 0;
-        public int fullPathHash => shortNameHash;
-        public float normalizedTime => 0f;
-        public float length => 1f;
     }
 
     /// <summary>Keeps its parameters and speed; the state it moves to next is set by the host (the driver).</summary>
@@ -261,28 +193,17 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<Animator, string> nextStates = new Dictionary<Animator, string>();
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        [NonSerialized] string current;
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
-        public Object runtimeAnimatorController { get; set; }
 
         T Get<T>(string n) => parameters.TryGetValue(n, out var v) && v is T t ? t : default;
         public float GetFloat(string name) => Get<float>(name);
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => parameters[name] = value;
         public bool GetBool(string name) => Get<bool>(name);
         public void SetBool(string name, bool value) => parameters[name] = value;
         public int GetInteger(string name) => Get<int>(name);
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters[name] = false;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = current };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = nextStates.TryGetValue(this, out var s) ? s : null };
-        public bool IsInTransition(int layerIndex) => nextStates.ContainsKey(this);
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => current = stateName;
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1) => current = stateName;
-        public void Rebind() => parameters.Clear();
-        public void SetLayerWeight(int layerIndex, float weight) { }
 
         /// <summary>
         /// The animation update after Update: an animator that applies root motion moves its object
@@ -305,11 +226,9 @@ namespace UnityEngine
     {
         [NonSerialized] string playing;
         public bool isPlaying => playing != null;
-        public bool Play() => Play("");
         public bool Play(string animation) { playing = animation; return true; }
         public void CrossFade(string animation, float fadeLength = 0.3f) => playing = animation;
         public bool IsPlaying(string name) => playing == name;
-        public void Stop() => playing = null;
     }
 
     public class ParticleSystem : Component
@@ -327,29 +246,19 @@ namespace UnityEngine
             internal ParticleSystem ps;
             public float duration { get => ps.duration; set => ps.duration = value; }
             public MinMaxCurve startSize { get => ps.startSize; set => ps.startSize = value; }
-            public MinMaxCurve startLifetime { get => ps.startLifetime; set => ps.startLifetime = value; }
-            public MinMaxCurve startSpeed { get => ps.startSpeed; set => ps.startSpeed = value; }
-            public bool loop { get => ps.loop; set => ps.loop = value; }
-            public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
         }
         float duration = 5f;
-        MinMaxCurve startSize = 1f, startLifetime = 5f, startSpeed = 5f;
-        bool loop = true, playOnAwake = true;
+        MinMaxCurve startSize = 1f;
         [NonSerialized] bool playing;
         [NonSerialized] int emitted;
         public MainModule main => new MainModule { ps = this };
         public bool isPlaying => playing;
         public bool isEmitting => playing;
         public bool isStopped => !playing;
-        public bool isPaused => false;
         /// <summary>Particles emitted by Emit since the object was made.</summary>
         public int particleCount => emitted;
         public void Play() => playing = true;
-        public void Play(bool withChildren) { foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.playing = true; }
         public void Stop() => playing = false;
-        public void Stop(bool withChildren) { foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.playing = false; }
-        public void Pause() => playing = false;
-        public void Clear() => emitted = 0;
         public void Emit(int count) => emitted += count;
     }
 
@@ -388,7 +297,6 @@ namespace UnityEngine
             }
             return loaded[path] = root;
         }
-        public static T Load<T>(string path) where T : Object => Load(path) as T ?? (Load(path) as GameObject)?.GetComponent<T>();
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             var found = new List<T>();
@@ -400,6 +308,5 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-        public static void UnloadUnusedAssets() { }
     }
 }

@@ -9,18 +9,7 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
 
     /// <summary>A running coroutine: a stack of iterators and what the top one waits for.</summary>
     public sealed class Coroutine : YieldInstruction
@@ -168,11 +157,10 @@ namespace UnityEngine
                     continue;
                 }
                 var y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 c.frame = Time.frameCount;
                 if (y is WaitForSeconds ws) c.resumeAt = Time.time + ws.seconds;
-                if (y is WaitForSecondsRealtime wr) c.resumeAt = Time.realtimeSinceStartup + wr.seconds;
                 break;
             }
             if (c.done) coroutines.Remove(c);
@@ -188,11 +176,8 @@ namespace UnityEngine
                 switch (c.wait)
                 {
                     case WaitForFixedUpdate _: ready = phase == Phase.Fixed; break;
-                    case WaitForEndOfFrame _: ready = phase == Phase.EndOfFrame; break;
                     case WaitForSeconds _: ready = phase == Phase.Update && Time.time >= c.resumeAt; break;
-                    case WaitForSecondsRealtime _: ready = phase == Phase.Update && Time.realtimeSinceStartup >= c.resumeAt; break;
                     case Coroutine other: ready = phase == Phase.Update && other.done; break;
-                    case CustomYieldInstruction cy: ready = phase == Phase.Update && !cy.keepWaiting; break;
                     default: ready = phase == Phase.Update && c.frame < Time.frameCount; break;
                 }
                 if (ready) Step(c);
