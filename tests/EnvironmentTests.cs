@@ -52,7 +52,7 @@ public class EnvironmentTests : SceneTest
     }
 
     [Fact]
-    public void BloodKnowsItsHeightAboveTheGround()
+    public void BloodKnowsTheGroundHeightUnderIt()
     {
         var ground = new GameObject("Terra") { layer = 8 };
         ground.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
