@@ -8,20 +8,6 @@ using UnityEngine.VFX;
 /// </summary>
 public static class Program
 {
-    static GameObject Inactive(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     public static void Main()
     {
         Driver.Reset();
@@ -57,12 +43,12 @@ public static class Program
         Driver.AnimationEvent(player, "EstaSaltant", 0);
 
         var sun = new GameObject("Sol").AddComponent<Light>();
-        var cycle = Inactive("CicleDiaNit").AddComponent<DayNightCycle>();
+        var cycle = Arena.Inactive("CicleDiaNit").AddComponent<DayNightCycle>();
         cycle.sun = sun;
         cycle.currentTimeOfDay = 0.3f;
         cycle.gameObject.SetActive(true);
 
-        var blood = Inactive("Sang");
+        var blood = Arena.Inactive("Sang");
         blood.transform.position = new Vector3(2f, 1.25f, 0f);
         var bloodEffect = blood.AddComponent<VisualEffect>();
         blood.AddComponent<CalcularAlturaTerra>().terra = LayerMask.GetMask("Ground");
@@ -75,28 +61,8 @@ public static class Program
         fire.damage = 10;
         fire.MaxQuantity = 100;
         var wood = ScriptableObject.CreateInstance<ObjectAttributes>();
-        SpreadingController Structure(string name, Vector3 at, bool burning)
-        {
-            var root = Inactive(name);
-            root.transform.position = at;
-            root.AddComponent<FuelController>();
-            var controller = root.AddComponent<SpreadingController>();
-            controller.objAttr = wood;
-            controller.matAttr = material;
-            controller.startReacting = burning;
-            var piece = Child(name + "Tros", root);
-            piece.layer = LayerMask.NameToLayer("Element");
-            piece.AddComponent<BoxCollider>();
-            piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-            piece.AddComponent<Rigidbody>();
-            var element = piece.AddComponent<SpreadingElement>();
-            element.fire = fire;
-            element.elementLayer = LayerMask.GetMask("Element");
-            root.SetActive(true);
-            return controller;
-        }
-        var bonfire = Structure("Foguera", new Vector3(-3f, 0.5f, 0f), true);
-        var hut = Structure("Cabana", new Vector3(-2f, 0.5f, 0f), false);
+        var bonfire = Arena.Structure("Foguera", new Vector3(-3f, 0.5f, 0f), true, wood, material, fire);
+        var hut = Arena.Structure("Cabana", new Vector3(-2f, 0.5f, 0f), false, wood, material, fire);
         hut.elementalDurability = 17f;
         Driver.Trigger(bonfire.GetComponentInChildren<BoxCollider>(), hut.GetComponentInChildren<BoxCollider>());
 

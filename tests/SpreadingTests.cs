@@ -19,22 +19,8 @@ public class SpreadingTests : SceneTest
 
     (SpreadingController, SpreadingElement) Structure(string name, bool burning, FuelElement oil = null)
     {
-        var root = Inactive(name);
-        root.AddComponent<FuelController>().oil = oil;
-        var controller = root.AddComponent<SpreadingController>();
-        controller.objAttr = wood;
-        controller.matAttr = material;
-        controller.startReacting = burning;
-        var piece = Child(name + "Tros", root);
-        piece.layer = 9;
-        piece.AddComponent<BoxCollider>();
-        piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-        piece.AddComponent<Rigidbody>();
-        var element = piece.AddComponent<SpreadingElement>();
-        element.fire = fire;
-        element.elementLayer = 1 << 9;
-        root.SetActive(true);
-        return (controller, element);
+        var controller = Arena.Structure(name, Vector3.zero, burning, wood, material, fire, oil);
+        return (controller, controller.GetComponentInChildren<SpreadingElement>());
     }
 
     [Fact]
