@@ -107,13 +107,6 @@ public static partial class Arena
             hits.collisionableObjects = 1 << Destruibles;
         }
 
-        var ultimate = Child("UltimateAttack", root);
-        var attack = ultimate.AddComponent<UltimateAttack>();
-        attack.ChargeLvl1 = Effect("ChargeLvl1", ultimate);
-        attack.ChargeLvl2 = Effect("ChargeLvl2", ultimate);
-        attack.ChargeLvl3 = Effect("ChargeLvl3", ultimate);
-        attack.ChargeLvl3.gameObject.AddComponent<SoGeneric>();
-
         var reach = Child("Abast", root, new Vector3(0f, 1f, 0f));
         reach.AddComponent<SphereCollider>().isTrigger = true;
         var pickUp = reach.AddComponent<PickUpItemsController>();
@@ -144,6 +137,13 @@ public static partial class Arena
         Magia(root);
         peces?.Invoke(root);
         var medieler = player ? root.AddComponent<MedielerController>() : root.GetComponent<MedielerEnemicController>() ?? root.AddComponent<MedielerEnemicController>();
+        var ultimate = Child("UltimateAttack", root);
+        var attack = root.AddComponent<UltimateAttack>();
+        attack.ChargeLvl1 = Effect("ChargeLvl1", ultimate);
+        attack.ChargeLvl2 = Effect("ChargeLvl2", ultimate);
+        attack.ChargeLvl3 = Effect("ChargeLvl3", ultimate);
+        attack.ChargeLvl3.gameObject.AddComponent<SoGeneric>();
+
         if (!player)
         {
             ((MedielerEnemicController)medieler).esserEnemic = evc;
@@ -153,6 +153,7 @@ public static partial class Arena
             spawnArmadures.armaduraSuperior = spawnArmadures.armaduraInferior = new GameObject[3];
         }
         medieler.Ground = 1 << Ground;
+        medieler.massa = 10f;
         medieler.gameOptions = new GameObject("Opcions").AddComponent<GameOptions>();
         var camEffect = Inactive("EfecteCamera");
         medieler.camEffect = camEffect.AddComponent<CamEffectsFloodiesView>();
@@ -161,7 +162,7 @@ public static partial class Arena
         var camera = new GameObject("CameraMediepolys").AddComponent<CinemachineVirtualCamera>();
         camera.transform.position = at + new Vector3(0f, 2f, -5f);
         medieler.cameraMediepolys = camera;
-        CombatParts(root, attack, camera.transform, player);
+        CombatParts(root, ultimate, attack, camera.transform, player);
 
         if (player)
         {

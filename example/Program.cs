@@ -28,7 +28,7 @@ public static class Program
         var fist = player.transform.Find("PunyDret");
         fist.position += fist.forward * (200f / 60f);
         Driver.Frame();
-        Driver.Collide(fist.GetComponent<Collider>(), enemy.transform.Find("Esquelet/OsTroncSuperior").GetComponent<Collider>(), fist.position, Vector3.zero);
+        Driver.Collide(fist.GetComponent<Collider>(), enemy.transform.Find("Esquelet/OsTroncSuperior").GetComponent<Collider>(), fist.position);
         Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
         Driver.Trigger(player.transform.Find("Abast").GetComponent<Collider>(), axe.GetComponent<Collider>());
         Driver.Press("<Keyboard>/e");

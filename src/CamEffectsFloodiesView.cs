@@ -3,7 +3,7 @@ using UnityEngine.VFX;
 
 /// <summary>
 /// The camera's effect of the floodies view: it plays while the medieler sees the floodies world
-/// and stops when it goes back to the mediepolys one.
+/// and stops when it goes back to the normal view.
 /// </summary>
 public class CamEffectsFloodiesView : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class CamEffectsFloodiesView : MonoBehaviour
 
     void Awake()
     {
-        // The game starts in the mediepolys view, so the effect starts stopped.
+        // The game starts in the normal view, so the effect starts stopped.
         efecteFloodies.Stop();
     }
 

@@ -67,7 +67,7 @@ public class DetectarCollisions : MonoBehaviour
             // True when the bit for the other collider's layer is set in the mask.
             if ((esserViuLayer.value & (1 << col.gameObject.layer)) > 0)
             {
-                // No hits while this creature is dead or its fighting style is not Normal.
+                // No hits while this creature is dead or it is not unarmed (Punys).
                 if (!mySelf.GetRagdollController().IsDead && mySelf.GetMedielerController().EstilDeLluita().estilLluita == EnumTipusEstilLluita.Punys )//Quan l'estil de lluita sigui normal
                 {
                     if (mySelf.GetMedielerController().GetActivantArma())

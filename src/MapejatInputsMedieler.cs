@@ -6,7 +6,7 @@ using UnityEngine.InputSystem;
 /// Lluita map (combat) and the MenuInventari map (the open inventory), each action bound to its
 /// keys and buttons and calling the handler of its map's interface on press and release.
 /// </summary>
-public class MapejatInputsMedieler : IDisposable
+public class MapejatInputsMedieler
 {
     public interface ILluitaActions
     {
@@ -45,7 +45,6 @@ public class MapejatInputsMedieler : IDisposable
         protected ActionMap(params InputAction[] actions) { this.actions = actions; }
         public void Enable() { foreach (var a in actions) a.Enable(); }
         public void Disable() { foreach (var a in actions) a.Disable(); }
-        public bool enabled => actions[0].enabled;
 
         /// <summary>Each action calls its handler when it starts, performs and is cancelled.</summary>
         protected void Bind(params Action<InputAction.CallbackContext>[] newHandlers)
@@ -89,9 +88,6 @@ public class MapejatInputsMedieler : IDisposable
             Button("InventoryEnter", "<Keyboard>/i", "<Gamepad>/start"))
         { }
 
-        public InputAction Atacar => actions[0];
-        public InputAction Moviment => actions[4];
-
         public void SetCallbacks(ILluitaActions instance) => Bind(instance == null ? null : new Action<InputAction.CallbackContext>[]
         {
             instance.OnAtacar, instance.OnLlençarArma, instance.OnVisioFloodies, instance.OnDashSaltar, instance.OnMoviment,
@@ -126,10 +122,4 @@ public class MapejatInputsMedieler : IDisposable
 
     public LluitaActions Lluita { get; } = new LluitaActions();
     public MenuInventariActions MenuInventari { get; } = new MenuInventariActions();
-
-    public void Dispose()
-    {
-        Lluita.Disable();
-        MenuInventari.Disable();
-    }
 }

@@ -15,20 +15,18 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
         internal static void Advance(float unscaled)
         {
             frameCount++;
             unscaledDeltaTime = unscaled;
-            scaledDelta = unscaled * timeScale;
+            scaledDelta = unscaled;
             scaledTime += scaledDelta;
         }
         internal static void Reset()
         {
             scaledTime = scaledDelta = fixedTime = unscaledDeltaTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
             fixedDeltaTime = 0.02f;
         }
     }
@@ -127,14 +125,13 @@ namespace UnityEngine
             Send(b, message, a);
         }
 
-        /// <summary>Two colliders touch (enter) or part (exit) at a point, with b moving at the given velocity relative to a.</summary>
-        public static void Collide(Collider a, Collider b, Vector3 point, Vector3 relativeVelocity, bool enter = true)
+        /// <summary>Two colliders touch (enter) or part (exit) at a point.</summary>
+        public static void Collide(Collider a, Collider b, Vector3 point, bool enter = true)
         {
             if (!Live(a) || !Live(b)) return;
             var message = enter ? "OnCollisionEnter" : "OnCollisionExit";
-            var normal = (a.bounds.center - point).normalized;
-            Send(a, message, new Collision(a, b, point, normal, relativeVelocity));
-            Send(b, message, new Collision(b, a, point, -normal, -relativeVelocity));
+            Send(a, message, new Collision(b, point));
+            Send(b, message, new Collision(a, point));
         }
 
         public static void Press(KeyCode key) => Input.Press(key);

@@ -182,8 +182,6 @@ namespace Cinemachine
     public class CinemachineVirtualCameraBase : MonoBehaviour
     {
         public int Priority { get; set; } = 10;
-        public Transform Follow { get; set; }
-        public Transform LookAt { get; set; }
     }
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
     /// <summary>The members a group camera frames, each with its weight and radius.</summary>

@@ -195,20 +195,18 @@ namespace UnityEngine
         public Vector3 point => p;
     }
 
-    /// <summary>What one side of a contact receives: the other object, where they touched and how fast.</summary>
+    /// <summary>What one side of a contact receives: the other object and where they touched.</summary>
     public class Collision
     {
         readonly ContactPoint[] points;
-        internal Collision(Collider self, Collider other, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
+        internal Collision(Collider other, Vector3 point)
         {
             collider = other;
-            this.relativeVelocity = relativeVelocity;
             points = new[] { new ContactPoint { p = point } };
         }
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; }
         public ContactPoint[] contacts => (ContactPoint[])points.Clone();
         public ContactPoint GetContact(int index) => points[index];
     }

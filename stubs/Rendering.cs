@@ -236,9 +236,7 @@ namespace UnityEngine
         public struct MinMaxCurve
         {
             public float constant { get; set; }
-            public float constantMin { get; set; }
-            public float constantMax { get; set; }
-            public MinMaxCurve(float constant) { this.constant = constant; constantMin = constantMax = constant; }
+            public MinMaxCurve(float constant) { this.constant = constant; }
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
         public struct MainModule
@@ -264,9 +262,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Assets under a Resources folder. A prefab ships as Resources/&lt;path&gt;.prefab, a text file that
-    /// lists the components of the object one type name a line; a child object is a line "child &lt;name&gt;"
-    /// whose component lines follow, indented. A path with no file gives a blank placeholder object
-    /// named after it (missing art).
+    /// lists the components of the object one type name a line. A path with no file gives a blank
+    /// placeholder object named after it (missing art).
     /// </summary>
     public static class Resources
     {
@@ -278,21 +275,13 @@ namespace UnityEngine
             var root = new GameObject(System.IO.Path.GetFileName(path), true);
             if (File.Exists(file))
             {
-                var current = root;
                 foreach (var raw in File.ReadAllLines(file))
                 {
                     var line = raw.Trim();
                     if (line.Length == 0 || line.StartsWith("#")) continue;
-                    if (line.StartsWith("child "))
-                    {
-                        current = new GameObject(line.Substring(6).Trim(), true);
-                        current.transform.SetParent(root.transform, false);
-                        continue;
-                    }
-                    if (!raw.StartsWith(" ") && !raw.StartsWith("\t")) current = root;
                     var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(line)).FirstOrDefault(t => t != null)
                                ?? throw new InvalidDataException("Unknown component " + line + " in " + file);
-                    if (current.GetComponent(type) == null) current.AddComponent(type);
+                    if (root.GetComponent(type) == null) root.AddComponent(type);
                 }
             }
             return loaded[path] = root;

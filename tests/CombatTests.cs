@@ -34,7 +34,7 @@ public class CombatTests : SceneTest
         var f = from.transform.Find(fist);
         f.position += Vector3.forward * (200f / 60f);
         Driver.Frame();
-        Driver.Collide(f.GetComponent<Collider>(), Part(to, "Esquelet/OsTroncSuperior"), f.position, Vector3.zero);
+        Driver.Collide(f.GetComponent<Collider>(), Part(to, "Esquelet/OsTroncSuperior"), f.position);
     }
 
     static void Swing(EsserViuController e)
@@ -195,16 +195,16 @@ public class CombatTests : SceneTest
         Driver.Frame();
         float life = clock.GetCurrentFloodies();
         var onEnemy = Arena.Sand(enemy.transform.position);
-        Driver.Collide(onEnemy.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position, Vector3.zero);
+        Driver.Collide(onEnemy.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position);
         var sand = Arena.Sand(player.transform.position);
-        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position, Vector3.zero);
+        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position);
         Driver.Frame();
         Assert.Equal(life + 500f, clock.GetCurrentFloodies());
         Assert.True(sand == null);
         Assert.False(onEnemy == null);
 
         var poison = Arena.Sand(player.transform.position, -300);
-        Driver.Collide(poison.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position, Vector3.zero);
+        Driver.Collide(poison.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position);
         Driver.Frame();
         Assert.Equal(life + 200f, clock.GetCurrentFloodies());
         NoExceptions();
@@ -365,7 +365,7 @@ public class CombatTests : SceneTest
         Driver.Frame();
         blade.transform.position += Vector3.right * (100f / 60f);
         Driver.Frame();
-        Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position, Vector3.zero);
+        Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position);
         Driver.Frame();
         Assert.InRange(enemy.GetFloodies().GetCurrentFloodies(), life - 101f, life - 100f);
         Assert.True(Anim(enemy).GetBool("isHitted"));

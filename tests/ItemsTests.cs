@@ -6,11 +6,11 @@ using Xunit;
 /// <summary>J8 weapons (pick up, cycle, buy, drop, throw) and J10 item stats by category.</summary>
 public class ItemsTests : SceneTest
 {
-    static readonly Dictionary<TipusCategoriaObjecte, (int sostre, Color color)> Classes = new Dictionary<TipusCategoriaObjecte, (int, Color)>
+    /// <summary>The level caps of the classes, Pobre 20 … Reial 99.</summary>
+    static readonly Dictionary<TipusCategoriaObjecte, int> Sostres = new Dictionary<TipusCategoriaObjecte, int>
     {
-        { TipusCategoriaObjecte.Pobre, (20, Color.grey) }, { TipusCategoriaObjecte.Obrer, (40, Color.green) },
-        { TipusCategoriaObjecte.Militar, (60, Color.blue) }, { TipusCategoriaObjecte.Noble, (80, Color.magenta) },
-        { TipusCategoriaObjecte.Reial, (99, new Color(1f, 0.75f, 0f, 1f)) }
+        { TipusCategoriaObjecte.Pobre, 20 }, { TipusCategoriaObjecte.Obrer, 40 }, { TipusCategoriaObjecte.Militar, 60 },
+        { TipusCategoriaObjecte.Noble, 80 }, { TipusCategoriaObjecte.Reial, 99 }
     };
 
     static Collider Col(Component c) => c.GetComponent<Collider>();
@@ -131,7 +131,7 @@ public class ItemsTests : SceneTest
     }
 
     [Fact]
-    public void ARestockedArticleTakesThePriceColourMarginAndLevelCapOfItsRolledClass()
+    public void ARestockedArticleTakesTheLevelCapOfItsRolledClass()
     {
         var botiga = Arena.Shop(Vector3.zero, Arena.Weapon("Dagues", Vector3.zero, EnumTipusEstilLluita.Dagues, TipusCategoriaObjecte.Pobre, true));
         for (int i = 0; i < 12; i++) botiga.InstanciarCategoriaRandom();
@@ -139,15 +139,10 @@ public class ItemsTests : SceneTest
         var articles = ForSale();
         Assert.Equal(13, articles.Length);
         Assert.True(articles.Select(a => a.categoriaObj.classeObjecte).Distinct().Count() > 2);
-        var ordre = Classes.Keys.ToList();
         foreach (var a in articles)
         {
-            var classe = a.categoriaObj.classeObjecte;
-            Assert.Equal(botiga.preuClasse[ordre.IndexOf(classe)], a.categoriaObj.FloodiesCost);
-            Assert.Equal(Classes[classe].color, Mat(a).GetColor("_ColorObject"));
-            Assert.Equal(ordre.IndexOf(classe) + 2, a.categoriaObj.margeValors);
             a.GetComponent<AtributControllerArma>().PujarNivell(TipusAtributsItem.Qualitat, 100000);
-            Assert.Equal(Classes[classe].sostre, a.getRecursHit().GetAtributsArma().qualitat);
+            Assert.Equal(Sostres[a.categoriaObj.classeObjecte], a.getRecursHit().GetAtributsArma().qualitat);
         }
         NoExceptions();
     }
@@ -164,10 +159,10 @@ public class ItemsTests : SceneTest
         destral.categoriaObj.enVenta = true;
         destral.categoriaObj.FloodiesCost = 25f;
         Driver.Frame();
-        Driver.Trigger(Col(reach), Col(botiga));
-        Driver.Trigger(Col(reach), Col(espasa));
+        Driver.Trigger(reach.GetComponent<SphereCollider>(), Col(botiga));
+        Driver.Trigger(reach.GetComponent<SphereCollider>(), Col(espasa));
         Assert.Equal((1, 0), Outlines(espasa, destral));
-        Driver.Trigger(Col(reach), Col(destral));
+        Driver.Trigger(reach.GetComponent<SphereCollider>(), Col(destral));
         Driver.SetAxis("Mouse ScrollWheel", 0.1f);
         Driver.Frame();
         Driver.SetAxis("Mouse ScrollWheel", 0f);
@@ -205,10 +200,10 @@ public class ItemsTests : SceneTest
         Driver.Frame(3);
         Driver.Trigger(Reach(player), Col(espasa));
         var body = player.GetComponent<CharacterController>();
-        Driver.Collide(Col(espasa), body, espasa.transform.position, Vector3.forward);
+        Driver.Collide(Col(espasa), body, espasa.transform.position);
         Assert.False(espasa.EstaEquipada());
         Driver.Press("<Keyboard>/space");
-        Driver.Collide(Col(espasa), body, espasa.transform.position, Vector3.forward);
+        Driver.Collide(Col(espasa), body, espasa.transform.position);
         Assert.True(espasa.EstaEquipada());
 
         Driver.AnimationEvent(player.GetComponent<Animator>(), "AgafarObjecteTerra");

@@ -24,7 +24,7 @@ public class PropsTests : SceneTest
         Assert.All(prop.GetComponents<Collider>(), c => Assert.False(c.enabled));
         Assert.All(parts, p => Assert.True(p.DestruiblePartRigidBody().isKinematic));
         var at = new Vector3(0f, 1f, 0.5f);
-        void Touch() => Driver.Collide(fist, parts.First(p => !Fallen(p)).GetComponent<Collider>(), at, Vector3.zero);
+        void Touch() => Driver.Collide(fist, parts.First(p => !Fallen(p)).GetComponent<Collider>(), at);
         void Hit()
         {
             Driver.AnimationEvent(player, "ActivarAtacantArma", 0);
@@ -110,9 +110,9 @@ public class PropsTests : SceneTest
         Assert.True(smoke.transform.position.y < 2f);
         Assert.All(Object.FindObjectsOfType<Rigidbody>().Where(r => r.name == "Estella"), r => Assert.True(r.velocity.y > 0f));
 
-        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), new Vector3(0f, 0f, 0f), new Vector3(0f, 20f, 0f));
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), new Vector3(0f, 0f, 0f));
         Assert.True(near.GetRagdollController().IsDead);
-        Assert.Contains(near.GetRagdollController().GetAllRigidBodyBones(), r => !r.isKinematic && r.velocity.x > 0f);
+        Assert.Contains(near.GetRagdollController().GetAllRigidBodyBones(), r => !r.isKinematic && r.velocity.x > 0f && r.velocity.magnitude < 100f / r.mass);
         Assert.False(far.GetRagdollController().IsDead);
         NoExceptions();
     }
@@ -136,7 +136,7 @@ public class PropsTests : SceneTest
         var maça = trampa.GetComponentInChildren<ImpacteArma>();
         float speed = maça.CalcularVelocitatImpacte(null).magnitude;
         float life = fighter.GetFloodies().GetCurrentFloodies();
-        Driver.Collide(maça.GetComponent<Collider>(), body[1], body[1].transform.position, Vector3.zero);
+        Driver.Collide(maça.GetComponent<Collider>(), body[1], body[1].transform.position);
         Driver.Frame();
         Assert.True(speed > 1f);
         Assert.InRange(fighter.GetFloodies().GetCurrentFloodies(), life - Mathf.Ceil(speed) - 1f, life - Mathf.Ceil(speed));
@@ -223,10 +223,10 @@ public class PropsTests : SceneTest
         var smoke = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "FumCaiguda(Clone)");
         Assert.True(smoke.isPlaying && smoke.transform.position.y < 2f);
 
-        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero, Vector3.down);
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero);
         Assert.False(fighter.GetRagdollController().IsDead);
         fighter.transform.position = new Vector3(2f, 0f, 0f);
-        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero, Vector3.down);
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero);
         Assert.False(fighter.GetRagdollController().IsDead);
         NoExceptions();
     }

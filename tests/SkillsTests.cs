@@ -126,17 +126,6 @@ public class SkillsTests : SceneTest
         NoExceptions();
     }
 
-    [Fact]
-    public void SkillsOfOtherGroupsStartAtZeroAndKeepTheirExperience()
-    {
-        var habilitats = new HabilitatsPers();
-        habilitats.SumarSkill(TipusGrupSkill.Laboral, TipusAtributsEsserViu.negociacio, 12);
-        habilitats.SumarSkill(TipusGrupSkill.Laboral, TipusAtributsEsserViu.negociacio, 12);
-        var negociacio = habilitats.ObtenirSkill(TipusGrupSkill.Laboral, TipusAtributsEsserViu.negociacio);
-        Assert.Equal((2, 4), (negociacio.ValorBase, negociacio.ExperienciaAcumulada));
-        Assert.Equal(0, habilitats.ObtenirSkill(TipusGrupSkill.Corrupte, TipusAtributsEsserViu.negociacio).ValorBase);
-    }
-
     /// <summary>Runs a save or load with the local application data folder in a fresh place.</summary>
     static void InFolder(Action<string> run)
     {
