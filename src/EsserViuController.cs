@@ -68,16 +68,12 @@ public class EsserViuController : MonoBehaviour
     public bool EstaContraAtacant() { return GetMedielerController().EstaContraAtacant(); }
 
     /// <summary>
-    /// This being, guarding, breaks the blow it parried: it turns to the attacker, who stands at
-    /// direccio from the contact point, to land its counter.
+    /// This being, counter-attacking, has its defence broken: its guard ends, as when it stops
+    /// defending. It gets no hit reaction of its own.
     /// </summary>
     public void TrencarDefensa(ContactPoint contact, Vector3 direccio)
     {
-        direccio.y = 0f;
-        if (direccio != Vector3.zero)
-        {
-            transform.rotation = Quaternion.LookRotation(direccio);
-        }
+        GetMedielerController().DesactivarDefensa();
     }
 
     /// <summary>

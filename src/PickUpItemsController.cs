@@ -192,6 +192,10 @@ public class PickUpItemsController : MonoBehaviour
                     armaEquipadaDreta.getRecursHit().AssignarGuerrer(null);
 
                     EquiparArmaMa(ref armaEquipadaDreta, null);
+                    if (armaEquipadaDreta == null)
+                    {
+                        mySelf.GetMedielerController().ActivarPunysArmes(true);
+                    }
 
                     Item.CalculaIndex();
                     itemTirat = true;

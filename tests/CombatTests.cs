@@ -122,6 +122,21 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
+    public void ACounterBreaksTheDefendersGuardWithoutAHitReactionOfItsOwn()
+    {
+        Duel();
+        Driver.Press("<Mouse>/rightButton");
+        Driver.Frame();
+        Swing(enemy);
+        Punch(enemy, player);
+        Assert.False(player.EstaDefensant());
+        Assert.Equal(0, Anim(player).GetInteger("EstaDefensant"));
+        Assert.False(Anim(player).GetBool("isHitted"));
+        Assert.True(Anim(enemy).GetBool("isHitted"));
+        NoExceptions();
+    }
+
+    [Fact]
     public void EitherFistShakesTheCameraItHolds()
     {
         Duel();

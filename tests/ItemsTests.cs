@@ -213,4 +213,28 @@ public class ItemsTests : SceneTest
         Assert.Null(espasa.GetComponent<ImpacteArma>().mySelf);
         NoExceptions();
     }
+
+    [Fact]
+    public void DroppingASpearWithThePickUpEventBringsBackTheFists()
+    {
+        Arena.Floor();
+        var player = Arena.Fighter("Medieler", Vector3.zero, true);
+        var enemy = Arena.Fighter("Bandit", new Vector3(0f, 0f, 1f), false);
+        var llança = Arena.Weapon("Llança", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.Llança);
+        Driver.Frame();
+        Driver.Trigger(Reach(player), Col(llança));
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Assert.True(llança.EstaEquipada());
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Assert.Equal(EnumTipusEstilLluita.Punys, player.GetMedielerController().EstilDeLluita().estilLluita);
+        Assert.Equal(1, player.GetComponent<Animator>().GetInteger("EstilLluita"));
+        Driver.AnimationEvent(player, "CheckComboChain", 1);
+        Driver.AnimationEvent(player, "ActivarAtacantArma", 1);
+        var fist = player.transform.Find("PunyDret");
+        fist.position += Vector3.forward * (200f / 60f);
+        Driver.Frame();
+        Driver.Collide(Col(fist), enemy.transform.Find("Esquelet/OsTroncSuperior").GetComponent<Collider>(), fist.position);
+        Assert.Contains(Driver.Logs, l => l.StartsWith("Has causat"));
+        NoExceptions();
+    }
 }
