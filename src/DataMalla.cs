@@ -14,12 +14,13 @@ public class DataMalla
     private Mesh malla;
 
     /// <summary>
-    /// A square grid of verticesPerLinia x verticesPerLinia. The texture spans it edge to edge, e.g.
-    /// with 241 per line the vertex in column 120 gets u = 0.5.
+    /// A square grid of verticesPerLinia x verticesPerLinia, of which verticesMostrats x verticesMostrats
+    /// are shown by triangles. The texture spans it edge to edge, e.g. with 241 per line the vertex
+    /// in column 120 gets u = 0.5.
     /// </summary>
-    public DataMalla(int verticesPerLinia){
+    public DataMalla(int verticesPerLinia, int verticesMostrats){
         vertexs = new Vector3[verticesPerLinia * verticesPerLinia];
-        triangles = new int[(verticesPerLinia - 1) * (verticesPerLinia - 1) * 6];
+        triangles = new int[(verticesMostrats - 1) * (verticesMostrats - 1) * 6];
         uvs = new Vector2[vertexs.Length];
 
         for (int i = 0; i < uvs.Length; i++){

@@ -69,4 +69,22 @@ public class WorldTests : SceneTest
         Assert.NotEqual(vertices, Tiles().Single().GetComponent<MeshFilter>().sharedMesh.vertices);
         NoExceptions();
     }
+    [Fact]
+    public void LevelOfDetailTwoBuildsFourTilesWithSmoothedSeamsAndAThinnerMesh()
+    {
+        var gen = Arena.World(2, 7);
+        gen.levelOfDetail = 2;
+        gen.GenerarMapa();
+
+        Assert.Equal(4, Tiles().Length);
+        Mesh Mesh(int n) => GameObject.Find("TrosTerreny" + n).GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(60 * 60 * 6, Mesh(1).triangles.Length);
+        var (a, right, below) = (Mesh(1).vertices, Mesh(2).vertices, Mesh(3).vertices);
+        for (int k = 0; k < 241; k += 4)
+        {
+            Assert.Equal(a[k * 241 + 240].y, right[k * 241].y);
+            Assert.Equal(a[k].y, below[240 * 241 + k].y);
+        }
+        NoExceptions();
+    }
 }
