@@ -44,7 +44,7 @@ public class FloodPowerCristal : MonoBehaviour
     IEnumerator PoderFloodieActivat()
     {
         float tempsActiu = 0;
-        bool ratioAplicat = false;
+        int ratioAplicat = -1;
 
         //Preparam les skills a mellorar
         modificadors mo = new modificadors();
@@ -67,17 +67,14 @@ public class FloodPowerCristal : MonoBehaviour
             if ((int)tempsActiu % esencia.ratioFloodies == 0)
             {
                 // Charges at each whole multiple of ratioFloodies, including second 0: with 3,
-                // once in each of [0,1), [3,4), [6,7); ratioAplicat latches so each second charges
-                // once. ratioFloodies must be at least 1; 0 throws DivideByZeroException.
-                if (!ratioAplicat)
+                // once in each of [0,1), [3,4), [6,7); ratioAplicat holds the last second charged,
+                // so each charges once. ratioFloodies must be at least 1; 0 throws
+                // DivideByZeroException.
+                if (ratioAplicat != (int)tempsActiu)
                 {
-                    ratioAplicat = true;
+                    ratioAplicat = (int)tempsActiu;
                     evc.GetFloodies().RestaFloodies(esencia.consumirFloodies);
                 }
-            }
-            else
-            {
-                ratioAplicat = false;
             }
 
             if (tempsActiu <= esencia.duracio)

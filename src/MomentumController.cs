@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.VFX;
 
@@ -165,9 +166,12 @@ public class MomentumController : MonoBehaviour
         }
     }
 
+    // The prop of each collider inside, counted as Cremar counts: a prop leaves with its last piece.
+    List<FloodiesTimeController> pecesDins = new List<FloodiesTimeController>();
     void OnTriggerEnter(Collider col)
     {
         FloodiesTimeController ftc = col.GetComponentInParent<FloodiesTimeController>();
+        pecesDins.Add(ftc);
         if (ftc != null && !momentumObjects.Contains(ftc))
         {
             momentumObjects.Add(ftc);
@@ -176,7 +180,12 @@ public class MomentumController : MonoBehaviour
     }
     void OnTriggerExit(Collider col)
     {
-        momentumObjects.Remove(col.GetComponentInParent<FloodiesTimeController>());
+        FloodiesTimeController ftc = col.GetComponentInParent<FloodiesTimeController>();
+        pecesDins.Remove(ftc);
+        if (!pecesDins.Contains(ftc))
+        {
+            momentumObjects.Remove(ftc);
+        }
         momentumObjects.CalculaIndex();
     }
 }

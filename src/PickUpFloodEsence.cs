@@ -189,13 +189,16 @@ public class PickUpFloodEsence : MonoBehaviour
         inventariCristall.Current().ActivarCristallSeleccionable(1);
     }
     /// <summary>
-    /// Clears the crystal's owner so it can be claimed by another fighter.
+    /// Clears the owner of a crystal not equipped so it can be claimed by another fighter.
     /// </summary>
     public void DeseleccionarCristall(FloodPowerCristal cristall)
     {
         if (inventariCristall.Contains(cristall))
         {
-            cristall.evc = null;
+            if (!cristall.EstaEquipat)
+            {
+                cristall.evc = null;
+            }
             inventariCristall.Remove(cristall);
         }
     }

@@ -21,11 +21,11 @@ public class SpiritTests : SceneTest
     bool InView => player.GetMedielerController().IsInFloodiesView();
     float Skin => player.GetComponentInChildren<SkinnedMeshRenderer>().material.GetFloat("_Cutoff");
 
-    static FloodPowerEsence Força(int ratio) => new FloodPowerEsence
+    static FloodPowerEsence Força(int ratio, float duracio = 3f) => new FloodPowerEsence
     {
         nomCristall = "Força",
         skillsAfectades = new AdaptativeSkillParameter { tGrupHabilitat = TipusGrupSkill.Fisica, tHabilitatAfectada = TipusAtributsEsserViu.força, experienciaHabilitat = 5 },
-        consumirFloodies = 100, ratioFloodies = ratio, duracio = 3f, coolDown = 1f
+        consumirFloodies = 100, ratioFloodies = ratio, duracio = duracio, coolDown = 1f
     };
 
     int Strength(EsserViuController evc) => evc.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal;
@@ -163,6 +163,43 @@ public class SpiritTests : SceneTest
         NoExceptions();
     }
 
+    [Fact]
+    public void ACrystalChargesOnceAtEachWholeMultipleOfItsRatio()
+    {
+        Player();
+        Driver.Frame(2);
+        foreach (var (ratio, duracio) in new[] { (1, 2.5f), (2, 4.5f) })
+        {
+            var c = Arena.Crystal("C" + ratio, new Vector3(0f, 1f, 1f), events[TipusEventMedieler.Dash], Força(ratio, duracio));
+            Driver.Trigger(player.GetComponentInChildren<PickUpFloodEsence>().GetComponent<Collider>(), c.GetComponent<Collider>());
+            Tap(KeyCode.Q);
+        }
+        float floodies = player.GetFloodies().GetCurrentFloodies();
+        Tap("<Keyboard>/space");
+        Driver.Seconds(2.7f);
+        Assert.Equal(floodies - 500f, player.GetFloodies().GetCurrentFloodies());   // ratio 1 in 0, 1, 2; ratio 2 in 0, 2
+        Driver.Seconds(2f);
+        Assert.Equal(floodies - 600f, player.GetFloodies().GetCurrentFloodies());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ACrystalLeavingAnotherReachKeepsItsHolder()
+    {
+        Player();
+        var enemic = Arena.Fighter("Enemic", new Vector3(0f, 0f, 3f), false);
+        var cristall = Arena.Crystal("Essencia", new Vector3(0f, 1f, 1f), events[TipusEventMedieler.Dash], Força(2));
+        Driver.Frame(2);
+        var other = enemic.GetComponentInChildren<PickUpFloodEsence>().GetComponent<Collider>();
+        Driver.Trigger(other, cristall.GetComponent<Collider>());
+        Driver.Trigger(player.GetComponentInChildren<PickUpFloodEsence>().GetComponent<Collider>(), cristall.GetComponent<Collider>());
+        Tap(KeyCode.Q);
+        Driver.Trigger(other, cristall.GetComponent<Collider>(), false);
+        Tap("<Keyboard>/space");
+        Assert.Equal(15, Strength(player));
+        NoExceptions();
+    }
+
     FloodiesTimeController prop;
     Rigidbody[] peces;
 
@@ -268,6 +305,19 @@ public class SpiritTests : SceneTest
         Tap(KeyCode.R);
         Assert.True(reach.IsControllingMomentum());
         Assert.True(reach.MomentumEffect.isPlaying);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void APropStaysInReachWhileOneOfItsPiecesIs()
+    {
+        Player();
+        BreakProp();
+        var reach = player.GetMomentum().GetComponent<Collider>();
+        Driver.Trigger(reach, peces[1].GetComponent<Collider>());
+        Driver.Trigger(reach, peces[0].GetComponent<Collider>(), false);
+        Tap(KeyCode.R);
+        Assert.True(player.GetMomentum().IsControllingMomentum());
         NoExceptions();
     }
 }
