@@ -25,4 +25,11 @@ public class DesmembrarController : MonoBehaviour
         // Until Awake the array is empty, so a call cuts nothing.
         partsCos = GetComponentsInChildren<DesmembrarPart>();
     }
+    private void Update()
+    {
+        if (esmicolar)
+        {
+            DemembrarEnemic();
+        }
+    }
 }

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The striking part of a fist, weapon, spell or trap. It follows its own motion each frame, so a
-/// hit knows how fast and how spun it landed, and it hands its hits on to the fighters and props
-/// it strikes; a trap's part deals its hits itself.
+/// The striking part of a fist, weapon, spell or trap. It follows its own motion each frame (a
+/// trap's part, each physics step), so a hit knows how fast and how spun it landed, and it hands its
+/// hits on to the fighters and props it strikes; a trap's part deals its hits itself.
 /// </summary>
 public class ImpacteArma : MonoBehaviour
 {
@@ -26,10 +26,29 @@ public class ImpacteArma : MonoBehaviour
     }
 
     /// <summary>
+    /// A trap's part is moved in physics steps, so it strikes with the motion of its last step.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (trampaLayer.value != 0)
+        {
+            MesurarMoviment();
+        }
+    }
+
+    /// <summary>
     /// Runs after the animation has placed the part, so the motion is that of the last frame. For
     /// example, 3.33 units in a 1/60 s frame is a speed of 200.
     /// </summary>
     void LateUpdate()
+    {
+        if (trampaLayer.value == 0)
+        {
+            MesurarMoviment();
+        }
+    }
+
+    void MesurarMoviment()
     {
         if (Time.deltaTime > 0f)
         {

@@ -170,7 +170,7 @@ public class SandClock : MonoBehaviour
             // Runs on every call while life is at or below zero.
             myself.dissolveHit.AnularDisolucio();
         }
-        if (floodiesActual >= amountToAdd)
+        if (GetSandLevel() >= amountToAdd)
         {
             addingExtraSand = false;
         }

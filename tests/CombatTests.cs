@@ -211,6 +211,22 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
+    public void J5_ASandRefillEasesTheSandUpToItsTarget()
+    {
+        Duel();
+        var clock = player.GetFloodies();
+        clock.consumeixArena = false;
+        clock.RestaFloodies(clock.MaxFloodies / 4f);
+        Driver.Seconds(10f);
+        float level = clock.GetSandLevel();
+        var sand = Arena.Sand(player.transform.position, (int)(clock.MaxFloodies / 10f));
+        Driver.Collide(sand.GetComponent<Collider>(), Part(player, "Esquelet/OsTroncSuperior"), player.transform.position);
+        Driver.Seconds(10f);
+        Assert.Equal(level + 8f, clock.GetSandLevel(), 1);
+        NoExceptions();
+    }
+
+    [Fact]
     public void J11_FiftyOneHitsChargeTheUltimateAndItsReleaseStrengthensOneSwing()
     {
         Duel();
@@ -363,7 +379,7 @@ public class CombatTests : SceneTest
         blade.SetActive(true);
         float life = enemy.GetFloodies().GetCurrentFloodies();
         Driver.Frame();
-        blade.transform.position += Vector3.right * (100f / 60f);
+        blade.transform.position += Vector3.right * (100f * Time.fixedDeltaTime);
         Driver.Frame();
         Driver.Collide(blade.GetComponent<Collider>(), Part(enemy, "Esquelet/OsTroncSuperior"), enemy.transform.position);
         Driver.Frame();

@@ -118,6 +118,22 @@ public class PropsTests : SceneTest
     }
 
     [Fact]
+    public void J20_ABombDismembersTheFightersWithinAThirdOfItsRadius()
+    {
+        var floor = Arena.Floor();
+        var near = Arena.Limb(Arena.Fighter("Bandit", new Vector3(2f, 0f, 0f), false));
+        var far = Arena.Limb(Arena.Fighter("Lluny", new Vector3(5f, 0f, 0f), false));
+        var bomb = Arena.Bomb(new Vector3(0f, 0.5f, 0f), 9f, 1f);
+        Driver.Frame();
+        Driver.Collide(bomb.GetComponent<Collider>(), floor.GetComponent<Collider>(), Vector3.zero);
+        Driver.Frame(2);
+        Assert.True(near.PartTallada.activeInHierarchy && !near.gameObject.activeSelf);
+        Assert.True(far.GetComponentInParent<RagdollController>().IsDead);
+        Assert.True(!far.PartTallada.activeInHierarchy && far.gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
     public void J22_TheTrapKeepsItsVariantTurnsHurtsAFighterAndIsResetWhenAFighterLeavesTheArena()
     {
         var sortir = Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
@@ -151,6 +167,28 @@ public class PropsTests : SceneTest
         Assert.False(sortir.entradaPortaDreta.isKinematic || sortir.entradaPortaEsquerra.isKinematic);
         Driver.Frame();
         Assert.Equal(start, trampa.rbMecanisme.rotation);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void J22_ATrapHitInTheStepAfterAFrameWithoutOneStrikesWithItsLastStepsSpeed()
+    {
+        Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
+        var trampa = Object.FindObjectOfType<TrampesController>();
+        var fighter = Arena.Fighter("Medieler", new Vector3(0f, 0f, -10f), true);
+        var chest = Bones(fighter)[1];
+        Driver.Seconds(0.5f);
+        float step;
+        do { step = Time.fixedTime; Driver.Frame(); } while (Time.fixedTime != step);
+        float life = fighter.GetFloodies().GetCurrentFloodies();
+        System.Collections.IEnumerator Hit()
+        {
+            yield return new WaitForFixedUpdate();
+            Driver.Collide(trampa.GetComponentInChildren<ImpacteArma>().GetComponent<Collider>(), chest, chest.transform.position);
+        }
+        trampa.StartCoroutine(Hit());
+        Driver.Frame();
+        Assert.True(fighter.GetFloodies().GetCurrentFloodies() < life - 1f);
         NoExceptions();
     }
 
