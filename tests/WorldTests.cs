@@ -69,6 +69,7 @@ public class WorldTests : SceneTest
         Assert.NotEqual(vertices, Tiles().Single().GetComponent<MeshFilter>().sharedMesh.vertices);
         NoExceptions();
     }
+
     [Fact]
     public void LevelOfDetailTwoBuildsFourTilesWithSmoothedSeamsAndAThinnerMesh()
     {
