@@ -404,6 +404,7 @@ public class ArmaduraController : MonoBehaviour
         }
 
         armaduraEquipada.Remove(pai);
+        CopiarIndexActual(-1, pai);
         CalculaDefensaArmadura();
         armaduraRemoguda.RigidbodyArmadura(false);
         armaduraRemoguda.transform.SetParent(null);
@@ -565,12 +566,17 @@ public class ArmaduraController : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops until a non-empty slot other than except is found; if none exists it never returns.
-    /// Random.Range with int bounds excludes 6, giving 1–5.
+    /// Loops until a non-empty slot other than except is found; if none exists it returns an empty
+    /// list. Random.Range with int bounds excludes 6, giving 1–5.
     /// </summary>
     public List<Armadura> EscollirLlistaArmaduraRandom(PosicioArmaduraInventari except)
     {
         List<Armadura> armaduraList = new List<Armadura>();
+
+        if (ArmaduresCasc.Count + ArmaduresBraç.Count + ArmaduresTroncSup.Count + ArmaduresTroncInf.Count + ArmaduresCames.Count == QuantitatArmadures(except))
+        {
+            return armaduraList;
+        }
 
         bool trobada = false;
         do

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -182,8 +183,8 @@ public class PickUpItemsController : MonoBehaviour
                     if (armaEquipadaDreta.armaSecundaria != null)
                     {
                         armaEquipadaDreta.armaSecundaria.ActivarArmaSeleccionable(1);
-                        // With a null weapon, EquiparArmaMa puts the item under the cursor into
-                        // the hand if there is one. Otherwise the hand is emptied.
+                        // With a null weapon, EquiparArmaMa puts the weapon under the cursor into
+                        // the hand if there is one not for sale. Otherwise the hand is emptied.
                         EquiparArmaMa(ref armaEquipadaEsquerra, null);
                     }
 
@@ -227,7 +228,7 @@ public class PickUpItemsController : MonoBehaviour
                     Item.Remove(armaduraActual);
                     Item.CalculaIndex();
 
-                    if (Item.Count > 0)
+                    if (Item.Count > 0 && Item.Current() is AtributControllerArmadura)
                     {
                         armaduraActual = (AtributControllerArmadura)Item.Current();
                         armaduraActual.armadura.ActivarArmaduraSeleccionable(1);
@@ -306,6 +307,14 @@ public class PickUpItemsController : MonoBehaviour
             mySelf.GetMedielerController().DefinirEstilLluitaMedieler(armaActual.equipar);
             mySelf.GetMedielerController().ActivarPunysArmes(false);
 
+            if (armaActual.equipar.categoriaObj.enVenta)
+            {
+                mySelf.GetMedielerController().SonsMedieler().ComprarArticle();
+                mySelf.GetFloodies().RestaFloodies(armaActual.equipar.categoriaObj.FloodiesCost);
+                armaActual.equipar.categoriaObj.enVenta = false;
+                shopCli.shop.InstanciarCategoriaRandom();
+            }
+
             Item.Remove(armaActual);
             Item.CalculaIndex();
 
@@ -344,7 +353,7 @@ public class PickUpItemsController : MonoBehaviour
         Item.Remove(armaduraActual);
         Item.CalculaIndex();
 
-        if (Item.Count > 0)
+        if (Item.Count > 0 && Item.Current() is AtributControllerArmadura)
         {
             armaduraActual = (AtributControllerArmadura)Item.Current();
             armaduraActual.armadura.ActivarArmaduraSeleccionable(1);
@@ -420,15 +429,18 @@ public class PickUpItemsController : MonoBehaviour
         }
         else
         {
-            // With a null weapon, the item under the cursor takes the slot, or the slot becomes
-            // null when nothing is in reach.
-            if (Item.Count > 0)
+            // With a null weapon, the weapon under the cursor takes the slot unless it is for sale,
+            // or the slot becomes null when no such weapon is in reach.
+            if (Item.Count > 0 && Item.Current() is AtributControllerArma armaCursor && !armaCursor.equipar.categoriaObj.enVenta)
             {
                 PosicioArma.EquipantArma(null);
                 PosicioArma.InitializeWeapon();
 
                 PosicioArma = ((AtributControllerArma)Item.Current()).equipar;
-                PosicioArma.LlençarArma.aimTarget = AimTarget;
+                if (PosicioArma.LlençarArma != null)
+                {
+                    PosicioArma.LlençarArma.aimTarget = AimTarget;
+                }
 
                 if (PosicioArma.posicioMaDreta)
                 {
@@ -605,7 +617,8 @@ public class PickUpItemsController : MonoBehaviour
                                 {
                                     AssignarItem(armaduraEnAgafar);
                                     AssignarArmadura(ref armaduraEnAgafar);
-                                    Item.MoveNext();
+                                    // The cursor steps on until it lands on the new armour.
+                                    while (Item.MoveNext() != armaduraEnAgafar) { }
                                 }
 
                                 if (armaduraEnAgafar.armadura.equiparArmaduraDefault)
@@ -658,8 +671,8 @@ public class PickUpItemsController : MonoBehaviour
     }
     public void IluminarArmaduraNova(int ilumina)
     {
-        // The cast assumes every listed item is armour.
-        foreach (AtributControllerArmadura item in Item)
+        // Only the listed armour is lit or unlit; weapons in the list are skipped.
+        foreach (AtributControllerArmadura item in Item.OfType<AtributControllerArmadura>())
         {
             item.armadura.ActivarArmaduraSeleccionable(ilumina);
         }
@@ -701,7 +714,7 @@ public class PickUpItemsController : MonoBehaviour
                             IluminarArmaduraNova(0);
                             DesasignarArmadura(armaduraEnAgafar);
                             Item.MoveNext();
-                            armaduraEnAgafar = (AtributControllerArmadura)Item.Current();
+                            armaduraEnAgafar = Item.Current() as AtributControllerArmadura;
                             break;
                     }
                 }

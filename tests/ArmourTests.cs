@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -162,6 +163,37 @@ public class ArmourTests : SceneTest
         Assert.True(Malla(casc).enabled);
         Assert.Single(Malla(casc).bones);
         Assert.Equal(0f, player.GetPartSkinnedMeshArmadura(TipusArmadura.Cap).GetSkinnedMeshPart().GetBlendShapeWeight(0));
+
+        // The bare slot takes the next piece picked for it; a random pick outside it finds nothing.
+        var segon = Peça("Casc2", PosicioArmaduraInventari.Cap, 40, 40, TipusArmadura.Cap);
+        Recollir(segon);
+        Assert.True(segon.EstaEquipada);
+        var tria = Task.Run(() => armadures.EscollirLlistaArmaduraRandom(PosicioArmaduraInventari.Cap));
+        Assert.True(tria.Wait(2000) && tria.Result.Count == 0);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ArmourBesideWeaponsInReachLeavesTheListOrIsPickedUpAtOnce()
+    {
+        var abast = player.GetComponentInChildren<PickUpItemsController>().GetComponent<Collider>();
+        var espasa = Arena.Weapon("Espasa", new Vector3(0.5f, 0.5f, 1f));
+        var destral = Arena.Weapon("Destral", new Vector3(-0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
+        var casc = Peça("Casc", PosicioArmaduraInventari.Cap, 40, 40, TipusArmadura.Cap);
+        var cuirassa = Peça("Cuirassa", PosicioArmaduraInventari.TroncSuperior, 40, 40, TipusArmadura.TroncSuperior);
+        cuirassa.equiparArmaduraDefault = true;
+        Collider Part(Armadura a) => a.GetComponentInChildren<PartArmadura>().GetComponent<Collider>();
+
+        Driver.Trigger(abast, espasa.GetComponent<Collider>());
+        Driver.Trigger(abast, Part(casc));
+        Driver.Trigger(abast, Part(casc), false);
+        Assert.False(player.GetComponent<UIArmadura>().AtributsArmadura.activeSelf);
+        Driver.Trigger(abast, destral.GetComponent<Collider>());
+        Driver.Trigger(abast, Part(cuirassa));
+        Assert.True(cuirassa.EstaEquipada);
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Assert.True(espasa.EstaEquipada());
+        Assert.Equal(0, player.armaduraController.QuantitatArmadures(PosicioArmaduraInventari.Cap));
         NoExceptions();
     }
 

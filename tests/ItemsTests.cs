@@ -83,6 +83,35 @@ public class ItemsTests : SceneTest
     }
 
     [Fact]
+    public void SwappingTheHeldWeaponTakesOneWithoutAThrowAndPaysForAnArticle()
+    {
+        Arena.Floor();
+        var player = Arena.Fighter("Medieler", Vector3.zero, true);
+        var botiga = Arena.Shop(new Vector3(0f, 0f, 2f), Arena.Weapon("Llança", Vector3.zero, EnumTipusEstilLluita.Llança, prefab: true));
+        var destral = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
+        var espasa = Arena.Weapon("Espasa", new Vector3(-0.5f, 0.5f, 1f));
+        Object.DestroyImmediate(espasa.GetComponent<ThrowWeapon>());
+        espasa.InitializeWeapon();
+        Driver.Frame();
+        var llança = ForSale().Single();
+        Driver.Trigger(Reach(player), Col(destral));
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Driver.Trigger(Reach(player), Col(espasa));
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Assert.True(espasa.EstaEquipada() && !destral.EstaEquipada());
+
+        Driver.Trigger(Reach(player), Col(botiga));
+        Driver.Trigger(Reach(player), Col(llança));
+        float floodies = Floodies(player);
+        Driver.AnimationEvent(player, "AgafarObjecteTerra");
+        Driver.Frame();
+        Assert.True(llança.EstaEquipada() && !espasa.EstaEquipada());
+        Assert.Equal(floodies - llança.categoriaObj.FloodiesCost, Floodies(player), 2);
+        Assert.NotSame(llança, ForSale().Single());
+        NoExceptions();
+    }
+
+    [Fact]
     public void J10_AWeaponRollsItsClassStatsShowsThemInReachAndLevelsUpToTheClassCap()
     {
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
