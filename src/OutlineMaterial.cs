@@ -41,16 +41,20 @@ public class OutlineMaterial : MonoBehaviour
         } else
         {
             ren = GetComponent<MeshRenderer>();
+            Material[] newMaterials = ren.sharedMaterials;
 
-            // Only the first material slot of a MeshRenderer is replaced.
-            Material newMat = Instantiate(ren.sharedMaterial);
-            newMat.CopyPropertiesFromMaterial(ren.sharedMaterial);
-            newMat.shader = OutlineMat;
+            // Every material slot of a MeshRenderer is replaced, as for a skinned one.
+            for (int i = 0; i < newMaterials.Length; i++)
+            {
+                Material newMat = Instantiate(newMaterials[i]);
+                newMat.CopyPropertiesFromMaterial(newMaterials[i]);
+                newMat.shader = OutlineMat;
 
+                newMat.SetColor("_ColorBase", newMaterials[i].color);
 
-            newMat.SetColor("_ColorBase", ren.sharedMaterial.color);
-            
-            ren.sharedMaterial = newMat;
+                newMaterials[i] = newMat;
+            }
+            ren.sharedMaterials = newMaterials;
         }
 
 

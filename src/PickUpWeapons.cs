@@ -255,17 +255,17 @@ public class PickUpWeapons : MonoBehaviour
             //  SINO I L'ARMA QUE AGAFO ES DIFERENT QUE LA QUE TINC
             else if (armaEquipadaDreta.GetEstilLluitaArma().CaracteristiquesCombat().idArma != Armes.Current().GetEstilLluitaArma().CaracteristiquesCombat().idArma)
             {
-                Armes.Current().ActivarArmaSeleccionable(1);
-                if (Armes.Current().armaSecundaria != null)
+                armaEquipadaDreta.ActivarArmaSeleccionable(1);
+                if (armaEquipadaDreta.armaSecundaria != null)
                 {
-                    Armes.Current().armaSecundaria.ActivarArmaSeleccionable(1);
+                    armaEquipadaDreta.armaSecundaria.ActivarArmaSeleccionable(1);
                 }
-                Armes.Current().getRecursHit().AssignarGuerrer(null);
-                Armes.Current().getRecursHit().AssignarLlençador(null);
+                armaEquipadaDreta.getRecursHit().AssignarGuerrer(null);
+                armaEquipadaDreta.getRecursHit().AssignarLlençador(null);
 
-                if (Armes.Current().armaSecundaria != null)
+                if (armaEquipadaDreta.armaSecundaria != null)
                 {
-                    EquiparArmaMa(ref armaEquipadaEsquerra, null);
+                    TirarArmaMa(ref armaEquipadaEsquerra);
                 }
 
                 // Armes is non-empty here, so passing null loads Armes.Current() into the slot
@@ -294,12 +294,12 @@ public class PickUpWeapons : MonoBehaviour
                 armaEquipadaDreta.ActivarArmaSeleccionable(1);
                 armaEquipadaDreta.getRecursHit().AssignarGuerrer(null);
                 armaEquipadaDreta.getRecursHit().AssignarLlençador(null);
-                if (Armes.Current().armaSecundaria != null)
+                if (armaEquipadaDreta.armaSecundaria != null)
                 {
-                    armaEquipadaDreta.ActivarArmaSeleccionable(1);
-                    EquiparArmaMa(ref armaEquipadaEsquerra, null);
+                    armaEquipadaDreta.armaSecundaria.ActivarArmaSeleccionable(1);
+                    TirarArmaMa(ref armaEquipadaEsquerra);
                 }
-                EquiparArmaMa(ref armaEquipadaDreta, null);
+                TirarArmaMa(ref armaEquipadaDreta);
 
 
                 mySelf.GetMedielerController().DefinirEstilLluitaMedieler(null);
@@ -535,8 +535,9 @@ public class PickUpWeapons : MonoBehaviour
             try
             {
                 // If the weapon leaving range is the selected one, the selection moves on before
-                // it is removed. Any exception here is discarded.
-                if (Armes.Current() == col.gameObject.GetComponentInParent<EquiparArma>())
+                // it is removed, and the leaving weapon loses its highlight. Any exception here is
+                // discarded.
+                if (Armes.Count > 0 && Armes.Current() == col.gameObject.GetComponentInParent<EquiparArma>())
                 {
 
                     Armes.MoveNext();
@@ -544,6 +545,12 @@ public class PickUpWeapons : MonoBehaviour
                     if (Armes.Current().armaSecundaria != null)
                     {
                         Armes.Current().armaSecundaria.ActivarArmaSeleccionable(1);
+                    }
+                    EquiparArma sortint = col.gameObject.GetComponentInParent<EquiparArma>();
+                    sortint.ActivarArmaSeleccionable(0);
+                    if (sortint.armaSecundaria != null)
+                    {
+                        sortint.armaSecundaria.ActivarArmaSeleccionable(0);
                     }
                 }
                 DesasignArarma(col.gameObject.GetComponentInParent<EquiparArma>());

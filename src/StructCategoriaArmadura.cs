@@ -62,6 +62,9 @@ public class StructCategoriaArmadura : StructCategoria
                 break;
         }
 
+        // The mass set with the class values is set again with the armour's weight.
+        rb.mass = (float)atributsItem.atData.atrPes.valor;
+
         
     }
 }

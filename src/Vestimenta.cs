@@ -24,10 +24,11 @@ public class Vestimenta : MonoBehaviour
     }
 
     /// <summary>
-    /// Appends to vestTrobat without clearing it, so repeated calls keep earlier matches.
+    /// Fills vestTrobat with the parts at the given location only; earlier matches are cleared.
     /// </summary>
     public void DetectaVestimentaUbicacio(TipusArmadura ubic)
     {
+        vestTrobat.Clear();
         int trobat = 0;
         for (int i = 0; i < partsVestimenta.Length; i++)
         {

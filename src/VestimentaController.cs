@@ -86,6 +86,11 @@ public class VestimentaController : MonoBehaviour
 
     public void DesequiparVestimentaSeleccionada(Vestimenta ve)
     {
+        foreach (PartVestimenta pv in ve.GetPartsPerVestir())
+        {
+            pv.GetPartPerEquipar().Despullar();
+            pv.GetPartPerEquipar().estaEquipada = false;
+        }
         // Removing a slot that is not equipped returns false and does not throw.
         vestimentaEquipada.Remove(ve.ubicacioGenerica);
         ve.transform.SetParent(null);
@@ -127,6 +132,7 @@ public class VestimentaController : MonoBehaviour
     /// <param name="armaduraCos"></param>
     public void ObtenirVestimentesUbicacio(TipusArmadura armaduraCos)
     {
+        engantxaParts.Clear();
         foreach (KeyValuePair<TipusArmadura, Vestimenta> kv in vestimentaEquipada)
         {
             kv.Value.DetectaVestimentaUbicacio(armaduraCos);

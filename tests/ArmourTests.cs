@@ -181,9 +181,15 @@ public class ArmourTests : SceneTest
             barret.GetComponentInChildren<SkinnedMeshRenderer>().bones);
         Assert.False(vell.GetComponentInChildren<Equipar>().estaEquipada);
         Assert.Equal(20f, roba.TermicVestimentaRecalculant());
+        roba.ObtenirVestimentesUbicacio(TipusArmadura.Cap);
+        roba.ObtenirVestimentesUbicacio(TipusArmadura.TroncSuperior);
+        Assert.Equal(roba.GetPartVestimenta(TipusArmadura.TroncSuperior).GetPartsPerVestir(), roba.GetPartsTalladesUbicacio());
 
         roba.DesequiparVestimentaSeleccionada(roba.GetPartVestimenta(TipusArmadura.TroncSuperior));
         Assert.Equal("Termic Total: 8", Driver.Logs.Last());
+        roba.DesequiparVestimentaSeleccionada(barret);
+        Assert.False(barret.GetComponentInChildren<Equipar>().estaEquipada);
+        Assert.Single(barret.GetComponentInChildren<SkinnedMeshRenderer>().bones);
         NoExceptions();
     }
 }

@@ -97,7 +97,8 @@ public class ItemsTests : SceneTest
         Assert.Equal(Mathf.RoundToInt(at.atData.atrForça.valorAtr * at.qualitat / 100f), at.força);
         Assert.InRange(at.DurabilitatOriginal, 37995 * 35 / 100 + 6650, 38004 * 44 / 100 + 7349);
         Assert.Equal(at.DurabilitatOriginal, at.durabilitat);
-        Assert.InRange(espasa.GetComponent<Rigidbody>().mass, 18f, 27f);
+        Assert.InRange(at.atData.atrPes.valor, 23, 32);
+        Assert.Equal(at.atData.atrPes.valor, espasa.GetComponent<Rigidbody>().mass);
         Assert.Equal(Color.magenta, Mat(espasa).GetColor("_ColorObject"));
 
         Driver.Trigger(Reach(player), Col(espasa));
@@ -133,7 +134,10 @@ public class ItemsTests : SceneTest
     [Fact]
     public void ARestockedArticleTakesTheLevelCapOfItsRolledClass()
     {
-        var botiga = Arena.Shop(Vector3.zero, Arena.Weapon("Dagues", Vector3.zero, EnumTipusEstilLluita.Dagues, TipusCategoriaObjecte.Pobre, true));
+        var dagues = Arena.Weapon("Dagues", Vector3.zero, EnumTipusEstilLluita.Dagues, TipusCategoriaObjecte.Pobre, true);
+        var malla = dagues.GetComponent<MeshRenderer>();
+        malla.sharedMaterials = new[] { malla.sharedMaterial, new Material(Shader.Find("Standard")) };
+        var botiga = Arena.Shop(Vector3.zero, dagues);
         for (int i = 0; i < 12; i++) botiga.InstanciarCategoriaRandom();
         Driver.Frame();
         var articles = ForSale();
@@ -143,6 +147,7 @@ public class ItemsTests : SceneTest
         {
             a.GetComponent<AtributControllerArma>().PujarNivell(TipusAtributsItem.Qualitat, 100000);
             Assert.Equal(Sostres[a.categoriaObj.classeObjecte], a.getRecursHit().GetAtributsArma().qualitat);
+            Assert.Equal(a.categoriaObj.GetColorClasse(), a.GetComponent<MeshRenderer>().sharedMaterials[1].GetColor("_ColorObject"));
         }
         NoExceptions();
     }
@@ -188,6 +193,30 @@ public class ItemsTests : SceneTest
         Assert.False(destral.EstaEquipada());
         Assert.Equal(player.dropArma.position, destral.transform.position);
         Assert.Equal(1, anim.GetInteger("EstilLluita"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LegacySwapDropsTheHeldWeaponWithItsShieldAndTakesTheNewOneWithItsOwn()
+    {
+        var player = Arena.Fighter("Medieler", Vector3.zero, true);
+        var reach = Arena.LegacyReach(player);
+        var espasa = Arena.Weapon("Espasa", new Vector3(0f, 0.5f, 1f));
+        var escut = Arena.Weapon("Escut", new Vector3(-0.5f, 0.5f, 1f));
+        (escut.esSecudnaria, escut.posicioMaDreta, espasa.armaSecundaria) = (true, false, escut);
+        var destral = Arena.Weapon("Destral", new Vector3(0.5f, 0.5f, 1f), EnumTipusEstilLluita.ArmaPesada);
+        Driver.Frame();
+        var abast = reach.GetComponent<SphereCollider>();
+        Driver.Trigger(abast, Col(destral));
+        Driver.AnimationEvent(reach, "Recollir");
+        Driver.Trigger(abast, Col(espasa));
+        Driver.AnimationEvent(reach, "Recollir");
+        Assert.Equal((false, "MaDreta", "MaEsquerra"), (destral.EstaEquipada(), espasa.transform.parent?.name, escut.transform.parent?.name));
+        Assert.Equal((player, null), (espasa.GetComponent<ImpacteArma>().mySelf, destral.GetComponent<ImpacteArma>().mySelf));
+
+        Driver.Trigger(abast, Col(destral));
+        Driver.AnimationEvent(reach, "Recollir");
+        Assert.Equal((true, false, false), (destral.EstaEquipada(), espasa.EstaEquipada(), escut.EstaEquipada()));
         NoExceptions();
     }
 
