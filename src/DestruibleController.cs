@@ -201,6 +201,10 @@ public class DestruibleController : MonoBehaviour
         int numDestroyable = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
         int numDest2 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
         int numDest3 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
+        // A part takes one level at most, so each level gets no more parts than are left free.
+        numDestroyable = Math.Min(numDestroyable, nivellsDestruccio.Length);
+        numDest2 = Math.Min(numDest2, nivellsDestruccio.Length - numDestroyable);
+        numDest3 = Math.Min(numDest3, nivellsDestruccio.Length - numDestroyable - numDest2);
         int teAssignat = 0;
 
         while (teAssignat < numDestroyable)
@@ -288,8 +292,10 @@ public class DestruibleController : MonoBehaviour
             }
             else
             {
-                // SoDes is used here without a null check, unlike in DestruirObjecte.
-                SoDes.PlayColpeja();
+                if (SoDes != null)
+                {
+                    SoDes.PlayColpeja();
+                }
                 // Only one level breaks per hit, starting from the most severe; a single big hit
                 // can skip the lighter levels.
                 if (porcVida <= desVital && !nivellVitalDestruit)

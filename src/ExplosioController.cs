@@ -97,9 +97,9 @@ public class ExplosioController : MonoBehaviour
                 if (activarMetralla)
                 {
                     metrallaGenerada = 0;
-                    // The upper bound is re-rolled on every check. This always yields at least 2
-                    // and at most 9 pieces.
-                    while (metrallaGenerada < Random.Range(2, 10))
+                    // Rolled once: 2 to 9 pieces, each count as likely.
+                    int numMetralla = Random.Range(2, 10);
+                    while (metrallaGenerada < numMetralla)
                     {
                         CrearExplosio();
                         metrallaGenerada++;

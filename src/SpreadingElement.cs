@@ -162,6 +162,9 @@ public class SpreadingElement : MonoBehaviour {
         if (crIncreasePart != null) {
             StopCoroutine(crIncreasePart);
         }
+        if (crDecreasePart != null) {
+            StopCoroutine(crDecreasePart);
+        }
 
         crIncreasePart = StartCoroutine(IncreaseParticleQuantity());
     }
@@ -204,7 +207,7 @@ public class SpreadingElement : MonoBehaviour {
     }
 
     private IEnumerator DecreaseParticleQuantity() {
-        float counter = volume * parent.currentElement.MaxQuantity;
+        float counter = particlesQuantity;
         while (counter > 0) {
             // Ramps down twice as fast as the rise.
             counter -= parent.matAttr.GetMaterialElementAttributes(parent.currentElement.element).volatility * 2;

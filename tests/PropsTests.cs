@@ -209,6 +209,13 @@ public class PropsTests : SceneTest
         prop.HitttingObjecte(10, Vector3.zero);
         Assert.Equal(0, atr.durabilitat);
         Assert.Equal(sons, prop.GetComponent<AudioSource>().played.Count);
+
+        // A prop with no sounds breaks its levels all the same.
+        var muda = Arena.Prop("Pedra", Vector3.one, 10, 120);
+        Object.DestroyImmediate(muda.GetComponent<SoDestruccio>());
+        Driver.Frame();
+        muda.HitttingObjecte(95, Vector3.zero);
+        Assert.All(muda.GetComponentsInChildren<DestruiblePart>(), p => Assert.Equal(p.tNivellDestruccio == TipusNivellsDestruccio.destruccioVital, Fallen(p)));
         NoExceptions();
     }
 
@@ -225,6 +232,11 @@ public class PropsTests : SceneTest
         }
         Assert.All(prop.GetComponentsInChildren<DestruiblePart>(), p => Assert.False(p.GetComponent<Collider>().enabled));
         Assert.True(lastPicked);
+
+        // Levels drawn for more parts than there are share out every part, and the prop starts.
+        var sac = Arena.Prop("Sac", new Vector3(0f, 0f, 10f), 15, 100, 100f).GetComponentsInChildren<DestruiblePart>();
+        Driver.Frame();
+        Assert.All(sac, p => Assert.True(p.NivellDestruccioAssignat));
         NoExceptions();
     }
 
