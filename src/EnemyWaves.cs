@@ -53,7 +53,8 @@ public class EnemyWaves : MonoBehaviour
                 {
                     enemiesBorn = 0;
                     seconds = 0;
-                    entrarSpawn = new EsserViuController();
+                    entrarSpawn = null;
+                    StopSpawn();
                 }
             }
         }

@@ -20,6 +20,7 @@ public class GeneradorMapa : MonoBehaviour{
     public float persistencia;
     public float lacunaritat;
     public int mapSize;
+    [SerializeField]
     private int sourceMapSize;
     public int llavor;
     private float llavorFinal;
@@ -46,8 +47,8 @@ public class GeneradorMapa : MonoBehaviour{
     private float numMinerals;
     public float recursosTotals;
     private float sourceArbresTotals;
-    private DataRecurs[] recursFlora;
-    private DataRecurs[] recursMineral;
+    private DataRecurs[] recursFlora = new DataRecurs[0];
+    private DataRecurs[] recursMineral = new DataRecurs[0];
     private DataRecurs dr;
 
 
@@ -105,14 +106,18 @@ public class GeneradorMapa : MonoBehaviour{
                 }
             }
 
+            // A resource left unplaced leaves its slot empty. The records are made with new, so
+            // they are tested as plain references.
             for (int i = 0; i < recursFlora.Length; i++)
             {
-                DestroyImmediate(GameObject.Find(recursFlora[i].nomRecurs));
+                if (!ReferenceEquals(recursFlora[i], null))
+                    DestroyImmediate(GameObject.Find(recursFlora[i].nomRecurs));
             }
 
             for (int i = 0; i < recursMineral.Length; i++)
             {
-                DestroyImmediate(GameObject.Find(recursMineral[i].nomRecurs));
+                if (!ReferenceEquals(recursMineral[i], null))
+                    DestroyImmediate(GameObject.Find(recursMineral[i].nomRecurs));
             }
         }
     }
@@ -346,29 +351,31 @@ public class GeneradorMapa : MonoBehaviour{
 
                         switch (alcadaEntity)
                         {
-                            case 2:
+                            case 2 when biomesMapa[i, j].ListPlatja().Count > 0:
                                 // PLATJA ( XUNGA ) (fins a 525m)
                                 spawn = biomesMapa[i, j].ListPlatja()[CalcularPosicioRecurs(biomesMapa[i, j].ListPlatja().Count)];
                                 break;
-                            case 3:
+                            case 3 when biomesMapa[i, j].ListBoscPocDens().Count > 0:
                                 // BOSC POC DENS ( MIG ) (fins a 680m)
                                 spawn = biomesMapa[i, j].ListBoscPocDens()[CalcularPosicioRecurs(biomesMapa[i, j].ListBoscPocDens().Count)];
                                 break;
-                            case 4:
+                            case 4 when biomesMapa[i, j].ListBoscDens().Count > 0:
                                 // BOSC DENS ( ALT ) (fins a 940m)
                                 spawn = biomesMapa[i, j].ListBoscDens()[CalcularPosicioRecurs(biomesMapa[i, j].ListBoscDens().Count)];
                                 break;
-                            case 5:
+                            case 5 when biomesMapa[i, j].ListMuntanyaPocDens().Count > 0:
                                 // MUNTANYA POC DENS ( MIG ) (fins a 1240)
                                 spawn = biomesMapa[i, j].ListMuntanyaPocDens()[CalcularPosicioRecurs(biomesMapa[i, j].ListMuntanyaPocDens().Count)];
                                 break;
-                            case 6:
+                            case 6 when biomesMapa[i, j].ListMuntanyaDens().Count > 0:
                                 // MUNTANYA DENS ( ALT ) (fins a 1600)
                                 spawn = biomesMapa[i, j].ListMuntanyaDens()[CalcularPosicioRecurs(biomesMapa[i, j].ListMuntanyaDens().Count)];
                                 break;
                             default:
+                                // A band with no vertices on this tile gets none of its share.
                                 Debug.Log("Error en calcular posicio del recurs...");
-                                break;
+                                percentPlantats++;
+                                continue;
                         }
 
                         // Biome vertices are in cell units. They are scaled by 240 to match the
@@ -786,7 +793,7 @@ public class GeneradorMapa : MonoBehaviour{
             if(indexVertex == 0 && m < mapSize - 1)
             {
                 navigator.y = (dm[m + 1, n].GetDataDadaMalla().GetPosicioVertex(58080).y +
-                dm[m + 1, n + 1].GetDataDadaMalla().GetPosicioVertex(57841).y +
+                dm[m + 1, n + 1].GetDataDadaMalla().GetPosicioVertex(57840).y +
                 dm[m, n].GetDataDadaMalla().GetPosicioVertex(indexVertexEsq).y +
                 dm[m, n + 1].GetDataDadaMalla().GetPosicioVertex(indexVertexDret).y)/4;
 

@@ -214,6 +214,11 @@ public class MagicTests : SceneTest
         var peces = Nascuts()[0].GetComponentsInChildren<Armadura>();
         Assert.Equal(5, peces.Length);
         Assert.Single(peces.Select(p => p.GetComponent<CategoriaObjecte>().classeObjecte).Distinct());
+
+        // A cleared wave stops: no new one starts without an entry.
+        foreach (var e in Nascuts()) e.IsDead(1);
+        Driver.Seconds(10f);
+        Assert.Empty(Nascuts());
         NoExceptions();
     }
 

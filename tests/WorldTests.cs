@@ -71,6 +71,23 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
+    public void ALowWorldPlantsOnlyOnItsBeachAndAReloadedGeneratorReplacesIt()
+    {
+        var gen = Arena.World(1, 7);
+        gen.multiplicadorAlçadaMalla = 500f;
+        gen.GenerarMapa();
+        gen.GenerarMapa();
+        Assert.Equal(10, gen.recursosNaturals.transform.childCount);
+        Assert.Equal(0, gen.recursosMinerals.transform.childCount);
+
+        // A script reload keeps only what the host serialises: the copy holds just that.
+        var recarregat = Object.Instantiate(gen);
+        recarregat.GenerarMapa();
+        Assert.Single(Tiles());
+        NoExceptions();
+    }
+
+    [Fact]
     public void LevelOfDetailTwoBuildsFourTilesWithSmoothedSeamsAndAThinnerMesh()
     {
         var gen = Arena.World(2, 7);
