@@ -103,9 +103,9 @@ public class BolaMagica : MonoBehaviour
         float t = 1f;
         while (t > 0f)
         {
-            // Velocity is scaled by t against its already reduced value, so the slowdown
-            // compounds: 1, then 0.99, then about 0.97 of speed with the default rate.
-            rb.velocity = Vector3.Lerp(Vector3.zero, rb.velocity, t);
+            // Speed is t of the starting speed, in the current direction: 1, then 0.99, then 0.98
+            // of it with the default rate.
+            rb.velocity = rb.velocity.normalized * (originalVelocitat * t);
             // Ratio of starting to current speed; it grows as the ball slows, which shrinks the
             // target stone sizes; zero speed divides by zero.
             float velocitatNova = originalVelocitat / rb.velocity.magnitude;

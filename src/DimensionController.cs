@@ -31,7 +31,7 @@ public class DimensionController : MonoBehaviour
             if (dimensioObj[i].mediepolysView)
             {
                 //Si el ojbecte visualitza floodies
-                if (dimensioObj[i].floodiesView)
+                if (dimensioObj[i].floodiesView && dimensioObj[i].obj != null)
                 {
                     dimensioObj[i].obj.SetActive(floodiesView);
                 }

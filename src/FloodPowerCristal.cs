@@ -45,6 +45,9 @@ public class FloodPowerCristal : MonoBehaviour
     {
         float tempsActiu = 0;
         int ratioAplicat = -1;
+        // The power stays with the fighter that held the crystal when it started, even if the
+        // crystal is unequipped meanwhile.
+        EsserViuController portador = evc;
 
         //Preparam les skills a mellorar
         modificadors mo = new modificadors();
@@ -56,11 +59,10 @@ public class FloodPowerCristal : MonoBehaviour
         mo.valor = esencia.skillsAfectades.experienciaHabilitat;
 
         //Ho afegim i li diem que es tipus medieler i si es una millora permanent
-        evc.atributs.AfegirModificadorMedieler(mo, true);
+        portador.atributs.AfegirModificadorMedieler(mo, true);
 
         while (tempsActiu < esencia.duracio)
         {
-            // evc is read every frame, so it must stay assigned until the effect ends.
             tempsActiu += Time.deltaTime;
 
             //Restem floodies cada temps 
@@ -73,7 +75,7 @@ public class FloodPowerCristal : MonoBehaviour
                 if (ratioAplicat != (int)tempsActiu)
                 {
                     ratioAplicat = (int)tempsActiu;
-                    evc.GetFloodies().RestaFloodies(esencia.consumirFloodies);
+                    portador.GetFloodies().RestaFloodies(esencia.consumirFloodies);
                 }
             }
 
@@ -86,7 +88,7 @@ public class FloodPowerCristal : MonoBehaviour
                 // Past duracio the loop doesn't yield: the modifier is added again with false and
                 // the cooldown starts.
                 esencia.isRecovering = true;
-                evc.atributs.AfegirModificadorMedieler(mo, false);
+                portador.atributs.AfegirModificadorMedieler(mo, false);
                 coroutineRecuperarPoder = StartCoroutine(RecuperarPoderFloodie());
             }
         }

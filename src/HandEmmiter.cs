@@ -16,9 +16,9 @@ public class HandEmmiter : MonoBehaviour
     {
         if (ultAt.performUltimateAttack > 0)
         {
-            // Closes fixedDeltaTime of the gap per frame (0.02 closes 2%), so speed follows frame
-            // rate.
-            transform.position = Vector3.Lerp(transform.position, sourceEmmiter.transform.position, Time.fixedDeltaTime);
+            // Closes deltaTime of the gap per frame (0.02 closes 2%), so it follows at the same
+            // pace at any frame rate.
+            transform.position = Vector3.Lerp(transform.position, sourceEmmiter.transform.position, Time.deltaTime);
 
         }
     }

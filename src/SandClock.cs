@@ -196,8 +196,10 @@ public class SandClock : MonoBehaviour
 
     private void CanviarNivellArena(float sandFinal = 1000f)
     {
-        // Moves a fraction deltaTime × floodiesConsum of the gap each frame.
-        ChangeSandLevel(Mathf.Lerp(sandOriginal, sandFinal, Time.deltaTime*floodiesConsum));
+        // Moves a fraction deltaTime × floodiesConsum of the gap each frame; the fraction alone
+        // never closes it, so the level takes the target once less than 0.01 is left.
+        float nivell = Mathf.Lerp(sandOriginal, sandFinal, Time.deltaTime*floodiesConsum);
+        ChangeSandLevel(Mathf.Abs(sandFinal - nivell) < 0.01f ? sandFinal : nivell);
     }
 
     public float GetMinFloodieLevel

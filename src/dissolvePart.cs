@@ -66,8 +66,9 @@ public class dissolvePart : MonoBehaviour
 
     public void ActivarDissolve()
     {
-        // A new dissolve stops any running dissolve, wait or restore. amountToAdd is not reset, so
-        // it continues from the current level.
+        // A new dissolve stops any running dissolve, wait or restore, and a hide or restore
+        // started through the skin methods. amountToAdd is not reset, so it continues from the
+        // current level.
         if (coroutineActivarDissolve != null)
         {
             StopCoroutine(coroutineActivarDissolve);
@@ -83,6 +84,15 @@ public class dissolvePart : MonoBehaviour
             StopCoroutine(coroutineRestauraSkin);
         }
 
+        if (amagarSkin != null)
+        {
+            StopCoroutine(amagarSkin);
+        }
+
+        if (restaurarSkin != null)
+        {
+            StopCoroutine(restaurarSkin);
+        }
 
         NivellDissolve = maxDissolve;
 

@@ -242,6 +242,24 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
+    public void J5_ThePlayersSandDrainsAgainOnceAHitOrARefillHasEased()
+    {
+        Duel();
+        var clock = player.GetFloodies();
+        clock.RestaFloodies(clock.MaxFloodies / 4f);
+        Driver.Seconds(10f);
+        float life = clock.GetCurrentFloodies();
+        Driver.Frame();
+        Assert.True(clock.GetCurrentFloodies() < life);
+        clock.SumaFloodies(clock.MaxFloodies / 10f);
+        Driver.Seconds(10f);
+        life = clock.GetCurrentFloodies();
+        Driver.Frame();
+        Assert.True(clock.GetCurrentFloodies() < life);
+        NoExceptions();
+    }
+
+    [Fact]
     public void J11_FiftyOneHitsChargeTheUltimateAndItsReleaseStrengthensOneSwing()
     {
         Duel();

@@ -110,6 +110,23 @@ public class SpiritTests : SceneTest
     }
 
     [Fact]
+    public void ACrystalDroppedWhileItsPowerRunsStillEndsItAndRests()
+    {
+        Player();
+        var cristall = Arena.Crystal("Essencia", new Vector3(0f, 1f, 1f), events[TipusEventMedieler.Dash], Força(2));
+        Driver.Frame(3);
+        Driver.Trigger(player.GetComponentInChildren<PickUpFloodEsence>().GetComponent<Collider>(), cristall.GetComponent<Collider>());
+        Tap(KeyCode.Q);
+        Tap("<Keyboard>/space");
+        Assert.True(player.FloodEsenceMedieler().TirarFloodEsence(cristall));
+        Assert.Equal(15, Strength(player));
+        Driver.Seconds(4.2f);
+        Assert.Equal(10, Strength(player));
+        Assert.False(cristall.esencia.isActive);
+        NoExceptions();
+    }
+
+    [Fact]
     public void ACrystalAnswersOnlyWhenEquippedAndRested()
     {
         Player();
