@@ -204,6 +204,7 @@ public class AtributsController : MonoBehaviour
             .TryGetValue(pMod.key, out modActualitzat))
         {
             modActualitzat.nivell -= pMod.nivell;
+            modActualitzat.valor -= pMod.valor;
             atributsMedieler.HabilitatsPersonatge.ObtenirSkill(pMod.grupSkill, pMod.atributSkill).GetModificadors[pMod.key] = modActualitzat;
         }
 

@@ -73,6 +73,7 @@ public class CampVisioController : MonoBehaviour
                 if(focus < maxFocus)
                 {
                     objectesDetectats.Add(hit.collider.gameObject.transform);
+                    focus++;
                 }
                 
                 transform.LookAt(objectesDetectats[0].transform.position);

@@ -53,8 +53,14 @@ public class GuardarDadesChar : MonoBehaviour
             FileStream file = File.Open(savedGamesPath + fileName, FileMode.Open);
             // Values are copied into the caller's object; when there is no file the object is left
             // as it is.
-            MediepolysJugador.CopiarAtributsPersonatge((AtributsPersonatge)binaryFormatter.Deserialize(file));
-            file.Close();
+            try
+            {
+                MediepolysJugador.CopiarAtributsPersonatge((AtributsPersonatge)binaryFormatter.Deserialize(file));
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 

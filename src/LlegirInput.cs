@@ -137,9 +137,9 @@ public class LlegirInput : SingletonScriptableObject<LlegirInput>, MapejatInputs
     public void OnMoviment(InputAction.CallbackContext context)
     {
 
-        // Started sends the first value and Canceled sends zero to stop movement; Performed
-        // updates in between are not forwarded.
-        if (context.phase == InputActionPhase.Started)
+        // Performed sends the first value and each change after it, and Canceled sends zero to
+        // stop movement.
+        if (context.phase == InputActionPhase.Performed)
         {
             movimentEvent.Invoke(context.ReadValue<Vector2>());
         }

@@ -1615,7 +1615,7 @@ public class MedielerController : MonoBehaviour
         }
         else
         {
-            mySelf.GetFloodies().consumeixArena = true;
+            mySelf.GetFloodies().consumeixArena = false;
             estatMoviment = EnumEstatMoviment.Idle;
             anim.SetBool("PosicioAtac", false);
             SetDesenfunda(false);
@@ -1822,11 +1822,11 @@ public class MedielerController : MonoBehaviour
         // one of four damage types from 1 to 4.
         float ang = Vector3.SignedAngle(enemy.GetRagdollController().transform.position - ragDoll.transform.position, ragDoll.transform.forward, Vector3.up);
 
-        if (ang < 45 & ang < -45)
+        if (ang > -135 & ang < -45)
         {
             damageType = 3;
         }
-        else if (ang > 135 & ang > -135)
+        else if (ang > 135 | ang < -135)
         {
             damageType = 2;
         }

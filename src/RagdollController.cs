@@ -58,6 +58,8 @@ public class RagdollController : MonoBehaviour
             {
                 medielerController = GetComponent<MedielerControllerDesmembrat>();
                 charJoints = GetComponentsInChildren<CharacterJoint>();
+                anim = medielerController.GetComponent<Animator>();
+                charController = medielerController.GetComponent<CharacterController>();
                 AssignarRigidBodies();
                 EnableRagdollDead();
             }

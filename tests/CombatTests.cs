@@ -346,6 +346,7 @@ public class CombatTests : SceneTest
         Driver.Frame();
 
         enemy.GetComponent<DesmembrarController>().DemembrarEnemic();
+        Assert.DoesNotContain(Driver.Logs, l => l.StartsWith("RagdollController.cs"));
         Assert.True(copy.activeInHierarchy);
         Assert.Null(copy.transform.parent);
         Assert.Equal(hand.position, copy.transform.Find("BraçDret/Ma").position);
@@ -370,6 +371,8 @@ public class CombatTests : SceneTest
         enemy.transform.position = new Vector3(0f, 0f, 2f);
         Assert.Equal(4, med.GetDireccioHit(enemy, false));
         enemy.transform.position = new Vector3(0f, 0f, -2f);
+        Assert.Equal(2, med.GetDireccioHit(enemy, false));
+        enemy.transform.position = new Vector3(0.5f, 0f, -2f);
         Assert.Equal(2, med.GetDireccioHit(enemy, false));
         enemy.transform.position = new Vector3(-2f, 0f, 0f);
         int left = med.GetDireccioHit(enemy, false);

@@ -190,6 +190,8 @@ public class MagicTests : SceneTest
         visio.gameObject.SetActive(true);
         Driver.Frame();
         Assert.True((visio.transform.forward - (objecte.transform.position - visio.transform.position).normalized).magnitude < 1e-4f);
+        Driver.Frame(3);
+        Assert.Single((System.Collections.IList)typeof(CampVisioController).GetField("objectesDetectats", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(visio));
         NoExceptions();
     }
 

@@ -102,6 +102,8 @@ public class PlayerTests : SceneTest
         Driver.Press("<Gamepad>/leftStick", new Vector2(0f, 0.5f));
         Assert.Equal(EnumEstatMoviment.Trotar, medieler.EstatMoviment());
         Assert.Equal("Lectura numero: 1 , PosX: 0 PosY: 0.5", Driver.Logs.Last());
+        Driver.Press("<Gamepad>/leftStick", new Vector2(-0.5f, 0f));
+        Assert.Equal("Lectura numero: 1 , PosX: -0.5 PosY: 0", Driver.Logs.Last());
         Driver.Release("<Gamepad>/leftStick");
         Assert.Equal(EnumEstatMoviment.Idle, medieler.EstatMoviment());
 

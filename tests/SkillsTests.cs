@@ -115,6 +115,7 @@ public class SkillsTests : SceneTest
     {
         var (player, _, _) = Player();
         var at = player.AtributController();
+        int força = at.ObtenirHabilitats(Fis, TipusAtributsEsserViu.força).ValorFinal;
         at.AfegirModificadorMedieler(Mod(TipusAtributsEsserViu.força, 5, 2), true);
         at.AfegirModificadorMedieler(Mod(TipusAtributsEsserViu.força, 5, 3, 1f), true);
         var mods = at.ObtenirHabilitats(Fis, TipusAtributsEsserViu.força).GetModificadors;
@@ -123,6 +124,7 @@ public class SkillsTests : SceneTest
         Assert.Equal(5, mods["3Foc"].nivell);
         Driver.Seconds(0.2f);
         Assert.Equal(2, mods["3Foc"].nivell);
+        Assert.Equal(força + 5, at.ObtenirHabilitats(Fis, TipusAtributsEsserViu.força).ValorFinal);
         NoExceptions();
     }
 
