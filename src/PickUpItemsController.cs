@@ -713,8 +713,12 @@ public class PickUpItemsController : MonoBehaviour
                             AtributControllerArmadura armaduraEnAgafar = (AtributControllerArmadura)Item.Current();
                             IluminarArmaduraNova(0);
                             DesasignarArmadura(armaduraEnAgafar);
-                            Item.MoveNext();
-                            armaduraEnAgafar = Item.Current() as AtributControllerArmadura;
+                            // The armour is already out of the list; the last one leaves it empty.
+                            if (Item.Count > 0)
+                            {
+                                Item.MoveNext();
+                                armaduraEnAgafar = Item.Current() as AtributControllerArmadura;
+                            }
                             break;
                     }
                 }
