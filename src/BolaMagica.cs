@@ -106,9 +106,9 @@ public class BolaMagica : MonoBehaviour
             // Speed is t of the starting speed, in the current direction: 1, then 0.99, then 0.98
             // of it with the default rate.
             rb.velocity = rb.velocity.normalized * (originalVelocitat * t);
-            // Ratio of starting to current speed; it grows as the ball slows, which shrinks the
-            // target stone sizes; zero speed divides by zero.
-            float velocitatNova = originalVelocitat / rb.velocity.magnitude;
+            // Ratio of starting to current speed, 1/t; it grows as the ball slows, which shrinks
+            // the target stone sizes, also for a ball that stands still.
+            float velocitatNova = 1f / t;
 
             float tempMinSize = Mathf.Lerp(currentMinTamany, minSizePedres / velocitatNova, Time.deltaTime);
             float tempMaxSize = Mathf.Lerp(currentMaxTamany, maxSizePedres / velocitatNova, Time.deltaTime);

@@ -128,5 +128,6 @@ public class ExplosioController : MonoBehaviour
     {
         explosio = Instantiate(metrallaFumPrefab, transform.position, transform.rotation);
         explosio.transform.SetParent(transform);
+        metrallaFum = explosio;
     }
 }
