@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9: armour is picked up into its slot, worn, browsed in the inventory, worn down by hits and dropped; clothes keep warm.</summary>
+/// <summary>Armour is picked up into its slot, worn, browsed in the inventory, worn down by hits and dropped; clothes keep warm.</summary>
 public class ArmourTests : SceneTest
 {
     readonly EsserViuController player;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 melee hits, J5 floodies life and death, J11 the ultimate attack, J21 dismemberment.</summary>
+/// <summary>Melee hits, floodies life and death, the ultimate attack, dismemberment.</summary>
 public class CombatTests : SceneTest
 {
     EsserViuController player, enemy;
@@ -44,7 +44,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J4_APunchTakesFloodiesByTheFormulaAndFreezesTheSwing()
+    public void APunchTakesFloodiesByTheFormulaAndFreezesTheSwing()
     {
         Duel();
         var anim = Anim(player);
@@ -152,7 +152,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J5_DamageLowersTheSandAndAtZeroTheBodyRagdollsLeavesItsEssenceAndGoes()
+    public void DamageLowersTheSandAndAtZeroTheBodyRagdollsLeavesItsEssenceAndGoes()
     {
         Duel();
         var clock = enemy.GetFloodies();
@@ -226,7 +226,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J5_ASandRefillEasesTheSandUpToItsTarget()
+    public void ASandRefillEasesTheSandUpToItsTarget()
     {
         Duel();
         var clock = player.GetFloodies();
@@ -242,7 +242,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J5_ThePlayersSandDrainsAgainOnceAHitOrARefillHasEased()
+    public void ThePlayersSandDrainsAgainOnceAHitOrARefillHasEased()
     {
         Duel();
         var clock = player.GetFloodies();
@@ -260,7 +260,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J11_FiftyOneHitsChargeTheUltimateAndItsReleaseStrengthensOneSwing()
+    public void FiftyOneHitsChargeTheUltimateAndItsReleaseStrengthensOneSwing()
     {
         Duel();
         var ult = player.GetMedielerController().GetUltimateAttack();
@@ -352,7 +352,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J21_ACutLimbLeavesAPosedCopyThatGoesAfter5sAndTheOwnerRagdolls()
+    public void ACutLimbLeavesAPosedCopyThatGoesAfter5sAndTheOwnerRagdolls()
     {
         Duel();
         var part = Arena.Limb(enemy);

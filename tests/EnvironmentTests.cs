@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.VFX;
 using Xunit;
 
-/// <summary>J24: the sun, clouds, blood on the ground, hair, chains and the catapult.</summary>
+/// <summary>The sun, clouds, blood on the ground, hair, chains and the catapult.</summary>
 public class EnvironmentTests : SceneTest
 {
     [Fact]

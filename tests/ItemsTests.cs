@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 weapons (pick up, cycle, buy, drop, throw) and J10 item stats by category.</summary>
+/// <summary>Weapons (pick up, cycle, buy, drop, throw) and item stats by category.</summary>
 public class ItemsTests : SceneTest
 {
     /// <summary>The level caps of the classes, Pobre 20 … Reial 99.</summary>
@@ -27,7 +27,7 @@ public class ItemsTests : SceneTest
     }
 
     [Fact]
-    public void J8_PlayerCyclesBuysPicksUpAndThrowsAWeapon()
+    public void PlayerCyclesBuysPicksUpAndThrowsAWeapon()
     {
         Arena.Floor();
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
@@ -112,7 +112,7 @@ public class ItemsTests : SceneTest
     }
 
     [Fact]
-    public void J10_AWeaponRollsItsClassStatsShowsThemInReachAndLevelsUpToTheClassCap()
+    public void AWeaponRollsItsClassStatsShowsThemInReachAndLevelsUpToTheClassCap()
     {
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
         var espasa = Arena.Weapon("Espasa", new Vector3(0f, 0.5f, 1f), EnumTipusEstilLluita.EspasaEscut, TipusCategoriaObjecte.Noble);

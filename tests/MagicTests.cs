@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J12, J13, J14: spells, targets and cameras, enemies born in waves and zones, golems.</summary>
+/// <summary>Spells, targets and cameras, enemies born in waves and zones, golems.</summary>
 public class MagicTests : SceneTest
 {
     static EsserViuController Enemic(Vector3 at) => Arena.Fighter("Bandit", at, false);

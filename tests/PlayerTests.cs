@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 input routing, J2 movement, sprint, jump and dash, J3 stamina and exhaustion of the player.</summary>
+/// <summary>Input routing; movement, sprint, jump and dash; stamina and exhaustion of the player.</summary>
 public class PlayerTests : SceneTest
 {
     readonly EsserViuController player;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17, J19 burning, J20, J22: props break, fires burn, bombs blow up, traps turn and reset.</summary>
+/// <summary>Props break, fires burn, bombs blow up, traps turn and reset.</summary>
 public class PropsTests : SceneTest
 {
     static bool Fallen(DestruiblePart p) => p.AlreadyDestruit && !p.DestruiblePartRigidBody().isKinematic;
@@ -10,7 +10,7 @@ public class PropsTests : SceneTest
     static Collider[] Bones(EsserViuController f) => f.GetComponentsInChildren<BoneController>().Select(b => b.GetComponent<Collider>()).ToArray();
 
     [Fact]
-    public void J17_FistHitsBreakAPropLevelByLevelUntilItCollapses()
+    public void FistHitsBreakAPropLevelByLevelUntilItCollapses()
     {
         var player = Arena.Fighter("Medieler", Vector3.zero, true);
         var fist = player.transform.Find("PunyDret").GetComponent<Collider>();
@@ -118,7 +118,7 @@ public class PropsTests : SceneTest
     }
 
     [Fact]
-    public void J20_ABombDismembersTheFightersWithinAThirdOfItsRadius()
+    public void ABombDismembersTheFightersWithinAThirdOfItsRadius()
     {
         var floor = Arena.Floor();
         var near = Arena.Limb(Arena.Fighter("Bandit", new Vector3(2f, 0f, 0f), false));
@@ -134,7 +134,7 @@ public class PropsTests : SceneTest
     }
 
     [Fact]
-    public void J22_TheTrapKeepsItsVariantTurnsHurtsAFighterAndIsResetWhenAFighterLeavesTheArena()
+    public void TheTrapKeepsItsVariantTurnsHurtsAFighterAndIsResetWhenAFighterLeavesTheArena()
     {
         var sortir = Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
         var trampa = Object.FindObjectOfType<TrampesController>();
@@ -171,7 +171,7 @@ public class PropsTests : SceneTest
     }
 
     [Fact]
-    public void J22_ATrapHitInTheStepAfterAFrameWithoutOneStrikesWithItsLastStepsSpeed()
+    public void ATrapHitInTheStepAfterAFrameWithoutOneStrikesWithItsLastStepsSpeed()
     {
         Arena.Exit(new Vector3(0f, 0f, -10f), TipusImpacte.Esmicolar);
         var trampa = Object.FindObjectOfType<TrampesController>();

@@ -7,7 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6 skills and experience, J7 the character record, J25 analytics.</summary>
+/// <summary>Skills and experience, the character record, analytics.</summary>
 public class SkillsTests : SceneTest
 {
     const TipusGrupSkill Fis = TipusGrupSkill.Fisica;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15 floodies view and dimensions, J16 flood-essence crystals, J18 time rewind.</summary>
+/// <summary>Floodies view and dimensions, flood-essence crystals, time rewind.</summary>
 public class SpiritTests : SceneTest
 {
     EsserViuController player;

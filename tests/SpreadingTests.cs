@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.VFX;
 using Xunit;
 
-/// <summary>J19: an element spreads through touching structures, wears them down, and fuel feeds it.</summary>
+/// <summary>An element spreads through touching structures, wears them down, and fuel feeds it.</summary>
 public class SpreadingTests : SceneTest
 {
     readonly MaterialElementAttributes material = ScriptableObject.CreateInstance<MaterialElementAttributes>();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J23: the world built from noise by the editor's button.</summary>
+/// <summary>The world built from noise by the editor's button.</summary>
 public class WorldTests : SceneTest
 {
     /// <summary>The height band (2 beach … 6 dense mountain) a resource was drawn from: it stands 100 above its vertex.</summary>
