@@ -171,13 +171,12 @@ public class ArmaduraController : MonoBehaviour
     /// <summary>
     /// Damage passes straight through unchanged when no undestroyed piece is left.
     /// </summary>
-    private int ReduirDurabilitatArmaduraAleatoria(int dany)
+    private int ReduirDurabilitatAlgunaArmadura(int dany)
     {
-        KeyValuePair<PosicioArmaduraInventari, Armadura> armaduraAleatoria = new KeyValuePair<PosicioArmaduraInventari, Armadura>();
-        armaduraAleatoria = GetAlgunaArmaduraViva();
-        if (armaduraAleatoria.Value != null)
+        KeyValuePair<PosicioArmaduraInventari, Armadura> armaduraViva = GetAlgunaArmaduraViva();
+        if (armaduraViva.Value != null)
         {
-            return armaduraAleatoria.Value.DanyarArmadura(dany);
+            return armaduraViva.Value.DanyarArmadura(dany);
         }
 
         return dany;
@@ -194,7 +193,7 @@ public class ArmaduraController : MonoBehaviour
         int danyActualitzat;
         if (!armaduraEquipada.ContainsKey(a.Key))
         {
-            danyActualitzat = ReduirDurabilitatArmaduraAleatoria(dany);
+            danyActualitzat = ReduirDurabilitatAlgunaArmadura(dany);
         }
         else
         {
@@ -204,15 +203,15 @@ public class ArmaduraController : MonoBehaviour
             }
             else
             {
-                danyActualitzat = ReduirDurabilitatArmaduraAleatoria(dany);
+                danyActualitzat = ReduirDurabilitatAlgunaArmadura(dany);
             }
         }
         if (danyActualitzat > 0)
         {
             if (QuedaAlgunaArmaduraViva())
             {
-                KeyValuePair<PosicioArmaduraInventari, Armadura> armaduraVive = GetAlgunaArmaduraViva();
-                return ReduirDurabilitatArmadura(danyActualitzat, armaduraVive);
+                KeyValuePair<PosicioArmaduraInventari, Armadura> armaduraViva = GetAlgunaArmaduraViva();
+                return ReduirDurabilitatArmadura(danyActualitzat, armaduraViva);
             }
         }
 
@@ -258,9 +257,9 @@ public class ArmaduraController : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, picks the first live piece in dictionary order.
+    /// Picks the first live piece in dictionary order.
     /// </summary>
-    private Armadura GetArmaduraAleatoria()
+    private Armadura GetPrimeraArmaduraViva()
     {
         Armadura arResult = null;
 
