@@ -653,15 +653,15 @@ public class AtributsStruct
     /// </summary>
     public bool signeModificacorsPositiu()
     {
-        bool modNegatiu = true;
+        bool modPositiu = true;
         int comprovarModificador = 0;
         foreach (KeyValuePair<string, modificadors> m in modList)
             comprovarModificador += m.Value.valor;
 
         if (comprovarModificador < 0)
-            modNegatiu = false;
+            modPositiu = false;
 
-        return modNegatiu;
+        return modPositiu;
     }
 
     /// <summary>
