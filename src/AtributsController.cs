@@ -185,11 +185,11 @@ public class AtributsController : MonoBehaviour
     IEnumerator BonusModificador(modificadors pMod)
     {
         //esperem temps per eliminar el modificador
-        float tempsPosLluitaStop = 0f;
-        while (tempsPosLluitaStop < pMod.duracio)
+        float tempsTranscorregut = 0f;
+        while (tempsTranscorregut < pMod.duracio)
         {
-            tempsPosLluitaStop += Time.deltaTime;
-            if (tempsPosLluitaStop > pMod.duracio)
+            tempsTranscorregut += Time.deltaTime;
+            if (tempsTranscorregut > pMod.duracio)
             {
                 break;
             }
@@ -312,11 +312,11 @@ public class AtributsController : MonoBehaviour
         ui3d.gameObject.SetActive(true); ;
         ui3d.InitTarget();
         //esperem temps per apagar el text
-        float tempsPosLluitaStop = 0;
-        int tempsReposStop = 3;
-        while (tempsPosLluitaStop < tempsReposStop)
+        float tempsTranscorregut = 0;
+        int tempsVisible = 3;
+        while (tempsTranscorregut < tempsVisible)
         {
-            tempsPosLluitaStop += Time.deltaTime;
+            tempsTranscorregut += Time.deltaTime;
             yield return null;
         }
         //desactivem el panekk
