@@ -61,7 +61,6 @@ public class BolaMagica : MonoBehaviour
     public void SetOrientacio(float angle)
     {
         orientarRotacio = angle;
-        float f = vfxBola.GetFloat("Angle");
 
         vfxBola.SetFloat("Angle", orientarRotacio);
     }
