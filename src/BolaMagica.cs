@@ -107,10 +107,10 @@ public class BolaMagica : MonoBehaviour
             rb.velocity = rb.velocity.normalized * (originalVelocitat * t);
             // Ratio of starting to current speed, 1/t; it grows as the ball slows, which shrinks
             // the target stone sizes, also for a ball that stands still.
-            float velocitatNova = 1f / t;
+            float ratioVelocitat = 1f / t;
 
-            float tempMinSize = Mathf.Lerp(currentMinTamany, minSizePedres / velocitatNova, Time.deltaTime);
-            float tempMaxSize = Mathf.Lerp(currentMaxTamany, maxSizePedres / velocitatNova, Time.deltaTime);
+            float tempMinSize = Mathf.Lerp(currentMinTamany, minSizePedres / ratioVelocitat, Time.deltaTime);
+            float tempMaxSize = Mathf.Lerp(currentMaxTamany, maxSizePedres / ratioVelocitat, Time.deltaTime);
 
             pedresCrater.SetFloat("minTamanyPedra", tempMinSize);
             pedresCrater.SetFloat("maxTamanyPedra", tempMaxSize);
