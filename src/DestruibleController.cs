@@ -198,9 +198,9 @@ public class DestruibleController : MonoBehaviour
     {
         // Each level picks up to porcDestruccio percent of the parts, e.g. 20 parts at 20% gives
         // Random.Range(0, 4), so 0 to 3 parts.
-        int numDestroyable = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
-        int numDest2 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
-        int numDest3 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * ((float)porcDestruccio / 100)));
+        int numDestroyable = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
+        int numDest2 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
+        int numDest3 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
         // A part takes one level at most, so each level gets no more parts than are left free.
         numDestroyable = Math.Min(numDestroyable, nivellsDestruccio.Length);
         numDest2 = Math.Min(numDest2, nivellsDestruccio.Length - numDestroyable);
