@@ -198,16 +198,16 @@ public class DestruibleController : MonoBehaviour
     {
         // Each level picks up to porcDestruccio percent of the parts, e.g. 20 parts at 20% gives
         // Random.Range(0, 4), so 0 to 3 parts.
-        int numDestroyable = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
-        int numDest2 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
-        int numDest3 = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
+        int numSuperficial = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
+        int numEstructural = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
+        int numVital = UnityEngine.Random.Range(0, (int)Math.Round(nivellsDestruccio.Length * (porcDestruccio / 100)));
         // A part takes one level at most, so each level gets no more parts than are left free.
-        numDestroyable = Math.Min(numDestroyable, nivellsDestruccio.Length);
-        numDest2 = Math.Min(numDest2, nivellsDestruccio.Length - numDestroyable);
-        numDest3 = Math.Min(numDest3, nivellsDestruccio.Length - numDestroyable - numDest2);
+        numSuperficial = Math.Min(numSuperficial, nivellsDestruccio.Length);
+        numEstructural = Math.Min(numEstructural, nivellsDestruccio.Length - numSuperficial);
+        numVital = Math.Min(numVital, nivellsDestruccio.Length - numSuperficial - numEstructural);
         int teAssignat = 0;
 
-        while (teAssignat < numDestroyable)
+        while (teAssignat < numSuperficial)
         {
             int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             // A part gets one level at most; the loop repeats until it finds enough parts that
@@ -222,7 +222,7 @@ public class DestruibleController : MonoBehaviour
         }
         teAssignat = 0;
 
-        while (teAssignat < numDest2)
+        while (teAssignat < numEstructural)
         {
             int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             if (!nivellsDestruccio[nv].NivellDestruccioAssignat)
@@ -235,7 +235,7 @@ public class DestruibleController : MonoBehaviour
         }
 
         teAssignat = 0;
-        while (teAssignat < numDest3)
+        while (teAssignat < numVital)
         {
             int nv = UnityEngine.Random.Range(0, nivellsDestruccio.Length);
             if (!nivellsDestruccio[nv].NivellDestruccioAssignat)
