@@ -104,9 +104,9 @@ public class ControlAtributs : MonoBehaviour
     /// </summary>
     void CalcularTempsReduirEstat()
     {
-        tempsReduirEstats = System.Convert.ToInt32((esserViuMedieler.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia).ValorFinal +
+        tempsReduirEstats = (esserViuMedieler.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia).ValorFinal +
                                                     (esserViuMedieler.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.destresa).ValorFinal +
-                                                    esserViuMedieler.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal) / 10) / 2);
+                                                    esserViuMedieler.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal) / 10) / 2;
     }
 
     void ReduirEstats()
