@@ -12,7 +12,7 @@ public class EquiparArma : MonoBehaviour
 
     private Rigidbody mySelf;
     private EsserViuController holder;
-    private ThrowWeapon armaEquipada;
+    private ThrowWeapon llençarArma;
 
     private EstilLluitaController estilLluitaArma;
 
@@ -69,7 +69,7 @@ public class EquiparArma : MonoBehaviour
         estilLluitaArma = GetComponent<EstilLluitaController>();
         objSel = GetComponent<ObjecteSeleccionable>();
         mySelf = GetComponent<Rigidbody>();
-        armaEquipada = GetComponent<ThrowWeapon>();
+        llençarArma = GetComponent<ThrowWeapon>();
         rHit = GetComponent<RecursHitted>();
         colsArma = GetComponentsInChildren<Collider>();
         if (tr != null) tr.enabled = false;
@@ -159,11 +159,11 @@ public class EquiparArma : MonoBehaviour
     {
         get
         {
-            return armaEquipada;
+            return llençarArma;
         }
         set
         {
-            armaEquipada = value;
+            llençarArma = value;
         }
     }
 
