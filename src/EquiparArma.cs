@@ -167,10 +167,10 @@ public class EquiparArma : MonoBehaviour
         }
     }
 
-    public void EquipantArma(Rigidbody tr)
+    public void EquipantArma(Rigidbody armaTarget)
     {
-        ArmaTarget = tr;
-        if (tr == null)
+        ArmaTarget = armaTarget;
+        if (armaTarget == null)
         {
             Equipada(false);
 
