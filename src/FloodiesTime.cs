@@ -5,7 +5,7 @@ using UnityEngine;
 public class FloodiesTime : MonoBehaviour
 {
     List<MomentumTemporal> momentums;
-    List<MomentumTemporal> reactivarMmomentums;
+    List<MomentumTemporal> reactivarMomentums;
 
     public bool backInTime;
     public int currentTime;
@@ -20,7 +20,7 @@ public class FloodiesTime : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
         momentums = new List<MomentumTemporal>();
-        reactivarMmomentums = new List<MomentumTemporal>();
+        reactivarMomentums = new List<MomentumTemporal>();
         parent = GetComponentInParent<FloodiesTimeController>();
         objSel = GetComponent<SelectableMomentum>();
 
@@ -68,10 +68,10 @@ public class FloodiesTime : MonoBehaviour
             {
                 // Keeps index momentumMove and everything older, in order; e.g. 10 entries with
                 // momentumMove 3 leave 7, the chosen state now at 0.
-                reactivarMmomentums.Insert(0, momentums[i]);
+                reactivarMomentums.Insert(0, momentums[i]);
             }
-            momentums = reactivarMmomentums;
-            reactivarMmomentums = new List<MomentumTemporal>();
+            momentums = reactivarMomentums;
+            reactivarMomentums = new List<MomentumTemporal>();
         }
     }
 
