@@ -6,7 +6,7 @@ public class GolemController : MedielerEnemicController
 {
 	public List<MaterialGolem> MaterialsDelsGolems;
 
-	Transform[] GolemTransaform;
+	Transform[] GolemTransform;
 	MeshCollider[] GolemMeshes;
 	Rigidbody[] GolemRigidbody;
 	TipusGolem[] GolemTipusGolem;
@@ -21,7 +21,7 @@ public class GolemController : MedielerEnemicController
 		GolemTipusGolem = GetComponentsInChildren<TipusGolem>();
 		GolemRigidbody = gameObject.GetComponentsInChildren<Rigidbody>();
 		GolemMeshes = gameObject.GetComponentsInChildren<MeshCollider>();
-		GolemTransaform = gameObject.GetComponentsInChildren<Transform>();
+		GolemTransform = gameObject.GetComponentsInChildren<Transform>();
 		PintarTipusGolem();
 	}
 
@@ -51,7 +51,7 @@ public class GolemController : MedielerEnemicController
 		{
 			m.isTrigger = false;
 		}
-		foreach (Transform t in GolemTransaform)
+		foreach (Transform t in GolemTransform)
 		{
 			// Bones tagged BoneGolem are unparented so each falls on its own.
 			if (t.gameObject.tag == "BoneGolem")
