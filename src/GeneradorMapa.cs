@@ -190,9 +190,9 @@ public class GeneradorMapa : MonoBehaviour{
                 soroll = dm[i, j].GetSorollMapa();
 
                 Color[] colorMapa = new Color[midaMapaStandard * midaMapaStandard];
-                for (int x = 0; x < 241; x++)
+                for (int x = 0; x < midaMapaStandard; x++)
                 {
-                    for (int y = 0; y < 241; y++)
+                    for (int y = 0; y < midaMapaStandard; y++)
                     {
                         float height = soroll.GetSorollMapa()[x, y];
                         // Regions are expected in ascending order of height. The last region whose
@@ -386,11 +386,11 @@ public class GeneradorMapa : MonoBehaviour{
 
                         if (i > 0)
                         {
-                            spawn.z += (57600*i);
+                            spawn.z += (separaTerreny*i);
                         }
                         if (j > 0)
                         {
-                            spawn.x += (57600*j);
+                            spawn.x += (separaTerreny*j);
                         }
 
                         GameObject objRecursSpawn;
@@ -831,9 +831,9 @@ public class GeneradorMapa : MonoBehaviour{
 
 
             // Fer la mitjana de les dues alçades per analitzar la alçada soroll en funció de l'equilibri del terreny
-            float mitjanaRecerca = (dm[m, n].GetSorollMapa().GetAlçadaSorollMapa(241-1, indexVertex)
+            float mitjanaRecerca = (dm[m, n].GetSorollMapa().GetAlçadaSorollMapa(midaMapaStandard-1, indexVertex)
             + dm[m, n + 1].GetSorollMapa().GetAlçadaSorollMapa(0, indexVertex))/2F;
-            dm[m, n].GetSorollMapa().SetNovaAlçadaSoroll(241-1, indexVertex, mitjanaRecerca);
+            dm[m, n].GetSorollMapa().SetNovaAlçadaSoroll(midaMapaStandard-1, indexVertex, mitjanaRecerca);
             dm[m, n + 1].GetSorollMapa().SetNovaAlçadaSoroll(0, indexVertex, mitjanaRecerca);
 
             dividerFactor = 1.5F;
