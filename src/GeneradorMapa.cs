@@ -186,8 +186,7 @@ public class GeneradorMapa : MonoBehaviour{
         for (int i = 0; i < mapSize; i++){
             for (int j = 0; j < mapSize; j++)
             {
-                Soroll soroll = new Soroll();
-                soroll = dm[i, j].GetSorollMapa();
+                Soroll soroll = dm[i, j].GetSorollMapa();
 
                 Color[] colorMapa = new Color[midaMapaStandard * midaMapaStandard];
                 for (int x = 0; x < midaMapaStandard; x++)
