@@ -92,17 +92,17 @@ public class GeneradorMapa : MonoBehaviour{
     /// </summary>
     public void ComprovarTerrenyGenerat(){
         if(terrenyGenerat){
-            int i_ = 1;
+            int num = 1;
             for(int i = 0; i < sourceMapSize; i++){
                 for (int j = 0; j < sourceMapSize; j++)
                 {
-                    GameObject m = GameObject.Find("TrosTerreny" + i_.ToString());
+                    GameObject m = GameObject.Find("TrosTerreny" + num.ToString());
 
                     UnityEngine.Debug.Log(m.name);
                     // DestroyImmediate is used so the objects disappear at once, including when
                     // this runs from the editor, before new ones with the same names are created.
                     DestroyImmediate(m);
-                    i_++;
+                    num++;
                 }
             }
 
@@ -299,8 +299,8 @@ public class GeneradorMapa : MonoBehaviour{
 
         numArbres = 1;
 
-        int numero = 0;
-        int numero2 = 0;
+        int bandaRecurs = 0;
+        int indexBanda = 0;
 
     
         int alcadaEntity = 2;
@@ -330,23 +330,23 @@ public class GeneradorMapa : MonoBehaviour{
                     // percentatge is the running count at which the current band is full. When
                     // percentPlantats reaches it, the next band starts and its share is added on.
                     // A share may not be whole: 50 minerals give 12.5 to the third band.
-                    percentatge = ((recTotalRecursos)*percentMaxim[numero2]);
+                    percentatge = ((recTotalRecursos)*percentMaxim[indexBanda]);
                     for (int z = 0; z < recTotalRecursos; z++)
                     {
                         Vector3 spawn = new Vector3();
 
-                        Debug.Log("ARBRES PLANTATS: " + percentPlantats.ToString() + " % Arbres a colocar: " + ((recTotalRecursos)*percentMaxim[numero2]).ToString());
+                        Debug.Log("ARBRES PLANTATS: " + percentPlantats.ToString() + " % Arbres a colocar: " + ((recTotalRecursos)*percentMaxim[indexBanda]).ToString());
 
                         if (percentPlantats >= percentatge)
                         {
-                            numero2++;
+                            indexBanda++;
                             alcadaEntity++;
-                            percentatge = percentatge + (recTotalRecursos * percentMaxim[numero2]);
+                            percentatge = percentatge + (recTotalRecursos * percentMaxim[indexBanda]);
                         }
 
                         // The band is captured here so the prefab choice below uses the same band
                         // as the spawn position.
-                        numero = alcadaEntity;
+                        bandaRecurs = alcadaEntity;
 
                         switch (alcadaEntity)
                         {
@@ -394,7 +394,7 @@ public class GeneradorMapa : MonoBehaviour{
 
                         GameObject objRecursSpawn;
 
-                        switch (numero)
+                        switch (bandaRecurs)
                         {
                             case 2:
                                 // Palmera
@@ -567,8 +567,8 @@ public class GeneradorMapa : MonoBehaviour{
                     }
                     // The band counters restart for every tile, so each tile gets its own full
                     // split.
-                    numero = 0;
-                    numero2 = 0;
+                    bandaRecurs = 0;
+                    indexBanda = 0;
                     percentPlantats = 0;
                     alcadaEntity = (recursAPlantar == 1) ? 3 : 2;
                 }
