@@ -92,17 +92,17 @@ public class GeneradorMapa : MonoBehaviour{
     /// </summary>
     public void ComprovarTerrenyGenerat(){
         if(terrenyGenerat){
-            int i_ = 1;
+            int num = 1;
             for(int i = 0; i < sourceMapSize; i++){
                 for (int j = 0; j < sourceMapSize; j++)
                 {
-                    GameObject m = GameObject.Find("TrosTerreny" + i_.ToString());
+                    GameObject m = GameObject.Find("TrosTerreny" + num.ToString());
 
                     UnityEngine.Debug.Log(m.name);
                     // DestroyImmediate is used so the objects disappear at once, including when
                     // this runs from the editor, before new ones with the same names are created.
                     DestroyImmediate(m);
-                    i_++;
+                    num++;
                 }
             }
 
@@ -186,13 +186,12 @@ public class GeneradorMapa : MonoBehaviour{
         for (int i = 0; i < mapSize; i++){
             for (int j = 0; j < mapSize; j++)
             {
-                Soroll soroll = new Soroll();
-                soroll = dm[i, j].GetSorollMapa();
+                Soroll soroll = dm[i, j].GetSorollMapa();
 
                 Color[] colorMapa = new Color[midaMapaStandard * midaMapaStandard];
-                for (int x = 0; x < 241; x++)
+                for (int x = 0; x < midaMapaStandard; x++)
                 {
-                    for (int y = 0; y < 241; y++)
+                    for (int y = 0; y < midaMapaStandard; y++)
                     {
                         float height = soroll.GetSorollMapa()[x, y];
                         // Regions are expected in ascending order of height. The last region whose
@@ -300,8 +299,8 @@ public class GeneradorMapa : MonoBehaviour{
 
         numArbres = 1;
 
-        int numero = 0;
-        int numero2 = 0;
+        int bandaRecurs = 0;
+        int indexBanda = 0;
 
     
         int alcadaEntity = 2;
@@ -331,23 +330,23 @@ public class GeneradorMapa : MonoBehaviour{
                     // percentatge is the running count at which the current band is full. When
                     // percentPlantats reaches it, the next band starts and its share is added on.
                     // A share may not be whole: 50 minerals give 12.5 to the third band.
-                    percentatge = ((recTotalRecursos)*percentMaxim[numero2]);
+                    percentatge = ((recTotalRecursos)*percentMaxim[indexBanda]);
                     for (int z = 0; z < recTotalRecursos; z++)
                     {
                         Vector3 spawn = new Vector3();
 
-                        Debug.Log("ARBRES PLANTATS: " + percentPlantats.ToString() + " % Arbres a colocar: " + ((recTotalRecursos)*percentMaxim[numero2]).ToString());
+                        Debug.Log("ARBRES PLANTATS: " + percentPlantats.ToString() + " % Arbres a colocar: " + ((recTotalRecursos)*percentMaxim[indexBanda]).ToString());
 
                         if (percentPlantats >= percentatge)
                         {
-                            numero2++;
+                            indexBanda++;
                             alcadaEntity++;
-                            percentatge = percentatge + (recTotalRecursos * percentMaxim[numero2]);
+                            percentatge = percentatge + (recTotalRecursos * percentMaxim[indexBanda]);
                         }
 
                         // The band is captured here so the prefab choice below uses the same band
                         // as the spawn position.
-                        numero = alcadaEntity;
+                        bandaRecurs = alcadaEntity;
 
                         switch (alcadaEntity)
                         {
@@ -386,16 +385,16 @@ public class GeneradorMapa : MonoBehaviour{
 
                         if (i > 0)
                         {
-                            spawn.z += (57600*i);
+                            spawn.z += (separaTerreny*i);
                         }
                         if (j > 0)
                         {
-                            spawn.x += (57600*j);
+                            spawn.x += (separaTerreny*j);
                         }
 
                         GameObject objRecursSpawn;
 
-                        switch (numero)
+                        switch (bandaRecurs)
                         {
                             case 2:
                                 // Palmera
@@ -568,8 +567,8 @@ public class GeneradorMapa : MonoBehaviour{
                     }
                     // The band counters restart for every tile, so each tile gets its own full
                     // split.
-                    numero = 0;
-                    numero2 = 0;
+                    bandaRecurs = 0;
+                    indexBanda = 0;
                     percentPlantats = 0;
                     alcadaEntity = (recursAPlantar == 1) ? 3 : 2;
                 }
@@ -831,9 +830,9 @@ public class GeneradorMapa : MonoBehaviour{
 
 
             // Fer la mitjana de les dues alçades per analitzar la alçada soroll en funció de l'equilibri del terreny
-            float mitjanaRecerca = (dm[m, n].GetSorollMapa().GetAlçadaSorollMapa(241-1, indexVertex)
+            float mitjanaRecerca = (dm[m, n].GetSorollMapa().GetAlçadaSorollMapa(midaMapaStandard-1, indexVertex)
             + dm[m, n + 1].GetSorollMapa().GetAlçadaSorollMapa(0, indexVertex))/2F;
-            dm[m, n].GetSorollMapa().SetNovaAlçadaSoroll(241-1, indexVertex, mitjanaRecerca);
+            dm[m, n].GetSorollMapa().SetNovaAlçadaSoroll(midaMapaStandard-1, indexVertex, mitjanaRecerca);
             dm[m, n + 1].GetSorollMapa().SetNovaAlçadaSoroll(0, indexVertex, mitjanaRecerca);
 
             dividerFactor = 1.5F;
