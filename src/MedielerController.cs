@@ -650,7 +650,7 @@ public class MedielerController : MonoBehaviour
             if (!cansament)
             {
                 int lluita = anim.GetInteger("ComboLluita");
-                float medieler = anim.GetFloat("MovimentNormal");
+                float moviment = anim.GetFloat("MovimentNormal");
                 int defençar = anim.GetInteger("EstaDefensant");
                 bool gettingObjects = anim.GetBool("LlençarObjecte");
                 bool isdashing = anim.GetBool("Dash");
@@ -675,20 +675,19 @@ public class MedielerController : MonoBehaviour
                 //MOVIMENT
                 if (comboAttack == 0)
                 {
-                    float m = medieler;
-                    if (m < 1)
+                    if (moviment < 1)
                     {
                         modificadorAguante += (25);//Recupera
                     }
-                    else if (m >= 1 && m < 3)
+                    else if (moviment >= 1 && moviment < 3)
                     {
                         modificadorAguante += (-15);
                     }
-                    else if (m >= 3 && m < 5)
+                    else if (moviment >= 3 && moviment < 5)
                     {
                         modificadorAguante += (-35);
                     }
-                    else if (medieler >= 5)
+                    else if (moviment >= 5)
                     {
                         modificadorAguante += (-50);
                     }
