@@ -651,19 +651,19 @@ public class MedielerController : MonoBehaviour
             {
                 int lluita = anim.GetInteger("ComboLluita");
                 float moviment = anim.GetFloat("MovimentNormal");
-                int defençar = anim.GetInteger("EstaDefensant");
-                bool gettingObjects = anim.GetBool("LlençarObjecte");
+                int estaDefensant = anim.GetInteger("EstaDefensant");
+                bool llançantObjecte = anim.GetBool("LlençarObjecte");
                 bool isdashing = anim.GetBool("Dash");
                 // Costs are summed fresh every frame from animator parameters, so the stamina cost
                 // follows whatever state the animator is in right now. Example: blocking (-50)
                 // plus combo step 2 (-35) gives -85 before recovery is added.
                 modificadorAguante = 0;
-                if (defençar > 0)
+                if (estaDefensant > 0)
                 {
                     modificadorAguante += -50;
                 }
                 //LLANÇAMENT OBJECTE
-                if (gettingObjects)
+                if (llançantObjecte)
                 {
                     modificadorAguante += -60;
                 }
