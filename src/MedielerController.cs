@@ -1069,10 +1069,10 @@ public class MedielerController : MonoBehaviour
         }
         if (comboAttack == 0 && defensar == 0 && !isDashing)
         {
-            bool llançarObj = anim.GetBool("EfectuarUltimateAtac");
+            bool ultimateActiu = anim.GetBool("EfectuarUltimateAtac");
             // Starts the 3 s rest timer only when in a combat stance and idle, with no combo,
             // block, dash or ultimate. startCoRoutine guards against starting it twice.
-            if (!startCoRoutine && posLluita > 0 && defensar == 0 && !llançarObj)
+            if (!startCoRoutine && posLluita > 0 && defensar == 0 && !ultimateActiu)
             {
                 Debug.Log("ComençaCorutina de Estat de Repos");
                 startCoRoutine = true;
