@@ -230,9 +230,7 @@ public class MedielerController : MonoBehaviour
     }
     public void SoMedielerTrepitjar(int i)
     {
-        bool a = false;
-        if (i > 0) { a = true; }
-        soMedieler.TrepitjaTerraPlay(a);
+        soMedieler.TrepitjaTerraPlay(i > 0);
     }
     public void SoMedielerRebreCopsFluix()
     {
