@@ -1335,8 +1335,7 @@ public class MedielerController : MonoBehaviour
 
         ultimStrength.idModificador = ultAttack.lastChargingLevel;
         ultimStrength.modificadorNom="UltimAttack";
-        int m = ultAttack.lastChargingLevel;
-        switch (m)
+        switch (ultAttack.lastChargingLevel)
         {
             case 10:
                 ultimStrength.valor = 
