@@ -960,7 +960,7 @@ public class MedielerController : MonoBehaviour
         }
         // Returns stamina as a whole percentage of the current maximum. Example: 1485 out of 2970
         // gives 50. This divides by aguanteMedieler, so the maximum must not be zero.
-        return Convert.ToInt32(mySelf.AtributController().SkillsMedieler().EstatPersonatge.Aguante * 100 / aguanteMedieler);
+        return mySelf.AtributController().SkillsMedieler().EstatPersonatge.Aguante * 100 / aguanteMedieler;
 
     }
 
