@@ -1835,8 +1835,8 @@ public class MedielerController : MonoBehaviour
             damageType = 4;
         }
 
-        AtributsStruct atrEnemy1 = enemy.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força);
-        AtributsStruct atrEnemy2 = mySelf.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia);
+        AtributsStruct forçaEnemic = enemy.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força);
+        AtributsStruct resistenciaPropia = mySelf.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia);
 
         //Si ja esta sense floodies ha de fer l'animacio normal de patacada asegut
         if (mySelf.GetFloodies().GetCurrentFloodies() <= 0)
@@ -1845,7 +1845,7 @@ public class MedielerController : MonoBehaviour
             // Resistance of zero makes this a floating-point division by zero, giving infinity (or
             // NaN if strength is also zero) rather than an exception; infinity takes the over-four
             // branch below.
-            double c = Math.Ceiling((double)atrEnemy1.ValorFinal / (double)atrEnemy2.ValorFinal);
+            double c = Math.Ceiling((double)forçaEnemic.ValorFinal / (double)resistenciaPropia.ValorFinal);
             Debug.Log("Resultat de la divisio: " + c);
             if (c > 4)
             {
