@@ -13,12 +13,12 @@ public static class MediepolysAnalytics
     /// <summary>
     /// Each event carries a single pair: the given label mapped to the number.
     /// </summary>
-    private static void AnalisiGeneric(TipusAnalytics t, string tipusAnalisi, float temps)
+    private static void AnalisiGeneric(TipusAnalytics t, string tipusAnalisi, float valor)
     {
         string nomEvent = t.ToString();
         
         Dictionary<string, object> peticioAnalitica = new Dictionary<string, object>();
-        peticioAnalitica.Add(tipusAnalisi, temps);
+        peticioAnalitica.Add(tipusAnalisi, valor);
         AnalyticsResult analyticsResult = Analytics.CustomEvent(nomEvent, peticioAnalitica);
         Debug.Log(string.Format("Resultat analitic: {0} ({1})", analyticsResult, tipusAnalisi));
     }
