@@ -230,9 +230,7 @@ public class MedielerController : MonoBehaviour
     }
     public void SoMedielerTrepitjar(int i)
     {
-        bool a = false;
-        if (i > 0) { a = true; }
-        soMedieler.TrepitjaTerraPlay(a);
+        soMedieler.TrepitjaTerraPlay(i > 0);
     }
     public void SoMedielerRebreCopsFluix()
     {
@@ -650,20 +648,20 @@ public class MedielerController : MonoBehaviour
             if (!cansament)
             {
                 int lluita = anim.GetInteger("ComboLluita");
-                float medieler = anim.GetFloat("MovimentNormal");
-                int defençar = anim.GetInteger("EstaDefensant");
-                bool gettingObjects = anim.GetBool("LlençarObjecte");
+                float moviment = anim.GetFloat("MovimentNormal");
+                int estaDefensant = anim.GetInteger("EstaDefensant");
+                bool llançantObjecte = anim.GetBool("LlençarObjecte");
                 bool isdashing = anim.GetBool("Dash");
                 // Costs are summed fresh every frame from animator parameters, so the stamina cost
                 // follows whatever state the animator is in right now. Example: blocking (-50)
                 // plus combo step 2 (-35) gives -85 before recovery is added.
                 modificadorAguante = 0;
-                if (defençar > 0)
+                if (estaDefensant > 0)
                 {
                     modificadorAguante += -50;
                 }
                 //LLANÇAMENT OBJECTE
-                if (gettingObjects)
+                if (llançantObjecte)
                 {
                     modificadorAguante += -60;
                 }
@@ -675,20 +673,19 @@ public class MedielerController : MonoBehaviour
                 //MOVIMENT
                 if (comboAttack == 0)
                 {
-                    float m = medieler;
-                    if (m < 1)
+                    if (moviment < 1)
                     {
                         modificadorAguante += (25);//Recupera
                     }
-                    else if (m >= 1 && m < 3)
+                    else if (moviment >= 1 && moviment < 3)
                     {
                         modificadorAguante += (-15);
                     }
-                    else if (m >= 3 && m < 5)
+                    else if (moviment >= 3 && moviment < 5)
                     {
                         modificadorAguante += (-35);
                     }
-                    else if (medieler >= 5)
+                    else if (moviment >= 5)
                     {
                         modificadorAguante += (-50);
                     }
@@ -963,7 +960,7 @@ public class MedielerController : MonoBehaviour
         }
         // Returns stamina as a whole percentage of the current maximum. Example: 1485 out of 2970
         // gives 50. This divides by aguanteMedieler, so the maximum must not be zero.
-        return Convert.ToInt32(mySelf.AtributController().SkillsMedieler().EstatPersonatge.Aguante * 100 / aguanteMedieler);
+        return mySelf.AtributController().SkillsMedieler().EstatPersonatge.Aguante * 100 / aguanteMedieler;
 
     }
 
@@ -1070,10 +1067,10 @@ public class MedielerController : MonoBehaviour
         }
         if (comboAttack == 0 && defensar == 0 && !isDashing)
         {
-            bool llançarObj = anim.GetBool("EfectuarUltimateAtac");
+            bool ultimateActiu = anim.GetBool("EfectuarUltimateAtac");
             // Starts the 3 s rest timer only when in a combat stance and idle, with no combo,
             // block, dash or ultimate. startCoRoutine guards against starting it twice.
-            if (!startCoRoutine && posLluita > 0 && defensar == 0 && !llançarObj)
+            if (!startCoRoutine && posLluita > 0 && defensar == 0 && !ultimateActiu)
             {
                 Debug.Log("ComençaCorutina de Estat de Repos");
                 startCoRoutine = true;
@@ -1338,8 +1335,7 @@ public class MedielerController : MonoBehaviour
 
         ultimStrength.idModificador = ultAttack.lastChargingLevel;
         ultimStrength.modificadorNom="UltimAttack";
-        int m = ultAttack.lastChargingLevel;
-        switch (m)
+        switch (ultAttack.lastChargingLevel)
         {
             case 10:
                 ultimStrength.valor = 
@@ -1839,8 +1835,8 @@ public class MedielerController : MonoBehaviour
             damageType = 4;
         }
 
-        AtributsStruct atrEnemy1 = enemy.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força);
-        AtributsStruct atrEnemy2 = mySelf.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia);
+        AtributsStruct forçaEnemic = enemy.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força);
+        AtributsStruct resistenciaPropia = mySelf.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.resistencia);
 
         //Si ja esta sense floodies ha de fer l'animacio normal de patacada asegut
         if (mySelf.GetFloodies().GetCurrentFloodies() <= 0)
@@ -1849,7 +1845,7 @@ public class MedielerController : MonoBehaviour
             // Resistance of zero makes this a floating-point division by zero, giving infinity (or
             // NaN if strength is also zero) rather than an exception; infinity takes the over-four
             // branch below.
-            double c = Math.Ceiling((double)atrEnemy1.ValorFinal / (double)atrEnemy2.ValorFinal);
+            double c = Math.Ceiling((double)forçaEnemic.ValorFinal / (double)resistenciaPropia.ValorFinal);
             Debug.Log("Resultat de la divisio: " + c);
             if (c > 4)
             {
