@@ -30,9 +30,9 @@ public class SonsMedielerController : MonoBehaviour
     /// <summary>
     /// A true step (a foot event with a positive value) plays the heavy step.
     /// </summary>
-    public void TrepitjaTerraPlay(bool a) { so.PlayOneShot(a ? trepitjaTerraFort : trepitjaTerra); }
+    public void TrepitjaTerraPlay(bool fort) { so.PlayOneShot(fort ? trepitjaTerraFort : trepitjaTerra); }
 
-    public void RebreCopsPlay(bool b) { so.PlayOneShot(b ? rebreCopsForts : rebreCopsFluix); }
+    public void RebreCopsPlay(bool fort) { so.PlayOneShot(fort ? rebreCopsForts : rebreCopsFluix); }
 
     /// <summary>
     /// The view's sound loops until the fighter leaves the view.
