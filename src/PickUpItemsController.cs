@@ -536,11 +536,11 @@ public class PickUpItemsController : MonoBehaviour
             }
         }
     }
-    public void DesasignarItem(AtributController arma)
+    public void DesasignarItem(AtributController item)
     {
-        if (Item.Contains(arma))
+        if (Item.Contains(item))
         {
-            Item.Remove(arma);
+            Item.Remove(item);
             Item.CalculaIndex();
         }
     }
