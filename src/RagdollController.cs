@@ -114,21 +114,21 @@ public class RagdollController : MonoBehaviour
         foreach (var cj in charJoints)
         {
             cj.projectionDistance = ProjectionDistanceCharJoint;
-            SoftJointLimit joint = cj.highTwistLimit; // Maximum rotation around the primary axis
-            joint.contactDistance = contactDistanceSwing;
-            cj.highTwistLimit = joint;
+            SoftJointLimit limit = cj.highTwistLimit; // Maximum rotation around the primary axis
+            limit.contactDistance = contactDistanceSwing;
+            cj.highTwistLimit = limit;
 
-            joint = cj.lowTwistLimit; // Minimum rotation around the primary axis
-            joint.contactDistance = contactDistanceSwing;
-            cj.lowTwistLimit = joint;
+            limit = cj.lowTwistLimit; // Minimum rotation around the primary axis
+            limit.contactDistance = contactDistanceSwing;
+            cj.lowTwistLimit = limit;
 
-            joint = cj.swing1Limit; // Rotation around the axing perpendicular to the primary axis
-            joint.contactDistance = contactDistanceSwing;
-            cj.swing1Limit = joint;
+            limit = cj.swing1Limit; // Rotation around the axing perpendicular to the primary axis
+            limit.contactDistance = contactDistanceSwing;
+            cj.swing1Limit = limit;
 
-            joint = cj.swing2Limit; // Rotation around the axing perpendicular to the primary axis
-            joint.contactDistance = contactDistanceSwing;
-            cj.swing2Limit = joint;
+            limit = cj.swing2Limit; // Rotation around the axing perpendicular to the primary axis
+            limit.contactDistance = contactDistanceSwing;
+            cj.swing2Limit = limit;
         }
     }
     public void AssignarCharacterProjection(float ProjectionDistance)
