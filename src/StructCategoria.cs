@@ -67,6 +67,6 @@ public class StructCategoria: MonoBehaviour
         }
 
         //Configurant el pes de l'objecte
-        rb.mass = (float)atributsItem.atData.atrPes.valorFinal;
+        rb.mass = atributsItem.atData.atrPes.valorFinal;
     }
 }

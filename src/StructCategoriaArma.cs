@@ -75,7 +75,7 @@ public class StructCategoriaArma : StructCategoria
         // Assigned after the offsets, so current durability starts at the adjusted original value.
         atributsItem.atData.atrDurabilitat = atributsItem.atData.atrDurabilitatOriginal;
         // The mass set with the class values is set again with the weapon's weight.
-        rb.mass = (float)atributsItem.atData.atrPes.valor;
+        rb.mass = atributsItem.atData.atrPes.valor;
         Debug.Log("Afegint atributs a l'arma: " + gameObject.name);
     }
 }

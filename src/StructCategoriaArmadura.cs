@@ -63,7 +63,7 @@ public class StructCategoriaArmadura : StructCategoria
         }
 
         // The mass set with the class values is set again with the armour's weight.
-        rb.mass = (float)atributsItem.atData.atrPes.valor;
+        rb.mass = atributsItem.atData.atrPes.valor;
 
         
     }
