@@ -31,10 +31,10 @@ public class StructCategoriaArmadura : StructCategoria
     public void AfegirAtributsSegonsArmadura()
     {
         // Armour swaps resistance and strength, so the rolled strength becomes its resistance.
-        int canviPesResistencia = atributsItem.atData.atrResistencia.valorAtr;
+        int canviForçaResistencia = atributsItem.atData.atrResistencia.valorAtr;
 
         atributsItem.atData.atrResistencia.valorAtr = atributsItem.atData.atrForça.valorAtr;
-        atributsItem.atData.atrForça.valorAtr = canviPesResistencia;        
+        atributsItem.atData.atrForça.valorAtr = canviForçaResistencia;        
 
         // Durability is scaled by 100. For example, a rolled 12 becomes 1200.
         int canviDurabilitat = atributsItem.atData.atrDurabilitatOriginal.valorAtr * 100;
