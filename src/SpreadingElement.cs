@@ -395,16 +395,16 @@ public class SpreadingElement : MonoBehaviour {
             if (other.name.Contains("(Clone)")) {
                 return;
             }
-            SpreadingElement spreadinScr = other.GetComponent<SpreadingElement>();
+            SpreadingElement spreadingScr = other.GetComponent<SpreadingElement>();
 
-            if (spreadinScr == null) {
-                spreadinScr = other.GetComponentInParent<SpreadingElement>();
-                if (spreadinScr != null && !spreadingHit.Contains(spreadinScr)) {
-                    spreadingHit.Add(spreadinScr);
+            if (spreadingScr == null) {
+                spreadingScr = other.GetComponentInParent<SpreadingElement>();
+                if (spreadingScr != null && !spreadingHit.Contains(spreadingScr)) {
+                    spreadingHit.Add(spreadingScr);
                 }
             } else {
-                if (!spreadingHit.Contains(spreadinScr)) {
-                    spreadingHit.Add(spreadinScr);
+                if (!spreadingHit.Contains(spreadingScr)) {
+                    spreadingHit.Add(spreadingScr);
                 }
             }
 
@@ -417,19 +417,19 @@ public class SpreadingElement : MonoBehaviour {
             if (other.name.Contains("(Clone)")) {
                 return;
             }
-            SpreadingElement spreadinScr = other.GetComponent<SpreadingElement>();
+            SpreadingElement spreadingScr = other.GetComponent<SpreadingElement>();
 
 
-            if (spreadinScr == null) {
-                spreadinScr = other.GetComponentInParent<SpreadingElement>();
-                if (spreadinScr != null && spreadingHit.Contains(spreadinScr)) {
-                    spreadingHit.Remove(spreadinScr);
+            if (spreadingScr == null) {
+                spreadingScr = other.GetComponentInParent<SpreadingElement>();
+                if (spreadingScr != null && spreadingHit.Contains(spreadingScr)) {
+                    spreadingHit.Remove(spreadingScr);
                     return;
                 }
             }
 
-            if (spreadingHit.Contains(spreadinScr)) {
-                spreadingHit.Remove(spreadinScr);
+            if (spreadingHit.Contains(spreadingScr)) {
+                spreadingHit.Remove(spreadingScr);
             }
 
 
@@ -441,25 +441,25 @@ public class SpreadingElement : MonoBehaviour {
         if ((elementLayer.value & (1 << col.gameObject.layer)) > 0) {
             // A solid collision drops the neighbour from the list; only trigger overlaps keep it
             // there.
-            SpreadingElement spreadinScr = col.gameObject.GetComponent<SpreadingElement>();
-            if (spreadinScr == null) {
-                spreadinScr = col.gameObject.GetComponentInParent<SpreadingElement>();
-                if (spreadinScr != null && spreadingHit.Contains(spreadinScr)) {
-                    spreadingHit.Remove(spreadinScr);
+            SpreadingElement spreadingScr = col.gameObject.GetComponent<SpreadingElement>();
+            if (spreadingScr == null) {
+                spreadingScr = col.gameObject.GetComponentInParent<SpreadingElement>();
+                if (spreadingScr != null && spreadingHit.Contains(spreadingScr)) {
+                    spreadingHit.Remove(spreadingScr);
                     return;
                 }
             }
-            if (spreadingHit.Contains(spreadinScr)) {
-                spreadingHit.Remove(spreadinScr);
+            if (spreadingHit.Contains(spreadingScr)) {
+                spreadingHit.Remove(spreadingScr);
             }
         }
     }
     private void OnCollisionExit(Collision col) {
 
         if ((elementLayer.value & (1 << col.gameObject.layer)) > 0) {
-            SpreadingElement spreadinScr = col.gameObject.GetComponent<SpreadingElement>();
-            if (spreadingHit.Contains(spreadinScr)) {
-                spreadingHit.Remove(spreadinScr);
+            SpreadingElement spreadingScr = col.gameObject.GetComponent<SpreadingElement>();
+            if (spreadingHit.Contains(spreadingScr)) {
+                spreadingHit.Remove(spreadingScr);
             }
         }
     }
