@@ -695,7 +695,6 @@ public class MedielerController : MonoBehaviour
                 switch (lluita)
                 {
                     case 0:
-                        modificadorAguante = modificadorAguante;
                         break;
                     case 1:
                         modificadorAguante += (-30);
