@@ -19,9 +19,9 @@ public class Bomba : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true once exploded, despite the name.
+    /// Returns true once exploded.
     /// </summary>
-    public bool BombaArmada()
+    public bool HaExplotat()
     {
         return haExplotat;
     }

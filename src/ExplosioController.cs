@@ -52,7 +52,7 @@ public class ExplosioController : MonoBehaviour
     {
         // A flag left set once the bomb has gone off is consumed on the next frame, spawning one
         // piece of shrapnel; during a fall FixedUpdate keeps it for the landing.
-        if (activarOnaExpansiva && bom.BombaArmada())
+        if (activarOnaExpansiva && bom.HaExplotat())
         {
             CrearExplosio();
             activarOnaExpansiva = false;
@@ -62,8 +62,8 @@ public class ExplosioController : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Fall tracking runs only while BombaArmada() is false.
-        if (!bom.BombaArmada())
+        // Fall tracking runs only while HaExplotat() is false.
+        if (!bom.HaExplotat())
         {
             if (dt.DistanciaTerra() > maxAlçada)
             {
