@@ -262,7 +262,7 @@ public class DestruibleController : MonoBehaviour
     /// Magnitud. quantitat de força, Punt d'impacte.
     /// </summary>
 
-    public void HitttingObjecte(int força, Vector3 hittingPoint)
+    public void HittingObjecte(int força, Vector3 hittingPoint)
     {
         if (atrObjecte.durabilitat > 0)
         { 

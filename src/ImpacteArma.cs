@@ -135,7 +135,7 @@ public class ImpacteArma : MonoBehaviour
         }
         else
         {
-            objecte.HitttingObjecte(dany, puntImpacte);
+            objecte.HittingObjecte(dany, puntImpacte);
         }
     }
 }

@@ -199,14 +199,14 @@ public class PropsTests : SceneTest
         Driver.Frame();
         var parts = prop.GetComponentsInChildren<DestruiblePart>();
         var atr = prop.CaracteristiquesObjecte();
-        prop.HitttingObjecte(-5, Vector3.zero);
+        prop.HittingObjecte(-5, Vector3.zero);
         Assert.Equal(119, atr.durabilitat);
-        prop.HitttingObjecte(95, Vector3.zero);
+        prop.HittingObjecte(95, Vector3.zero);
         Assert.All(parts, p => Assert.Equal(p.tNivellDestruccio == TipusNivellsDestruccio.destruccioVital, Fallen(p)));
-        prop.HitttingObjecte(24, Vector3.zero);
+        prop.HittingObjecte(24, Vector3.zero);
         Assert.True(prop.alreadyDestruit);
         int sons = prop.GetComponent<AudioSource>().played.Count;
-        prop.HitttingObjecte(10, Vector3.zero);
+        prop.HittingObjecte(10, Vector3.zero);
         Assert.Equal(0, atr.durabilitat);
         Assert.Equal(sons, prop.GetComponent<AudioSource>().played.Count);
 
@@ -214,7 +214,7 @@ public class PropsTests : SceneTest
         var muda = Arena.Prop("Pedra", Vector3.one, 10, 120);
         Object.DestroyImmediate(muda.GetComponent<SoDestruccio>());
         Driver.Frame();
-        muda.HitttingObjecte(95, Vector3.zero);
+        muda.HittingObjecte(95, Vector3.zero);
         Assert.All(muda.GetComponentsInChildren<DestruiblePart>(), p => Assert.Equal(p.tNivellDestruccio == TipusNivellsDestruccio.destruccioVital, Fallen(p)));
         NoExceptions();
     }

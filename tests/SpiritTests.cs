@@ -225,7 +225,7 @@ public class SpiritTests : SceneTest
         prop = Arena.RewindProp("Barril", new Vector3(0f, 0f, 2f), 2);
         Driver.Frame(2);
         Driver.Trigger(player.GetMomentum().GetComponent<Collider>(), prop.GetComponentInChildren<DestruiblePart>().GetComponent<Collider>());
-        prop.GetDestruibleController().HitttingObjecte(5000, prop.transform.position);
+        prop.GetDestruibleController().HittingObjecte(5000, prop.transform.position);
         peces = prop.ftBodies.Select(f => f.GetComponent<Rigidbody>()).ToArray();
         Fall(40, new Vector3(0f, 0f, 2f));
     }
@@ -282,7 +282,7 @@ public class SpiritTests : SceneTest
         var atributs = prop.GetComponent<AtMaterialItems>();
         Assert.Equal((original, original), (atributs.DurabilitatOriginal, atributs.durabilitat));
 
-        dc.HitttingObjecte(5000, prop.transform.position);
+        dc.HittingObjecte(5000, prop.transform.position);
         Assert.True(dc.alreadyDestruit);
         NoExceptions();
     }
