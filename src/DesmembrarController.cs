@@ -6,7 +6,7 @@ public class DesmembrarController : MonoBehaviour
     DesmembrarPart[] partsCos = new DesmembrarPart[0];
     bool alreadyDesmem;
 
-    public void DemembrarEnemic()
+    public void DesmembrarEnemic()
     {
         // This runs once; after the parts are cut, later calls do nothing.
         if (!alreadyDesmem)
@@ -29,7 +29,7 @@ public class DesmembrarController : MonoBehaviour
     {
         if (esmicolar)
         {
-            DemembrarEnemic();
+            DesmembrarEnemic();
         }
     }
 }

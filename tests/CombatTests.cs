@@ -363,7 +363,7 @@ public class CombatTests : SceneTest
         hand.rotation = Quaternion.Euler(0f, 0f, 40f);
         Driver.Frame();
 
-        enemy.GetComponent<DesmembrarController>().DemembrarEnemic();
+        enemy.GetComponent<DesmembrarController>().DesmembrarEnemic();
         Assert.DoesNotContain(Driver.Logs, l => l.StartsWith("RagdollController.cs"));
         Assert.True(copy.activeInHierarchy);
         Assert.Null(copy.transform.parent);
