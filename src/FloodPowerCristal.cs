@@ -117,7 +117,7 @@ public class FloodPowerCristal : MonoBehaviour
         esencia.cristallEquipat = true;
         EstaEquipat = true;
     }
-    public void DesquiparCristall()
+    public void DesequiparCristall()
     {
         evc = null;
         esencia.cristallEquipat = false;

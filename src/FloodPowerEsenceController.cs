@@ -43,7 +43,7 @@ public class FloodPowerEsenceController : MonoBehaviour
         if (Cristalls.ContainsKey(fpc.esencia.idCristall))
         {
             // Unequips before removing; an id that isn't held returns false and changes nothing.
-            fpc.DesquiparCristall();
+            fpc.DesequiparCristall();
             Cristalls.Remove(fpc.esencia.idCristall);
             return true;
         }
