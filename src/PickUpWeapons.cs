@@ -411,7 +411,7 @@ public class PickUpWeapons : MonoBehaviour
     
     /// <summary>
     /// The weapon is released from the hand before it is thrown, with the character's final força
-    /// value as the throw strength. The slot is nulled last because DesasignArarma still needs the
+    /// value as the throw strength. The slot is nulled last because DesasignarArma still needs the
     /// reference.
     /// </summary>
     public void LlençarObjecte()
@@ -425,7 +425,7 @@ public class PickUpWeapons : MonoBehaviour
                 .ValorFinal);
         
         IluminarArmaNova();
-        DesasignArarma(armaEquipadaDreta);
+        DesasignarArma(armaEquipadaDreta);
         if (Armes.Count > 0)
         {
             ArmaSeguent();
@@ -478,7 +478,7 @@ public class PickUpWeapons : MonoBehaviour
             }
         }
     }
-    public void DesasignArarma(EquiparArma arma)
+    public void DesasignarArma(EquiparArma arma)
     {
         if (Armes.Contains(arma))
         {
@@ -553,7 +553,7 @@ public class PickUpWeapons : MonoBehaviour
                         sortint.armaSecundaria.ActivarArmaSeleccionable(0);
                     }
                 }
-                DesasignArarma(col.gameObject.GetComponentInParent<EquiparArma>());
+                DesasignarArma(col.gameObject.GetComponentInParent<EquiparArma>());
                 mySelf.armaduraController.AmagarAtributsArmaduraUI();
             }
             catch
