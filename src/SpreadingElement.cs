@@ -64,7 +64,7 @@ public class SpreadingElement : MonoBehaviour {
         parent = _parent;
         parent.BreakStructure += BreakRigidbody;
         parent.FixedStructure += FixedRigidbody;
-        parent.IsDead += StopingParticles;
+        parent.IsDead += StoppingParticles;
         currentType = SpreadElementType.None;
     }
 
@@ -112,7 +112,7 @@ public class SpreadingElement : MonoBehaviour {
 
     }
 
-    public void SetElemnentEffect(SpreadElementType type) {
+    public void SetElementEffect(SpreadElementType type) {
         switch (type) {
             case SpreadElementType.Fire:
                 elementEffect.transform.position = this.transform.position;
@@ -169,7 +169,7 @@ public class SpreadingElement : MonoBehaviour {
         crIncreasePart = StartCoroutine(IncreaseParticleQuantity());
     }
 
-    public void StopingParticles() {
+    public void StoppingParticles() {
         Debug.Log(this.gameObject.name + " ha parat el spreading detection i les particules!");
 
         StopDetecting();
@@ -249,7 +249,7 @@ public class SpreadingElement : MonoBehaviour {
                     break;
             }
             currentType = elem;
-            SetElemnentEffect(currentType);
+            SetElementEffect(currentType);
         }
     }
 
@@ -370,7 +370,7 @@ public class SpreadingElement : MonoBehaviour {
         // Unsubscribes once broken, so later events no longer affect this child.
         parent.BreakStructure -= BreakRigidbody;
         parent.FixedStructure -= FixedRigidbody;
-        parent.IsDead -= StopingParticles;
+        parent.IsDead -= StoppingParticles;
         rb.isKinematic = false;
     }
 
