@@ -23,7 +23,7 @@ public class EsserViuController : MonoBehaviour
     void Awake()
     {
         AtributController();
-        DisoldreHit();
+        DissoldreHit();
         if (armaduraController == null)
         {
             armaduraController = GetComponentInChildren<ArmaduraController>(true);
@@ -45,7 +45,7 @@ public class EsserViuController : MonoBehaviour
         return atributs;
     }
 
-    public DissolveHitController DisoldreHit()
+    public DissolveHitController DissoldreHit()
     {
         if (dissolveHit == null)
         {

@@ -245,8 +245,8 @@ public class SandClock : MonoBehaviour
     {
         Debug.Log("Has causat: " + dany + " de DANY!");
         if(myself != null){
-            myself.DisoldreHit().SetActiveFloodiesSlowDown(false);
-            myself.DisoldreHit().DissolveEffect();
+            myself.DissoldreHit().SetActiveFloodiesSlowDown(false);
+            myself.DissoldreHit().DissolveEffect();
         }
         // A hit cancels refill easing; Update then eases the level down to the new target.
         hitted = true;
