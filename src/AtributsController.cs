@@ -651,7 +651,7 @@ public class AtributsStruct
     /// True when the summed modifier valor is zero or positive; false only when the sum is
     /// negative.
     /// </summary>
-    public bool signeModificacorsPositiu()
+    public bool signeModificadorsPositiu()
     {
         bool modPositiu = true;
         int comprovarModificador = 0;
