@@ -25,8 +25,8 @@ public class CineController : MonoBehaviour
 
     private void OnDisable()
     {
-        VirtualCameraSwitcher.UnRegistrer(cameraMedieler);
-        VirtualCameraSwitcher.UnRegistrer(cameraFocus);
+        VirtualCameraSwitcher.Unregister(cameraMedieler);
+        VirtualCameraSwitcher.Unregister(cameraFocus);
     }
 
     private void Start()

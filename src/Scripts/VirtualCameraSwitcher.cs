@@ -9,11 +9,11 @@ namespace Scripts
     public static class VirtualCameraSwitcher
     {
         private static List<CinemachineVirtualCamera> listOfCams = new List<CinemachineVirtualCamera>();
-        public static CinemachineVirtualCamera currectCamera = null;
+        public static CinemachineVirtualCamera currentCamera = null;
 
         public static bool IsActiveCamera(CinemachineVirtualCamera camera)
         {
-            return camera == currectCamera;
+            return camera == currentCamera;
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace Scripts
         public static void SwitchCamera(CinemachineVirtualCamera camera)
         {
             camera.Priority = 10;
-            currectCamera = camera;
+            currentCamera = camera;
 
             // The list is created at load, so these guards only return early when nothing has been
             // registered yet.
@@ -52,7 +52,7 @@ namespace Scripts
         /// <summary>
         /// Removing a camera that is not in the list does nothing.
         /// </summary>
-        public static void UnRegistrer(CinemachineVirtualCamera camera)
+        public static void Unregister(CinemachineVirtualCamera camera)
         {
             listOfCams.Remove(camera);
         }
