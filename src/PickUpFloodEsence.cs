@@ -214,9 +214,9 @@ public class PickUpFloodEsence : MonoBehaviour
         }
     }
     /// <summary>
-    /// Despite the name, this unhighlights every crystal in reach before a single one is relit.
+    /// Unhighlights every crystal in reach before a single one is relit.
     /// </summary>
-    public void IluminarCristallNou()
+    public void ApagarCristalls()
     {
         foreach (FloodPowerCristal cristal in inventariCristall)
         {
@@ -237,7 +237,7 @@ public class PickUpFloodEsence : MonoBehaviour
                 {
                     if (!cristal.EstaEquipat)
                     {
-                        IluminarCristallNou();
+                        ApagarCristalls();
                         SeleccionarCristall(cristal);
                         // Moves the cursor forward and highlights the crystal it lands on. This is
                         // not always the crystal just added.
@@ -260,7 +260,7 @@ public class PickUpFloodEsence : MonoBehaviour
                 {
                     FloodPowerCristal cristal = col.gameObject.GetComponentInParent<FloodPowerCristal>();
 
-                    IluminarCristallNou();
+                    ApagarCristalls();
                     DeseleccionarCristall(cristal);
                     inventariCristall.MoveNext();
                     inventariCristall.Current().ActivarCristallSeleccionable(1);

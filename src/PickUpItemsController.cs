@@ -85,7 +85,7 @@ public class PickUpItemsController : MonoBehaviour
         mySelf.GetMedielerController().DefinirEstilLluitaMedieler(null);
         mySelf.GetMedielerController().ActivarPunysArmes(true);
 
-        IluminarItemNou();
+        ApagarItems();
     }
 
     /// <summary>
@@ -241,7 +241,7 @@ public class PickUpItemsController : MonoBehaviour
                     break;
             }
 
-            IluminarItemNou();
+            ApagarItems();
         }
 
         return itemTirat;
@@ -373,7 +373,7 @@ public class PickUpItemsController : MonoBehaviour
         {
             if (Item.Count > 0)
             {
-                IluminarItemNou();
+                ApagarItems();
 
                 switch (Item.Current().GetTipusObjecte())
                 {
@@ -467,7 +467,7 @@ public class PickUpItemsController : MonoBehaviour
         // afterwards.
         armaEquipadaDreta.LlençarArma.Llençar(mySelf.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.força).ValorFinal);
         armaEquipadaDreta = null;
-        IluminarItemNou();
+        ApagarItems();
 
         if (Item.Count > 0)
         {
@@ -517,7 +517,7 @@ public class PickUpItemsController : MonoBehaviour
         return (AtributControllerArmadura)Item.Current();
     }
 
-    public void IluminarItemNou()
+    public void ApagarItems()
     {
         foreach (AtributController item in Item)
         {
@@ -574,7 +574,7 @@ public class PickUpItemsController : MonoBehaviour
                             if (Item.Count == 0)
                             {
                                 AssignarItem(armaEnAgafar);
-                                IluminarItemNou();
+                                ApagarItems();
                                 armaEnAgafar = (AtributControllerArma)Item.Current();
                                 armaEnAgafar.equipar.ActivarArmaSeleccionable(1);
 

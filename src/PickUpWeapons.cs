@@ -164,7 +164,7 @@ public class PickUpWeapons : MonoBehaviour
         mySelf.GetMedielerController().DefinirEstilLluitaMedieler(null);
         mySelf.GetMedielerController().ActivarPunysArmes(true);
 
-        IluminarArmaNova();
+        ApagarArmes();
 
     }
     /// <summary>
@@ -424,7 +424,7 @@ public class PickUpWeapons : MonoBehaviour
                 TipusAtributsEsserViu.força)
                 .ValorFinal);
         
-        IluminarArmaNova();
+        ApagarArmes();
         DesasignarArma(armaEquipadaDreta);
         if (Armes.Count > 0)
         {
@@ -467,7 +467,7 @@ public class PickUpWeapons : MonoBehaviour
         Armes.MoveNext();
         Armes.CalculaIndex();
     }
-    public void IluminarArmaNova()
+    public void ApagarArmes()
     {
         foreach(EquiparArma e in Armes)
         {
@@ -504,7 +504,7 @@ public class PickUpWeapons : MonoBehaviour
                 AssignarArma(arm);
                 if (Armes.Count == 1)
                 {
-                    IluminarArmaNova();
+                    ApagarArmes();
                     Armes.MoveNext();
                     Armes.Current().ActivarArmaSeleccionable(1);
                     if (Armes.Current().armaSecundaria != null)

@@ -234,7 +234,7 @@ public class pickUpRobaArmadura : MonoBehaviour
     /// Turns off the highlight on every listed piece, so only the next selection ends up
     /// highlighted.
     /// </summary>
-    public void IluminarArmaduraNova()
+    public void ApagarArmadures()
     {
         foreach(Armadura arm in armaduraMedieler)
         {
@@ -254,7 +254,7 @@ public class pickUpRobaArmadura : MonoBehaviour
                 Armadura arm = col.gameObject.GetComponentInParent<Armadura>();
                 if (arm != null && !arm.EstaEquipada)
                 {
-                    IluminarArmaduraNova();
+                    ApagarArmadures();
                     AssignarArmadura(arm);
                     armaduraMedieler.MoveNext();
                     armaduraMedieler.Current().ActivarArmaduraSeleccionable(1);
@@ -273,7 +273,7 @@ public class pickUpRobaArmadura : MonoBehaviour
                 try
                 {
                     Armadura arm = col.gameObject.GetComponentInParent<Armadura>();
-                        IluminarArmaduraNova();
+                        ApagarArmadures();
                         DesasignarArmadura(arm);
                         
                         
