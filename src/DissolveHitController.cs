@@ -72,7 +72,7 @@ public class DissolveHitController : GameEventListener
     /// <summary>
     /// Starts the dissolve on every part; each part then restores its own skin afterwards.
     /// </summary>
-    public void PararDisolucio()
+    public void ActivarDisolucio()
     {
         foreach (dissolvePart p in partsDissolve)
         {
@@ -92,7 +92,7 @@ public class DissolveHitController : GameEventListener
 
     public void DissolveEffect()
     {
-        PararDisolucio();
+        ActivarDisolucio();
         ensenyaFloodies = true;
         SetActiveFloodiesHit(ensenyaFloodies);
     }
