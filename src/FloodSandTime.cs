@@ -19,7 +19,7 @@ public class FloodSandTime : MonoBehaviour
     
     private Material sand;
     private float sandOriginal;
-    private float amountToAdd;
+    private float nivellObjectiu;
     private float danyAcumulat = 0;
     private float floodiesConsum;
     public float rapidesaConsumStandard = 1f;
@@ -48,7 +48,7 @@ public class FloodSandTime : MonoBehaviour
 
         // Shader span between empty and full, e.g. 100 − 0 = 100.
         fullFloodiesLevel = maxFloodiesLevel - minFloodiesLevel;
-        amountToAdd = maxFloodiesLevel;
+        nivellObjectiu = maxFloodiesLevel;
         ChangeSandLevel(maxFloodiesLevel);
         
     }
@@ -66,8 +66,8 @@ public class FloodSandTime : MonoBehaviour
             {
                 // Damage grows by desgastFloodiesCombat on each fixed step while in view.
                 danyAcumulat += desgastFloodiesCombat;
-                amountToAdd = CalculaPercentatge(danyAcumulat);
-                CanviarNivellArena(amountToAdd);
+                nivellObjectiu = CalculaPercentatge(danyAcumulat);
+                CanviarNivellArena(nivellObjectiu);
                 CalcularFloodiesSandTime();
             }
         }
@@ -98,7 +98,7 @@ public class FloodSandTime : MonoBehaviour
     private void ModificarArena()
     {
         SumaFloodies(desgastFloodiesCombat);
-        CanviarNivellArena(amountToAdd);
+        CanviarNivellArena(nivellObjectiu);
         CalcularFloodiesSandTime();
         
     }
@@ -123,16 +123,16 @@ public class FloodSandTime : MonoBehaviour
         {
             danyAcumulat = 0;
         }
-        amountToAdd = CalculaPercentatge(danyAcumulat);
+        nivellObjectiu = CalculaPercentatge(danyAcumulat);
     }
     
     /// <summary>
     /// Maps damage to a shader level from maxFloodiesLevel down to minFloodiesLevel. With levels
     /// 100/20 and max 10000, damage 2500 gives 80 × 0.75 + 20 = 80.
     /// </summary>
-    private float CalculaPercentatge(float quantitatSand)
+    private float CalculaPercentatge(float dany)
     {
-        return fullFloodiesLevel * ((1 - quantitatSand / maxFloodies) ) - (Mathf.Abs(fullFloodiesLevel) - Mathf.Abs(maxFloodiesLevel));
+        return fullFloodiesLevel * ((1 - dany / maxFloodies) ) - (Mathf.Abs(fullFloodiesLevel) - Mathf.Abs(maxFloodiesLevel));
     }
 
     /// <summary>

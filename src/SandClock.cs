@@ -24,7 +24,7 @@ public class SandClock : MonoBehaviour
     private bool addingExtraSand;
     private bool hitted;
     public bool consumeixArena = true;
-    private float amountToAdd;
+    private float nivellObjectiu;
     private float danyAcumulat = 0;
     private float floodiesConsum;
     public float rapidesaConsumStandard = 1f;
@@ -49,7 +49,7 @@ public class SandClock : MonoBehaviour
         maxFloodies = FloodiesBase * myself.AtributController().ObtenirHabilitats(TipusGrupSkill.Fisica, TipusAtributsEsserViu.constitucio).ValorFinal;
 
         fullFloodiesLevel = maxFloodiesLevel - minFloodiesLevel;
-        amountToAdd = maxFloodiesLevel;
+        nivellObjectiu = maxFloodiesLevel;
         ChangeSandLevel(maxFloodiesLevel);
         // Sets floodiesActual before the first Update, so the getters report full life from the
         // start.
@@ -70,9 +70,9 @@ public class SandClock : MonoBehaviour
             {
                 // Eases until the shown level no longer exceeds the target in magnitude, then ends
                 // the hit.
-                if (Mathf.Abs(sandOriginal) > Mathf.Abs(amountToAdd))
+                if (Mathf.Abs(sandOriginal) > Mathf.Abs(nivellObjectiu))
                 {
-                    CanviarNivellArena(amountToAdd);
+                    CanviarNivellArena(nivellObjectiu);
                 }
                 else
                 {
@@ -88,9 +88,9 @@ public class SandClock : MonoBehaviour
                 // per frame.
                 if (hitted)
                 {
-                    if (Mathf.Abs(sandOriginal) > Mathf.Abs(amountToAdd))
+                    if (Mathf.Abs(sandOriginal) > Mathf.Abs(nivellObjectiu))
                     {
-                        CanviarNivellArena(amountToAdd);
+                        CanviarNivellArena(nivellObjectiu);
                     }
                     else
                     {
@@ -98,7 +98,7 @@ public class SandClock : MonoBehaviour
                     }
                 }else if (addingExtraSand)
                 {
-                    CanviarNivellArena(amountToAdd);
+                    CanviarNivellArena(nivellObjectiu);
                 }else if (myself.CompareTag("Player") && consumeixArena)
                 {
                     ModificarArena();
@@ -170,7 +170,7 @@ public class SandClock : MonoBehaviour
             // Runs on every call while life is at or below zero.
             myself.dissolveHit.AnularDisolucio();
         }
-        if (GetSandLevel() >= amountToAdd)
+        if (GetSandLevel() >= nivellObjectiu)
         {
             addingExtraSand = false;
         }
@@ -189,8 +189,8 @@ public class SandClock : MonoBehaviour
     {
         // Drain is applied once per frame, by desgastFloodiesCombat.
         danyAcumulat += desgastFloodiesCombat;
-        amountToAdd = CalculaPercentatge(danyAcumulat);
-        CanviarNivellArena(amountToAdd);
+        nivellObjectiu = CalculaPercentatge(danyAcumulat);
+        CanviarNivellArena(nivellObjectiu);
         
     }
 
@@ -234,7 +234,7 @@ public class SandClock : MonoBehaviour
         {
             danyAcumulat = 0;
         }
-        amountToAdd = CalculaPercentatge(danyAcumulat);
+        nivellObjectiu = CalculaPercentatge(danyAcumulat);
     }
     
     /// <summary>
@@ -252,7 +252,7 @@ public class SandClock : MonoBehaviour
         hitted = true;
         addingExtraSand = false;
         danyAcumulat += dany;
-        amountToAdd = CalculaPercentatge(danyAcumulat);
+        nivellObjectiu = CalculaPercentatge(danyAcumulat);
     }
     
     
@@ -260,9 +260,9 @@ public class SandClock : MonoBehaviour
     /// Maps damage to a shader level from maxFloodiesLevel down to minFloodiesLevel. With levels
     /// 100/20 and max 10000, damage 2500 gives 80 × 0.75 + 20 = 80.
     /// </summary>
-    private float CalculaPercentatge(float quantitatSand)
+    private float CalculaPercentatge(float dany)
     {
-        return fullFloodiesLevel * ((1 - quantitatSand / maxFloodies) ) - (Mathf.Abs(fullFloodiesLevel) - Mathf.Abs(maxFloodiesLevel));
+        return fullFloodiesLevel * ((1 - dany / maxFloodies) ) - (Mathf.Abs(fullFloodiesLevel) - Mathf.Abs(maxFloodiesLevel));
     }
 
     private float PercentatgeDecreixent()

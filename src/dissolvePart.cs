@@ -8,7 +8,7 @@ public class dissolvePart : MonoBehaviour
     float fullDissolveLevel;
     float maxDissolveLevel;
     float NivellDissolve;
-    float amountToAdd;
+    float nivellPell;
     protected float dissolveQuantitat = 2;
     public float maxDissolve = 100f;
     public float minDissolve = 0.001f; //No pots donar un valor 0, perquè la skin desapareixeria
@@ -41,7 +41,7 @@ public class dissolvePart : MonoBehaviour
         // This is 99.999 with the default limits.
         fullDissolveLevel = maxDissolve - minDissolve;
 
-        amountToAdd = maxDissolve;
+        nivellPell = maxDissolve;
         NivellDissolve = maxDissolve;
         dhc = GetComponentInParent<DissolveHitController>();
 
@@ -60,14 +60,14 @@ public class dissolvePart : MonoBehaviour
 
     protected void SetParameters()
     {
-        amountToAdd = maxDissolve;
+        nivellPell = maxDissolve;
         NivellDissolve = maxDissolve;
     }
 
     public void ActivarDissolve()
     {
         // A new dissolve stops any running dissolve, wait or restore, and a hide or restore
-        // started through the skin methods. amountToAdd is not reset, so it continues from the
+        // started through the skin methods. nivellPell is not reset, so it continues from the
         // current level.
         if (coroutineActivarDissolve != null)
         {
@@ -105,10 +105,10 @@ public class dissolvePart : MonoBehaviour
 
     IEnumerator Dissoldre()
     {
-        while (amountToAdd > minDissolve)
+        while (nivellPell > minDissolve)
         {
-            amountToAdd += CalculaPercentatge(dissolveQuantitat);
-            CanviarNivellPell(amountToAdd);
+            nivellPell += CalculaPercentatge(dissolveQuantitat);
+            CanviarNivellPell(nivellPell);
             yield return null;
         }
 
@@ -147,34 +147,34 @@ public class dissolvePart : MonoBehaviour
 
     IEnumerator HideSkin()
     {
-        while(amountToAdd > minDissolve)
+        while(nivellPell > minDissolve)
         {
-            amountToAdd += CalculaPercentatge(dissolveQuantitat);
-            CanviarNivellPell(amountToAdd);
+            nivellPell += CalculaPercentatge(dissolveQuantitat);
+            CanviarNivellPell(nivellPell);
             yield return null;
         }
 
 
-        if (amountToAdd < minDissolve)
+        if (nivellPell < minDissolve)
         {
-            amountToAdd = minDissolve;
+            nivellPell = minDissolve;
         }
     }
 
     IEnumerator RestauraSkin()
     {
-        while (amountToAdd < fullDissolveLevel)
+        while (nivellPell < fullDissolveLevel)
         {
-            amountToAdd -= CalculaPercentatge(dissolveQuantitat);
-            CanviarNivellPell(amountToAdd);
+            nivellPell -= CalculaPercentatge(dissolveQuantitat);
+            CanviarNivellPell(nivellPell);
             yield return null;
         }
 
         dhc.HideFloodiesHitSkin();
 
-        if (amountToAdd > fullDissolveLevel)
+        if (nivellPell > fullDissolveLevel)
         {
-            amountToAdd = fullDissolveLevel;
+            nivellPell = fullDissolveLevel;
         }
     }
 
@@ -201,11 +201,11 @@ public class dissolvePart : MonoBehaviour
         ChangeSkinLevel(Mathf.Lerp(NivellDissolve, sandFinal, Time.deltaTime * speedDissolve));
     }
 
-    float CalculaPercentatge(float quantitatSand)
+    float CalculaPercentatge(float quantitat)
     {
         // With maxDissolveLevel 0 this is -full × quantity/max, about -2.0 for quantity 2. So
-        // dissolving lowers amountToAdd by about 2 per frame, and restoring raises it by as much.
-        return fullDissolveLevel * (1 - (quantitatSand / maxDissolve)) - (Mathf.Abs(fullDissolveLevel) - Mathf.Abs(maxDissolveLevel));
+        // dissolving lowers nivellPell by about 2 per frame, and restoring raises it by as much.
+        return fullDissolveLevel * (1 - (quantitat / maxDissolve)) - (Mathf.Abs(fullDissolveLevel) - Mathf.Abs(maxDissolveLevel));
     }
 
 
