@@ -1844,7 +1844,7 @@ public class MedielerController : MonoBehaviour
             // Resistance of zero makes this a floating-point division by zero, giving infinity (or
             // NaN if strength is also zero) rather than an exception; infinity takes the over-four
             // branch below.
-            double c = Math.Ceiling((double)forçaEnemic.ValorFinal / (double)resistenciaPropia.ValorFinal);
+            double c = Math.Ceiling((double)forçaEnemic.ValorFinal / resistenciaPropia.ValorFinal);
             Debug.Log("Resultat de la divisio: " + c);
             if (c > 4)
             {
